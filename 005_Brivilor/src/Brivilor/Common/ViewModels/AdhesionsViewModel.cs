@@ -1,0 +1,108 @@
+using Microsoft.Extensions.DependencyInjection;
+using Brivilor.Common.Models.Brivilor;
+using Brivilor.Common.Services.Cache;
+using Brivilor.Common.Services.GlobalApi;
+using Brivilor.Core;
+using Brivilor.Core.Helpers;
+using Brivilor.Core.Models;
+
+namespace Brivilor.Common.ViewModels;
+
+/// <summary>
+/// Shows the memberships of one user, with the current user as the default, sorted by partner name
+/// and kept under the "GET_ADHESIONS" cache key.
+/// </summary>
+public class AdhesionsViewModel
+{
+    private AdherentService _adherentService;
+
+    public Guid? UserId { get; set; }
+
+    public RangeObservableCollection<Adhesion> Items { get; } = new RangeObservableCollection<Adhesion>();
+
+    public AdhesionsViewModel(AdherentService adherentService)
+    {
+        _adherentService = adherentService;
+    }
+
+    public async Task Initialize()
+    {
+        bool fromCache = true;
+        // A cache hit returns at once and a background Reload refreshes it. On a miss the factory
+        // loads synchronously, so fromCache is false and no second request goes out.
+        Adhesion[]? selectionnedAdhesions = await CacheServiceExtensions.GetValueAsync<Adhesion[]>("GET_ADHESIONS", async () =>
+        {
+            fromCache = false;
+            await Reload();
+            return Items.ToArray();
+        });
+
+        if (selectionnedAdhesions != null)
+        {
+            Items.SetItems(selectionnedAdhesions);
+        }
+
+        if (fromCache)
+        {
+            TaskHelper.RunInBackground(async () =>
+            {
+                await Reload();
+            });
+        }        
+    }
+
+    public async Task Reload()
+    {
+        try
+        {
+            // A null UserId falls back to the signed-in user. The cache key does not include the
+            // user, so another user's list may be served from it.
+            var response = await _adherentService.GetAdhesion((UserId != null ? (Guid)UserId : App.Current.User.Id));
+            // A null response or content gives null, and that null is cached and passed to
+            // SetItems as is.
+            Adhesion[]? selectionnedAdhesions = response?.Content?.OrderBy(p => p.Partenaire.Name).ToArray();
+
+            await App.Current.ServiceProvider.GetRequiredService<ICacheService>().SetValueAsync("GET_ADHESIONS", selectionnedAdhesions);
+            Items.SetItems(selectionnedAdhesions);
+        }
+        catch (Exception ex)
+        {
+            App.Current.LogError(ex);
+        }
+    }
+
+    public async Task<bool> DeleteAdhesion(Guid idAdhesion)
+    {
+        try
+        {
+            // The local list and cache change only when the server reports success. A failure or
+            // exception returns false and leaves Items untouched.
+            var response = await _adherentService.DeleteAdhesion(idAdhesion);
+            bool success = response?.IsSuccessStatusCode ?? false;
+
+            if (success)
+            {
+                var existant = Items.FirstOrDefault(p => p.Id == idAdhesion);
+                if (existant != null)
+                {
+                    Items.Remove(existant);
+                }
+
+                // The next Initialize then fetches again instead of showing the deleted
+                // membership.
+                await CacheServiceExtensions.InvalidateAsync("GET_ADHESIONS");
+            }
+
+            return success;
+        }
+        catch (Exception ex)
+        {
+            App.Current.LogError(ex);
+        }
+
+        return false;
+    }
+
+
+
+}

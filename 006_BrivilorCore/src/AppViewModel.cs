@@ -1,0 +1,1 @@
+using System; using System.Collections.Generic; using System.Text; using Brivilor.Core.Bindable;  namespace Brivilor.Core.ViewModels {     public abstract class AppViewModel : BaseViewModel     {         protected AppViewModel() : base()         {          }     } } 

@@ -1,0 +1,10 @@
+namespace Brivilor.Core.Services.Authentication {
+    public enum TokenError {
+        /// <summary>
+        /// timeout is 0 and therefore the default value.
+        /// </summary>
+        timeout,
+        expired,
+        invalid 
+    }
+}

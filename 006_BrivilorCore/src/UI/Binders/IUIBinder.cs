@@ -1,0 +1,7 @@
+namespace Brivilor.Core.UI.Binders {
+    public interface IUIBinder {
+        void ApplyModelValue();
+        void ApplyFieldValue();
+        bool Validate();
+    }
+}

@@ -1,0 +1,25 @@
+using Android.Views;
+using Android.Widget;
+using Brivilor.Droid.Core.Activities;
+using Brivilor.Droid.Core.Extensions;
+using Brivilor.Droid.Core.Helpers;
+using Brivilor.Droid.Core.UI.Controls;
+
+namespace Brivilor.Droid.Activities
+{
+    /// <summary>
+    /// Closing the success page finishes the whole hosting activity.
+    /// </summary>
+    public class EmailValidationSuccessFragment : FragmentBase
+    {
+        protected override int ResourceLayoutId => Resource.Layout.FragmentEmailValidationSuccess;
+
+        protected override void RetrieveViews(View rootView)
+        {
+            rootView.FindViewById<FontButton>(Resource.Id.btnClose).Click += (s, e) =>
+            {
+                Activity.Finish();
+            };
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using Android.OS;
+
+using Brivilor.Droid.Core.Activities;
+
+
+namespace Brivilor.Droid.Adapters
+{
+}

@@ -1,0 +1,13 @@
+namespace Brivilor.RRule.Framework.Enum;
+
+public enum RecurFrequency
+{
+    None,
+    Secondly,
+    Minutely,
+    Hourly,
+    Daily,
+    Weekly,
+    Monthly,
+    Yearly
+}

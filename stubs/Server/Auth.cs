@@ -61,6 +61,7 @@ static class Auth
         }
         catch (FormatException) { throw new UnauthorizedAccessException("invalid token"); }
         if ((long)payload["exp"]! < DateTimeOffset.UtcNow.ToUnixTimeSeconds()) throw new UnauthorizedAccessException("expired token");
+        c.Items["idp"] = payload.S("idp");
         return Store.User(payload.G("sub")) ?? throw new UnauthorizedAccessException("unknown user");
     }
 
@@ -107,7 +108,7 @@ static class Auth
             }
             return OAuthError("unsupported_grant_type", "grant_type must be password or refresh_token");
         });
-        signedIn.MapGet("/connect/userinfo", (HttpContext c) => Results.Json(Claims(Me(c), "local")));
+        signedIn.MapGet("/connect/userinfo", (HttpContext c) => Results.Json(Claims(Me(c), (string)c.Items["idp"]!)));
 
         app.MapGet("/Registration/IfExist", (HttpContext c) => Store.UserByEmail(c.Q("email")) != null);
         app.MapPost("/Registration/Internal", (JsonObject body) =>
@@ -169,7 +170,7 @@ static class Auth
                 if (body[from] != null) u[to] = body.S(from);
             if (Store.Profile(u.G("id")) is JsonObject p)
                 p.Set("firstName", u.S("givenName")).Set("lastName", u.S("familyName")).Set("birthday", u.S("birthdate"));
-            return Results.Json(Claims(u, "local"));
+            return Results.Json(Claims(u, (string)c.Items["idp"]!));
         });
         signedIn.MapPost("/AccountManagement/ChangePassword", (HttpContext c, JsonObject body) =>
         {

@@ -156,7 +156,6 @@ signedIn.MapDelete("/profile/{id:guid}", (Guid id, HttpContext c) =>
 JsonObject Fill(JsonObject p, JsonObject body)
 {
     foreach (var k in new[] { "firstName", "lastName", "birthday" }) if (body[k] != null) p[k] = body[k]!.DeepClone();
-    if (body["favoriteCategories"] is JsonArray cats && cats.Count > 0) p["favoriteCategories"] = cats.Select(x => (JsonNode?)(x?["categoryId"] ?? x)!.ToString()).ToArr();
     return p;
 }
 signedIn.MapPost("/profile", (JsonObject body, HttpContext c) =>

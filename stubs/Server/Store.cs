@@ -159,13 +159,14 @@ static class Store
         int day = c.Qi("ScheduleDay"), startSec = c.Qi("ScheduleStartTime"), endSec = c.Qi("ScheduleEndTime");
         int distance = c.Qi("distance", 20), pageSize = Math.Max(1, c.Qi("PageSize", 20)), page = Math.Max(1, c.Qi("PageNumber", 1));
         bool allCountry = c.Qb("allCountry"), premiumFirst = c.Qb("Premium", true);
-        var nodes = c.Ql("Categorie").Select(Category).OfType<JsonObject>().Select(x => x.S("node")!).ToList();
+        var categories = c.Ql("Categorie");
+        var nodes = categories.Select(Category).OfType<JsonObject>().Select(x => x.S("node")!).ToList();
         var features = c.Ql("Features");
         bool bySchedule = features.Count > 0 || day != 0 || startSec != 0 || endSec != 0;
         var favorites = userId is Guid u ? User(u)?.Arr("favorites").Select(x => x!.ToString()).ToHashSet() : null;
         var hits = Entities
             .Select(e => (e, acts: e.Arr("activities").Where(a => !a!.B("inactive")
-                && (nodes.Count == 0 || ActivityCategories(a!).Any(x => nodes.Any(n => x.S("node")!.StartsWith(n))))
+                && (categories.Count == 0 || ActivityCategories(a!).Any(x => nodes.Any(n => x.S("node")!.StartsWith(n))))
                 && (!bySchedule || a!.Arr("schedulesGroup").Any(g => !g!.B("inactive") && GroupMatches(g, features, day, startSec, endSec)))).ToList(),
                 near: NearestAddress(e, lat, lng)))
             .Where(h => h.acts.Count > 0 && (allCountry || h.near.Km <= distance))

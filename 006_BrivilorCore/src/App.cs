@@ -3,7 +3,6 @@ using Microsoft.AppCenter.Crashes;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
 using Brivilor.Core.Configurations;
-using Brivilor.Core.Exceptions;
 using Brivilor.Core.Extensions;
 using Brivilor.Core.Helpers;
 using Brivilor.Core.Models;

@@ -3,6 +3,32 @@ using System.Linq.Expressions;
 using Brivilor.Core.Extensions;
 
 namespace Brivilor.Core.Bindable {
+    /// <summary>
+    /// Commande bindable : exécute une action, si la condition (facultative) le permet.
+    /// </summary>
+    public class Command: System.Windows.Input.ICommand {
+        private readonly Action<object> _execute;
+        private readonly Func<object, bool> _canExecute;
+
+        public event EventHandler CanExecuteChanged;
+
+        public Command(Action<object> execute) : this(execute, null) {
+        }
+
+        public Command(Action<object> execute, Func<object, bool> canExecute) {
+            _execute = execute;
+            _canExecute = canExecute;
+        }
+
+        public bool CanExecute(object parameter) {
+            return _canExecute == null || _canExecute(parameter);
+        }
+
+        public void Execute(object parameter) {
+            _execute(parameter);
+        }
+    }
+
     public sealed class Command<T>: Command {
         #region Constructors
 

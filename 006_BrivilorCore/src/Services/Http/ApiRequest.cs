@@ -47,16 +47,33 @@ public class ApiRequest<T> : IDisposable
     /// </summary>
     public ApiRequest(ApiResponse<T> response, string? message = null)
     {
+        // No response at all (nothing was sent): a failed result, as for a result with no response.
+        if (response == null)
+        {
+            _statusCode = HttpStatusCode.InternalServerError;
+            _message = message;
+            return;
+        }
         _content = response.Content;
         _header = response.Headers;
         _contentHeaders = response.ContentHeaders;
         _isSuccessStatusCode = response.IsSuccessStatusCode;
         _reasonPhrase = response.ReasonPhrase!;
         _requestMessage = response.RequestMessage!;
-        _statusCode = response.StatusCode;
+        // Refit gives no status without a response (then 500, as for a result with no response),
+        // and an error that is not an ApiException has no response to show.
+        _statusCode = response.StatusCode ?? HttpStatusCode.InternalServerError;
         _version = response.Version!;
-        _error = response.Error!;
+        _error = response.Error as ApiException;
         _message = message;
+    }
+
+    /// <summary>
+    /// For a result built in code, with the status that goes with success (200) or failure (500).
+    /// </summary>
+    public ApiRequest(T Content, bool IsSuccessStatusCode)
+        : this(Content, IsSuccessStatusCode, IsSuccessStatusCode ? HttpStatusCode.OK : HttpStatusCode.InternalServerError)
+    {
     }
 
     /// <summary>

@@ -10,5 +10,7 @@ namespace Brivilor.Core.UI.Validation {
         public abstract void ResetValidationState();
 
         public abstract void UpdateUIFromState(UIValidationState state, IEnumerable<IValidationResult> results);
+
+        public void UpdateUIFromState(UIValidationState state) => UpdateUIFromState(state, System.Array.Empty<IValidationResult>());
     }
 }

@@ -16,6 +16,14 @@ namespace Brivilor.Core.Validation
             return fluentDescriptor.AddRulesForProperty(propertyName);
         }
 
+        /// <summary>
+        /// Chained after a property's rules, starts the rules of the next property.
+        /// </summary>
+        public static IFluentPropertyDescriptor<T> AddRules<T, TVal>(this IFluentPropertyDescriptor<T> fluentPropertyDescriptor, Expression<Func<T, TVal>> expression)
+        {
+            return fluentPropertyDescriptor.Descriptor().AddRules(expression);
+        }
+
         public static IFluentPropertyDescriptor<T> AddRulesForProperty<T>(this IFluentValidationDescriptor<T> fluentDescriptor, string propertyName)
         {
             return new FluentPropertyDescriptor<T> { Descriptor = fluentDescriptor.Descriptor, PropertyName = propertyName };

@@ -72,6 +72,7 @@ public static class Module
         // count); transients give each page a fresh instance.
         services
             .AddSingleton<BrivilorViewModel>()
+            .AddSingleton<Core.ViewModels.AppViewModel>(provider => provider.GetRequiredService<BrivilorViewModel>())
 
             #region Components
 

@@ -5,6 +5,12 @@ namespace Brivilor.Core.Services.Authentication {
         /// </summary>
         timeout,
         expired,
-        invalid 
+        invalid,
+        /// <summary>
+        /// The names the authentication service reports, compared as text.
+        /// </summary>
+        TokenExpired,
+        TokenReadingError,
+        TokenEmptyOrNull
     }
 }

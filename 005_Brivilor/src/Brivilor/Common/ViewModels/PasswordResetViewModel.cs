@@ -62,8 +62,8 @@ public class PasswordResetViewModel : BaseViewModel
         FluentValidation.CreateDescriptor<PasswordResetViewModel>(descriptor =>
         {
             descriptor
-                .AddRules(m => m.Password).Required("Validation.Users.Password.Required").Length(6, message: "Validation.Users.Password.Length").Password("Validation.Users.Password.Invalid")
-                .AddRules(m => m.PasswordConfirmation).Required("Validation.ChangePassword.PasswordConfirmation.Required").Compare(model => model.Password, message: "Validation.ChangePassword.PasswordConfirmation.MustMatch");
+                .AddRules(m => m.Password).Required("Validation.Users.Password.Required").Length(6, invalidMessage: "Validation.Users.Password.Length").Password("Validation.Users.Password.Invalid")
+                .AddRules(m => m.PasswordConfirmation).Required("Validation.ChangePassword.PasswordConfirmation.Required").Compare(model => model.Password, invalidMessage: "Validation.ChangePassword.PasswordConfirmation.MustMatch");
         });
     }
 

@@ -1,5 +1,4 @@
 using Brivilor.Common.Models.Brivilor;
-using Brivilor.Common.Services.AppSettings;
 using Brivilor.Common.Services.GlobalApi;
 using Brivilor.Core;
 using Brivilor.Core.Bindable;
@@ -11,7 +10,6 @@ using System.Threading.Tasks;
 using Brivilor.Core.Models.Authentication;
 using Microsoft.Extensions.Logging;
 using Refit;
-using Brivilor.Core.Services.AppSettings;
 
 namespace Brivilor.Common.ViewModels
 {

@@ -2,7 +2,6 @@ using Brivilor.Core;
 using Brivilor.Core.Bindable;
 using Brivilor.Core.Extensions;
 using Brivilor.Core.Models.Authentication;
-using Brivilor.Core.Services.AppSettings;
 using Brivilor.Core.Validation;
 using System;
 using System.Threading.Tasks;
@@ -73,7 +72,7 @@ namespace Brivilor.Common.ViewModels
             {
                 // Validation runs before the network check, so field errors show even when
                 // offline.
-                if (!Validate(validate: true))
+                if (!Validate(force: true))
                 {
                     // Null means nothing was sent: invalid input, no network or an exception;
                     // callers must tell this apart from a failed response.
@@ -117,11 +116,11 @@ namespace Brivilor.Common.ViewModels
                 // Password gets both a required rule and a format rule; Compare checks that
                 // PasswordConfirmation matches Password.
                 descriptor
-                    .Required(m => m.OldPassword, resourceKey: "Validation.UserProfil.OldPassword.Required")
-                    .Required(m => m.Password, resourceKey: "Validation.UserPassword.Password.Required")
-                    .Password(m => m.Password,resourceKey: "Validation.UserPassword.Password.InvalidFormat")
-                    .Required(m => m.PasswordConfirmation, resourceKey: "Validation.UserPassword.PasswordConfirmation.Required")
-                    .Compare(model => model.Password, resourceKey: "Validation.UserProfil.PasswordConfirmation.MustMatch");
+                    .AddRules(m => m.OldPassword).Required("Validation.UserProfil.OldPassword.Required")
+                    .AddRules(m => m.Password).Required("Validation.UserPassword.Password.Required")
+                    .AddRules(m => m.Password).Password("Validation.UserPassword.Password.InvalidFormat")
+                    .AddRules(m => m.PasswordConfirmation).Required("Validation.UserPassword.PasswordConfirmation.Required")
+                    .Compare(model => model.Password, "Validation.UserProfil.PasswordConfirmation.MustMatch");
             });
         }
     }

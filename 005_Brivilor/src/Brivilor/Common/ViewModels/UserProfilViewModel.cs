@@ -1,9 +1,7 @@
 using Brivilor.Core;
 using Brivilor.Core.Bindable;
-using Brivilor.Core.Database;
 using Brivilor.Core.Extensions;
 using Brivilor.Core.Models.Authentication;
-using Brivilor.Core.Services.AppSettings;
 using Brivilor.Core.Validation;
 using System;
 using System.Threading.Tasks;
@@ -90,7 +88,7 @@ namespace Brivilor.Common.ViewModels
             {
                 // Validation runs before the network check, so field errors show even when
                 // offline.
-                if (!Validate(validate: true))
+                if (!Validate(force: true))
                 {
                     return null;
                 }
@@ -142,10 +140,10 @@ namespace Brivilor.Common.ViewModels
             {
                 // Civilite, BirthDate and PhoneNumber are optional; Email must be present and well
                 // formed.
-                descriptor.Required(m => m.Lastname, resourceKey: "Validation.UserProfil.Lastname.Required")
-                    .Required(m => m.Firstname, resourceKey: "Validation.UserProfil.Firstname.Required")
-                    .Required(m => m.Email, resourceKey: "Validation.UserProfil.Email.Required")
-                    .Email(m => m.Email, resourceKey: "Validation.UserProfil.Email.InvalidFormat")
+                descriptor.AddRules(m => m.Lastname).Required("Validation.UserProfil.Lastname.Required")
+                    .AddRules(m => m.Firstname).Required("Validation.UserProfil.Firstname.Required")
+                    .AddRules(m => m.Email).Required("Validation.UserProfil.Email.Required")
+                    .AddRules(m => m.Email).Email("Validation.UserProfil.Email.InvalidFormat")
                     ;
             });
         }

@@ -171,9 +171,9 @@ namespace Brivilor.Common.Services.Authentication
                 response.IsSuccessStatusCode,
                 response.ReasonPhrase,
                 response.RequestMessage,
-                response.StatusCode,
+                response.StatusCode ?? HttpStatusCode.InternalServerError,
                 response.Version,
-                response.Error);
+                response.Error as ApiException);
         }
 
         /// <inheritdoc/>
@@ -490,10 +490,10 @@ namespace Brivilor.Common.Services.Authentication
             string refreshToken)
         {
             // No stored token means nobody has signed in yet, which is distinct from a token that
-            // is present but unreadable (NotConnected).
+            // is present but unreadable (Error).
             if (string.IsNullOrEmpty(accessToken))
             {
-                return UserCheck.Unknown;
+                return UserCheck.NotRegistered;
             }
 
             (bool success, string jwtContent) = DecodeAccessToken(accessToken);
@@ -502,15 +502,15 @@ namespace Brivilor.Common.Services.Authentication
             {
                 if (string.IsNullOrWhiteSpace(jwtContent))
                 {
-                    return UserCheck.Unknown;
+                    return UserCheck.NotRegistered;
                 }
                 if (jwtContent == TokenError.TokenReadingError.ToString())
                 {
-                    return UserCheck.NotConnected;
+                    return UserCheck.Error;
                 }
                 else if (jwtContent == TokenError.TokenEmptyOrNull.ToString())
                 {
-                    return UserCheck.AnonymousLogin;
+                    return UserCheck.NotRegistered;
                 }
                 else if (jwtContent == TokenError.TokenExpired.ToString())
                 {
@@ -522,11 +522,11 @@ namespace Brivilor.Common.Services.Authentication
                     {
                         if (refresh.Message == TokenError.TokenExpired.ToString())
                         {
-                            return UserCheck.PermissionDenied;
+                            return UserCheck.Expired;
                         }
                         else
                         {
-                            return UserCheck.NotConnected;
+                            return UserCheck.Error;
                         }
                     }
                     // update preference fill with new access token
@@ -537,7 +537,7 @@ namespace Brivilor.Common.Services.Authentication
                     // of decoding an empty string.
                     if (newAccessToken == string.Empty)
                     {
-                        return UserCheck.Unknown;
+                        return UserCheck.NotRegistered;
                     }
                     refreshToken = App.Current.PreferencesManager.GetValue("RefreshToken", string.Empty);
                     accessToken = newAccessToken;
@@ -552,10 +552,10 @@ namespace Brivilor.Common.Services.Authentication
             UpdateUserPreferences(accessToken, refreshToken, user);
 
             // A decoded token without an "email_verified" claim, or with a value bool.TryParse
-            // rejects, counts as unconfirmed and yields NotMailValid.
+            // rejects, counts as unconfirmed and yields NotEmailValited.
             return user.EmailConfirmed
-                ? UserCheck.Connected
-                : UserCheck.NotMailValid;
+                ? UserCheck.Validated
+                : UserCheck.NotEmailValited;
         }
 
         private static void UpdateUserPreferences(
@@ -588,7 +588,7 @@ namespace Brivilor.Common.Services.Authentication
             var response = new ApiRequest<string>(
                 await _refitAuthent.AppleBackForMobile(
                 appleUserInfo,
-                isDev: false,
+                redirect: false,
                 cancellationToken));
 
             if (!response.IsSuccessStatusCode)

@@ -78,7 +78,7 @@ public static class CacheServiceExtensions
     /// </summary>
     public static async Task<T> GetValueAsync<T>
     (
-        string key,
+        this string key,
         Func<Task<T>> loadHandler,
         string discriminant = null,
         TimeSpan? duration = null,
@@ -105,7 +105,7 @@ public static class CacheServiceExtensions
     /// </summary>
     public static async Task InvalidateAsync
     (
-        string key,
+        this string key,
         string discriminant = null,
         bool save = true
     )

@@ -1,4 +1,5 @@
 using SQLite;
+using TaskHelper = Brivilor.Core.Helpers.TaskHelper;
 
 namespace Brivilor.Common.Services.Cache;
 /// <summary>

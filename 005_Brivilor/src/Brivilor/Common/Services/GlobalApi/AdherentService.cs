@@ -1,8 +1,6 @@
 using Brivilor.Common.Models.Brivilor;
 using Brivilor.Common.Services.GlobalApi;
-using Brivilor.Common.Services.Interfaces;
 using Brivilor.Core.Services.Http;
-using Brivilor.XamarinCore.Service.Interfaces;
 using Refit;
 
 namespace Brivilor.Common.Services.GlobalApi;
@@ -123,7 +121,7 @@ public class AdherentService
         {
             if (response?.Content != null)
             {
-                var entite = await this._refitEntite.GetEntite(id: response.Content.PartenaireId,
+                var entite = await this._refitEntite.GetEntite(idEntite: response.Content.PartenaireId,
                     cancellationToken: cancellationToken);
 
                 response.Content.Entite = entite?.Content;

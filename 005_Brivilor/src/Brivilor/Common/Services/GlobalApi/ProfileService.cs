@@ -1,4 +1,3 @@
-using Brivilor.Auth.External.Services;
 using Brivilor.Common.Helpers;
 using Brivilor.Common.Models;
 using Brivilor.Common.Models.Brivilor;
@@ -6,7 +5,6 @@ using Brivilor.Common.Models.Brivilor.Enum;
 using Brivilor.Common.Services.Cache;
 using Brivilor.Core;
 using Brivilor.Core.Helpers;
-using Brivilor.Core.Models.Query;
 using Brivilor.Core.Services.Http;
 using Newtonsoft.Json;
 using System;
@@ -191,8 +189,8 @@ public class ProfileService
                     return new List<Address>();
                 }
             },
-            cacheKey: idUser.ToString(),
-            useCache: !useCache);
+            discriminant: idUser.ToString(),
+            forceLoad: !useCache);
     }
     /// <summary>
     /// Ajoute une nouvelle addresse favorite pour le user passé en parametre.

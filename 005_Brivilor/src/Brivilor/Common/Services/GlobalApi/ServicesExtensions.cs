@@ -1,5 +1,4 @@
 using Brivilor.Core;
-using Brivilor.Core.Global;
 
 namespace Brivilor.Common.Services.GlobalApi;
 

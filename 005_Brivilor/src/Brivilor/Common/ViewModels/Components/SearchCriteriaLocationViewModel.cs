@@ -2,7 +2,6 @@ using Brivilor.Common.Models;
 using Brivilor.Common.Models.Brivilor;
 using Brivilor.Common.Services.GlobalApi;
 using Brivilor.Core;
-using Brivilor.Core.Exceptions;
 using Brivilor.Core.Helpers;
 using Brivilor.Core.Services;
 using Brivilor.Core.ViewModels.List;
@@ -250,7 +249,7 @@ public class SearchCriteriaLocationViewModel : SelectableListOnInput<LocationRes
             App.Current.PreferencesManager.GetValue<bool>("UserAuthorizeLocalization", false);
         if (!UserAuthorizedLocation.Value)
         {
-            UserAuthorizedLocation = _permissionService.IsPermissionGranted(EnumPermissions.Location);
+            UserAuthorizedLocation = _permissionService.IsPermissionGranted(EnumPermissions.Geolocation);
             App.Current.PreferencesManager.SetValue("UserAuthorizeLocalization",
                 UserAuthorizedLocation.Value ? true : false);
             if (UserAuthorizedLocation.Value)
@@ -261,7 +260,7 @@ public class SearchCriteriaLocationViewModel : SelectableListOnInput<LocationRes
             }
             else
             {
-                _permissionService.RequestUserPermission(EnumPermissions.Location, (granted) =>
+                _permissionService.RequestUserPermission(EnumPermissions.Geolocation, (granted) =>
                 {
                     if (granted)
                     {

@@ -50,7 +50,7 @@ namespace Brivilor.Common.ViewModels.Detail
                     "DETAIL_PAGE",
                     async () => (await _entiteService.GetEntite(entiteId, false, false))?.Content,
                     $"DETAIL_{entiteId}",
-                    forceReload: forceReload);
+                    forceLoad: forceReload);
 
                 // Partenaire.Id is read here without a null check, so a null cache result throws
                 // and skips the favourite and category steps below.

@@ -33,13 +33,13 @@ namespace Brivilor.Common.ViewModels.Detail
                     "DETAIL_PAGE",
                     async () => (await _newsEventService.GetAllNews(entiteId, false))?.Content,
                     $"NEWS_{entiteId}",
-                    forceReload: forceReload);
+                    forceLoad: forceReload);
 
                 EventsList = await CacheServiceExtensions.GetValueAsync(
                     "DETAIL_PAGE",
                     async () => (await _newsEventService.GetAllEvent(entiteId, false))?.Content,
                     $"EVENTS_{entiteId}",
-                    forceReload: forceReload);
+                    forceLoad: forceReload);
 
                 // Logged even when either list is null, since the fetch result is not checked.
                 App.Current.LogAppCenter("[NewsViewModel][Init] Show News/Event", new Dictionary<string, string>{

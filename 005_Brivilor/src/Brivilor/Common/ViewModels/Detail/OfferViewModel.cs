@@ -31,7 +31,7 @@ namespace Brivilor.Common.ViewModels.Detail
                     "DETAIL_PAGE",
                     async () => (await _priceService.GetPrice(entiteId))?.Content,
                     $"OFFERS_{entiteId}",
-                    forceReload: forceReload);
+                    forceLoad: forceReload);
 
                 // The event carries only the id because no partner object is loaded here.
                 App.Current.LogAppCenter("[OfferViewModel][Init] Show Offer", new Dictionary<string, string>{

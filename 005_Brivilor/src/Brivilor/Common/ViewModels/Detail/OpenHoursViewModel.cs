@@ -31,7 +31,7 @@ namespace Brivilor.Common.ViewModels.Detail
                     "DETAIL_PAGE",
                     async () => (await _openHoursService.GetOpenHours(entiteId.ToString()))?.Content,
                     $"OPENHOURS_{entiteId.ToString()}",
-                    forceReload: forceReload);
+                    forceLoad: forceReload);
 
                 // Logged whether or not hours were returned; any failure is logged and leaves
                 // OpenHours unchanged.

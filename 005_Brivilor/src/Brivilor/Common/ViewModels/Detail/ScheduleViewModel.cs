@@ -48,7 +48,7 @@ namespace Brivilor.Common.ViewModels.Detail
                 // This dereferences entite without a null check, even though the cache key below
                 // tolerates a null entite.
                 return (await GetByActivitieId(entite.Activities.Select(p => p.Id).ToArray()))?.Content;
-            }, $"SCHEDULES_{entite?.Id}", forceReload: forceReload);
+            }, $"SCHEDULES_{entite?.Id}", forceLoad: forceReload);
         }
 
         /// <summary>

@@ -3,6 +3,7 @@ using Xunit;
 
 namespace Brivilor.Tests;
 
+[Collection("App")]
 public class CoreAppTests
 {
     [Fact]

@@ -9,6 +9,7 @@ using Xunit;
 
 namespace Brivilor.Tests;
 
+[Collection("App")]
 public class CommonHelpersTests
 {
     [Fact]

@@ -4,6 +4,7 @@ using Xunit;
 
 namespace Brivilor.Tests;
 
+[Collection("App")]
 public class CoreSettingsTests
 {
     [Fact]

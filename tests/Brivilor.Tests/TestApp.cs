@@ -12,7 +12,8 @@ namespace Brivilor.Tests;
 
 /// <summary>
 /// The one App of the test process (App.Current takes a single instance): data in a temp folder,
-/// 005's services as Module joins them, the REST calls the tests make answered by Http.
+/// 005's services as Module joins them, the REST calls the tests make answered by Http. Test
+/// classes that use it share the "App" collection, so they run one after the other.
 /// </summary>
 public sealed class TestApp : App
 {

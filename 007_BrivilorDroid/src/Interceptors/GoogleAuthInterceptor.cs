@@ -2,7 +2,9 @@ using System;
 using Android.App;
 using Android.Content;
 using Android.OS;
+using Brivilor.Core.Helpers;
 using Brivilor.Droid.Activities;
+using Brivilor.Droid.Activities.Authentication;
 
 namespace Brivilor.Droid.Interceptors
 {
@@ -22,12 +24,19 @@ namespace Brivilor.Droid.Interceptors
         {
             base.OnCreate(savedInstanceState);
 
-            // The redirect URI is parsed here but not forwarded; MainActivity is only brought back
-            // to front.
+            // The redirect's parameters go to the login screen that opened the browser, which
+            // signs the user in with them; without one, MainActivity is only brought back to front.
             var uri = new Uri(Intent.Data.ToString());
-            var intent = new Intent(this, typeof(MainActivity));
-            intent.SetFlags(ActivityFlags.ClearTop | ActivityFlags.SingleTop);
-            StartActivity(intent);
+            if (BrivilorDroidApp.Current.Activity is LoginActivityBrivilor loginActivity)
+            {
+                _ = loginActivity.CompleteExternalLogin(uri.ParseQuery());
+            }
+            else
+            {
+                var intent = new Intent(this, typeof(MainActivity));
+                intent.SetFlags(ActivityFlags.ClearTop | ActivityFlags.SingleTop);
+                StartActivity(intent);
+            }
 
             // Finishing removes this interceptor from the back stack.
             Finish();

@@ -165,7 +165,7 @@ namespace Brivilor.Droid.Activities
         {
             return new []
             {
-                this.TextFieldBinder(LocationViewModel, _txbSearch, m => m.Input),
+                LocationViewModel.TextFieldBinder(_txbSearch, m => m.Input),
                 
             };
         }

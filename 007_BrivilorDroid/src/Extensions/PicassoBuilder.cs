@@ -22,7 +22,7 @@ namespace Brivilor.Droid.Extensions
 {
     public static class PicassoBuilder
     {
-        public static Picasso With(Context context, Action<Java.Lang.Exception> onError = null, Dictionary<string, byte[]> cache = null, bool cacheOnlyFailedRequests = true)
+        public static Picasso With(this Context context, Action<Java.Lang.Exception> onError = null, Dictionary<string, byte[]> cache = null, bool cacheOnlyFailedRequests = true)
         {
             var builder = new Picasso
                 .Builder(context)

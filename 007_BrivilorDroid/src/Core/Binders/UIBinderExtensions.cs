@@ -14,7 +14,7 @@ namespace Brivilor.Droid.Core.Binders
     public static class UIBinderExtensions
     {
         public static TextFieldBinder<TModel, TValue, TField> TextFieldBinder<TModel, TValue, TField>(
-            TModel model,
+            this TModel model,
             TField field,
             Expression<Func<TModel, TValue>> expression
         )

@@ -7,7 +7,7 @@ using Brivilor.Core;
 namespace Brivilor.Droid.Core.Theme;
 
 
-public class AppTheme
+public static class AppTheme
 {
     public static Dictionary<string, int> CatIconColor = new Dictionary<string, int>()
     {
@@ -54,7 +54,7 @@ public class AppTheme
     /// "geo-pin-red" gives geo_pin_red, while "Geo-Pin-Red" falls back to defaultColor, or to
     /// Bleu_geoloc when none is given.
     /// </summary>
-    public static int GetCatIconColor(string cls, int? defaultColor = default)
+    public static int GetCatIconColor(this string cls, int? defaultColor = default)
     {
         // The empty check must come first, because ContainsKey throws on a null key.
         if (string.IsNullOrEmpty(cls) || !CatIconColor.ContainsKey(cls))

@@ -127,7 +127,7 @@ namespace Brivilor.Droid.Activities
                 .Text = EntitieViewModel.Partenaire.Name;
             rootView.FindViewById<FontTextView>(Resource.Id.item_place_phone)
                 .DisplayIcon("mdi-phone", string.IsNullOrEmpty(EntitieViewModel.Partenaire.Profil.Phone_number) ? "Non renseigné" : EntitieViewModel.Partenaire.Profil.Phone_number);
-            var add = EntitieViewModel.Partenaire.Address?.FirstOrDefault(x => x.TypeAddress == AddressTypeEnum.Main);
+            var add = EntitieViewModel.Partenaire.Address?.FirstOrDefault(x => x.TypeAddress == AddressTypeEnum.Contact);
             var fullAddress = rootView.FindViewById<FontTextView>(Resource.Id.item_place_adress);
             fullAddress.DisplayIcon("fas-map-marker-alt", add?.FormatAddress());
             fullAddress.Visibility = add == null ? ViewStates.Gone : ViewStates.Visible;
@@ -198,7 +198,7 @@ namespace Brivilor.Droid.Activities
             }
             
             var image = EntitieViewModel.Partenaire.Media != null ? EntitieViewModel.Partenaire.Media
-                .Where(x => x.TypeMedia == MediaImageTypeEnum.Icon).FirstOrDefault() : null;
+                .Where(x => x.TypeMedia == MediaImageTypeEnum.Logo).FirstOrDefault() : null;
             
             var imageSize = (int)Context.Resources.GetDimension(Resource.Dimension.size_icon_multicolor);
 
@@ -225,7 +225,7 @@ namespace Brivilor.Droid.Activities
             var width = Context.Resources.DisplayMetrics.WidthPixels;
             var height = (int)Math.Floor(width / 3.2f);
             var largeImage = EntitieViewModel.Partenaire.Media !=null? EntitieViewModel.Partenaire.Media
-                .Where(x => x.TypeMedia == MediaImageTypeEnum.Header).FirstOrDefault():null;
+                .Where(x => x.TypeMedia == MediaImageTypeEnum.Background).FirstOrDefault():null;
             placeImageContainerView.SetBackgroundResource(Resource.Color.core_main_purple); //background
             placeImageContainerView.SetRelativeLayoutParametersHeight(height);
             
@@ -251,7 +251,7 @@ namespace Brivilor.Droid.Activities
                 if (bestCat != null)
                 {
                     var categoryImage =  EntitieViewModel.MediaService.GetMediaUrl(
-                    bestCat.Media?.Where(p => p.TypeMedia == MediaImageTypeEnum.Header)?.FirstOrDefault()?.IdMedia.ToString(), width, height);
+                    bestCat.Media?.Where(p => p.TypeMedia == MediaImageTypeEnum.Background)?.FirstOrDefault()?.IdMedia.ToString(), width, height);
                     iconUrl = categoryImage;                   
                     placeImageContainerView.SetBackgroundResource(AppTheme.GetCatIconColor(bestCat.Class, Resource.Color.core_bg_blue)); //background
                 }
@@ -302,7 +302,7 @@ namespace Brivilor.Droid.Activities
         public void OnMapReady(GoogleMap map)
         {
             _map = map;
-            var add = EntitieViewModel.Partenaire.Address?.FirstOrDefault(x => x.TypeAddress == AddressTypeEnum.Main);
+            var add = EntitieViewModel.Partenaire.Address?.FirstOrDefault(x => x.TypeAddress == AddressTypeEnum.Contact);
             var pos = new GpsPosition()
             {
                 Latitude = add?.Latitude_Localisation ?? 48.856614, //City marker on Paris

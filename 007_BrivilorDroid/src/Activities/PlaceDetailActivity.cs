@@ -250,12 +250,12 @@ namespace Brivilor.Droid.Activities
         {
             // Opening from a news notification lands on news, from a schedule notification on
             // schedules; any other origin, including none, lands on activities.
-            if (this.FromNotificationType == NotificationType.News
-                || this.FromNotificationType == NotificationType.HistoryNews)
+            if (this.FromNotificationType == NotificationType.NewArticleByPartner
+                || this.FromNotificationType == NotificationType.NewEventByPartner)
             {
                 this.ShowNews(animated);
             }
-            else if (this.FromNotificationType == NotificationType.Horaire)
+            else if (this.FromNotificationType == NotificationType.NewClassByPartner)
             {
                 this.ShowSchedules(animated);
             }

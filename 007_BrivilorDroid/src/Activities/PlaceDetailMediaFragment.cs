@@ -23,7 +23,7 @@ namespace Brivilor.Droid.Activities
         /// <summary>
         /// Only images of the Matching type count; a null media list means no data.
         /// </summary>
-        public bool HasData => this.EntitieViewModel?.Partenaire?.Media?.Any(p => p.TypeMedia == MediaImageTypeEnum.Matching) == true;
+        public bool HasData => this.EntitieViewModel?.Partenaire?.Media?.Any(p => p.TypeMedia == MediaImageTypeEnum.Galerie) == true;
 
         protected override int ResourceLayoutId => Resource.Layout.placedetailMedia;
 
@@ -42,7 +42,7 @@ namespace Brivilor.Droid.Activities
         {
             // The same Matching filter as HasData, so the gallery and the grid list the same
             // images in the same order.
-            var medias = this.EntitieViewModel?.Partenaire?.Media?.Where(p => p.TypeMedia == MediaImageTypeEnum.Matching)?.ToArray();
+            var medias = this.EntitieViewModel?.Partenaire?.Media?.Where(p => p.TypeMedia == MediaImageTypeEnum.Galerie)?.ToArray();
             var nbColumn = 2;
             var layoutManager = new GridFlowLayoutManager(this.Context, nbColumn);
 

@@ -236,9 +236,9 @@ namespace Brivilor.Droid.Activities
 
             //price
             var txtPrice = FindViewById<FontTextView>(Resource.Id.textPrice);
-            switch (SchedulesGroup.Profil?.Price ?? SchedulePriceTypeEnum.Nc)
+            switch (SchedulesGroup.Profil?.Price ?? SchedulePriceTypeEnum.Free)
             {
-                case SchedulePriceTypeEnum.Onerous:
+                case SchedulePriceTypeEnum.Taxe:
                     if (SchedulesGroup.Profil?.PriceValue > 0)
                     {
                         txtPrice.Text = $"{SchedulesGroup?.Profil?.PriceValue} €";
@@ -249,7 +249,7 @@ namespace Brivilor.Droid.Activities
                     }
 
                     break;
-                case SchedulePriceTypeEnum.Conscious:
+                case SchedulePriceTypeEnum.AtDiscretion:
                     txtPrice.Text = "Participation consciente";
                     break;
                 default:

@@ -303,7 +303,7 @@ namespace Brivilor.Droid.Activities
                 // Resize image then upload
                 var resizeBytes = ImageHelper.ReduceBitmap(bytes, 500, 500);
                 var idImage = (await this.RefitMediaService.UploadAvatar(
-                    new ByteArrayPart(resizeBytes, "photo-profil.jpg", "image/jpg"), BrivilorDroidApp.Current.User.Id, MediaImageTypeEnum.Avatar))?.Content;
+                    new ByteArrayPart(resizeBytes, "photo-profil.jpg", "image/jpg"), BrivilorDroidApp.Current.User.Id, MediaImageTypeEnum.Profil))?.Content;
 
                 if (idImage != null)
                 {

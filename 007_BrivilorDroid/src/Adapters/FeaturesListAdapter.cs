@@ -143,7 +143,7 @@ namespace Brivilor.Droid.Adapters
             }
 
             int itemType = GetItemViewType(position);
-            if (itemType == (int) FeatureListItemType.Option || itemType == (int) FeatureListItemType.Days)
+            if (itemType == (int) FeatureListItemType.Default || itemType == (int) FeatureListItemType.Days)
             {
                 return 1;
             }

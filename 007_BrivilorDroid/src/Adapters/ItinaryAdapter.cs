@@ -41,19 +41,19 @@ namespace Brivilor.Droid.Adapters
             var icon = "mdi-circle";
             switch (item.TransportMode)
             {
-                case TransportModeEnum.Bicycling:
+                case TransportModeEnum.Bicycle:
                     icon = "mdi-bike";
                     break;
 
-                case TransportModeEnum.Driving:
+                case TransportModeEnum.Car:
                     icon = "mdi-car";
                     break;
 
-                case TransportModeEnum.Transit:
+                case TransportModeEnum.PublicTransport:
                     icon = "mdi-train";
                     break;
 
-                case TransportModeEnum.Walking:
+                case TransportModeEnum.Walk:
                     icon = "mdi-walk";
                     break;
             }

@@ -57,7 +57,7 @@ namespace Brivilor.Droid.Adapters
         public void RebuildFromResults()
         {
             // Only the first GPS result is kept; any further GPS entries are dropped.
-            GpsElement = ViewModel?.Items?.Where(p => p.Model.ResultType == Common.ViewModels.Components.LocationResultType.GPS)
+            GpsElement = ViewModel?.Items?.Where(p => p.Model.ResultType == Common.ViewModels.Components.LocationResultType.Gps)
                 .Select(p => new LocationResultItem
                 {
                     Title = p.Model?.Result?.StructuredResult,
@@ -73,7 +73,7 @@ namespace Brivilor.Droid.Adapters
                     ViewType = LocationResultsAdapter.CONTENT_VIEW_TYPE
                 }).ToList();
 
-            Elements = ViewModel?.Items?.Where(p => p.Model.ResultType == Common.ViewModels.Components.LocationResultType.Results)
+            Elements = ViewModel?.Items?.Where(p => p.Model.ResultType == Common.ViewModels.Components.LocationResultType.Search)
                 .Select(p => new LocationResultItem
                 {
                     Title = p.Model?.Result?.StructuredResult,
@@ -197,7 +197,7 @@ namespace Brivilor.Droid.Adapters
             // so it sits flush to the edge.
             int icoPadding = 40;
 
-            if (data.ResultType == Common.ViewModels.Components.LocationResultType.GPS)
+            if (data.ResultType == Common.ViewModels.Components.LocationResultType.Gps)
             {
                 lblTitle.DisplayIcon("mdi-crosshairs", data.Result.StructuredResult);
                 icoPadding = 0;
@@ -209,7 +209,7 @@ namespace Brivilor.Droid.Adapters
                 if (data is LocationResult<Common.Models.Brivilor.Address> locationResult)
                     lblTitle.DisplayIcon("far-heart", $"{locationResult.DataItem.Name} ({locationResult.DataItem.FormatAddress()})");
             }
-            else if (data.ResultType == Common.ViewModels.Components.LocationResultType.Results)
+            else if (data.ResultType == Common.ViewModels.Components.LocationResultType.Search)
             {
                 lblTitle.DisplayIcon("fas-map-marker-alt", data.Result.StructuredResult);
             }

@@ -41,8 +41,8 @@ namespace Brivilor.Droid.Adapters
         protected override void PrepareView(EntiteNotification item, View view, int position, bool isNew)
         {
             var isRead = item.Notification?.ReadDate != null;
-            var isPrivate = item.Notification?.Public == NotificationPublicType.MemberOnly;
-            var actionSimpleText = (item.Notification?.Type != NotificationType.PostPublish && item.Notification?.Type != NotificationType.PricePublish)
+            var isPrivate = item.Notification?.Public == NotificationPublicType.Adherent;
+            var actionSimpleText = (item.Notification?.Type != NotificationType.NewArticleByPartner && item.Notification?.Type != NotificationType.NewEventByPartner)
                     ? string.Format("{0} - {1}", item.Notification?.Type.GetLibelle(), item.Notification?.TexteDate)
                     : string.Format("{0} - {1:dd/MM/yyyy}", item.Notification?.Type.GetLibelle(), item.Notification?.PublishDate);
             view.FindViewById<FontTextView>(Resource.Id.notifitem_item_action).DisplayIcon(

@@ -266,7 +266,7 @@ namespace Brivilor.Droid.Core.Extensions
         public static void ShowConfirmPopup<T>(this T controller, string title, string message, Action<bool> completeCallback, string validateButtonTitle, string cancelButtonTitle) 
             where T : IAlertContainer
         {
-            controller.ShowAlertPopup(message, AlertMode.Normal, validateButtonTitle, button2Text: cancelButtonTitle, isModal: true, closable: false,
+            controller.ShowAlertPopup(message, AlertMode.Message, validateButtonTitle, button2Text: cancelButtonTitle, isModal: true, closable: false,
                 buttonHandler: (s, e) =>
                                 {
                                     completeCallback?.Invoke(true);

@@ -26,7 +26,7 @@ public class DroidPermissionsService : IPermissionsService
     {
         switch (permission)
         {
-            case EnumPermissions.Localisation:
+            case EnumPermissions.Geolocation:
                 return _locationService.IsLocationPermissionGranted();
             default:
                 return false;
@@ -38,7 +38,7 @@ public class DroidPermissionsService : IPermissionsService
         // For any other permission, onComplete is never called.
         switch (permission)
         {
-            case EnumPermissions.Localisation:
+            case EnumPermissions.Geolocation:
                 _locationService.RequestLocationPermission(onComplete);
                 break;
         }

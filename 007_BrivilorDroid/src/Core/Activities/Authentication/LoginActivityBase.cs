@@ -24,22 +24,22 @@ namespace Brivilor.Droid.Core.Activities.Authentication
             var userCheck = await App.Current.CheckUser();
             switch (userCheck)
             {
-                case UserCheck.Ok:
+                case UserCheck.Validated:
                     var user = App.Current.User;
                     // The second argument is the same flag that LoginAuthentFragmentBase sets from
                     // EmailConfirmed.
                     App.Current.SetCurrentUser(user, true);
                     break;
 
-                case UserCheck.EmailNotValidated:
+                case UserCheck.NotEmailValited:
                     this.ShowResendValidationEmail();
                     break;
 
-                case UserCheck.NewUser:
+                case UserCheck.NotRegistered:
                     this.ShowRegistrationForm();
                     break;
 
-                case UserCheck.EmailNotRegistered:
+                case UserCheck.NotValidated:
                     this.ShowLoginForm();
                     break;
 

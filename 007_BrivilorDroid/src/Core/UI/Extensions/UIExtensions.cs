@@ -140,7 +140,7 @@ namespace Brivilor.Droid.Core.UI.Extensions
 		public static void UpdateFormUIFromState(this View view, UIValidationState state, IEnumerable<IValidationResult> results)
 		{
 			// Unvalidated or all-successful results clear any error shown.
-			if (state == UIValidationState.Unvalidated || results == null || results.All(r => r.Success))
+			if (state == UIValidationState.Unknow || results == null || results.All(r => r.Success))
 			{
 				SetErrorMessage(view, null);
 				return;

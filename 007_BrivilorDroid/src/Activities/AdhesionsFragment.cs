@@ -255,7 +255,7 @@ namespace Brivilor.Droid.Activities
         {
             // Memberships without a partner open nothing.
             if (adhesion?.Partenaire != null)
-                Activity.ShowPlaceDetail(adhesion.Partenaire.Id, isClub: true);
+                Activity.ShowPlaceDetail(adhesion.Partenaire.Id);
         }
     }
 }

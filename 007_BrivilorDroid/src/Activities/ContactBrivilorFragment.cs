@@ -174,7 +174,7 @@ public class ContactBrivilorFragment : FragmentBase, ILoaderController
         {
             // The form is cleared only after the success popup is dismissed, and validation errors
             // are cleared so the empty fields are not flagged.
-            this.Activity.ShowSuccessPopup("Votre message a été envoyé !", onHide: () =>
+            this.Activity.ShowSuccessPopup("Votre message a été envoyé !", dismissCallback: () =>
             {
                 this.ViewModel.Reset();
                 _txbSubject.Text = string.Empty;

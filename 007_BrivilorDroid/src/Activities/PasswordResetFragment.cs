@@ -79,7 +79,7 @@ namespace Brivilor.Droid.Activities
             // closing it finishes the activity.
             if (hasBeenUpdated)
             {
-                this.Activity.ShowSuccessPopup($"Votre mot de passe a été modifié", onOk: () =>
+                this.Activity.ShowSuccessPopup($"Votre mot de passe a été modifié", dismissCallback: () =>
                 {
                     this.Activity.Finish();
                 });

@@ -93,7 +93,7 @@ namespace Brivilor.Droid.Activities
             this._scrollView.ScrollChange += this.OnScrollChanged;
             this._toolbarScrollView = FindViewById<HorizontalScrollView>(Resource.Id.toolbarScrollView);
 
-            this.ShowLoader(cancellable: true);
+            this.ShowLoader();
 
             // Order matters: index i here must match button i in UpdateToolbar and
             // ShowHideButtons, which map fragments to buttons by position.
@@ -156,7 +156,7 @@ namespace Brivilor.Droid.Activities
                     {
                         App.Current.LogWarn($"Error loading detail {this.IdEntite}");
 
-                        this.ShowErrorPopup(title: "Erreur de chargement", onDissmiss: () =>
+                        this.ShowErrorPopup("Erreur de chargement", dismissCallback: () =>
                         {
                             this.Finish();
                         });
@@ -347,7 +347,7 @@ namespace Brivilor.Droid.Activities
                 {
                     // Buttons whose section has no content are hidden so they never point at a
                     // missing section.
-                    allButton[i].Fade(show: detailFragment.HasData, animated: animated);
+                    allButton[i].Fade(visible: detailFragment.HasData, animated: animated);
                 }
             }
         }

@@ -77,7 +77,7 @@ namespace Brivilor.Droid.Activities
 
             // Binding validation runs first to push field text into the view model before the view
             // model rules are checked.
-            if (IFieldBinderContainerExtensions.ValidateBindings(this) && ((ValidationContainer)this.ViewModel).Validate(applyDecorators: true))
+            if (IFieldBinderContainerExtensions.ValidateBindings(this) && ((ValidationContainer)this.ViewModel).Validate(force: true))
             {
                 if (BrivilorDroidApp.Current.IsOnline)
                 {

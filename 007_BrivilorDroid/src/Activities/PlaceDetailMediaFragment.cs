@@ -51,14 +51,14 @@ namespace Brivilor.Droid.Activities
             var imageWidth = this.Resources.DisplayMetrics.WidthPixels;
             var imageHeight = this.Resources.DisplayMetrics.HeightPixels;
 
-            this.Adapter = new MediasListAdapter(this.EntitieViewModel.MediaService, onMediaSelectedAction: item =>
+            this.Adapter = new MediasListAdapter(this.EntitieViewModel.MediaService, onItemClick: item =>
             {
                 // The tapped item's index in the adapter picks the starting image, relying on the
                 // adapter holding the same items as medias.
                 var position = this.Adapter.Items.IndexOf(item);
                 var images = medias.Select(p => this.EntitieViewModel.MediaService.GetMediaUrl(p.IdMedia.ToString(), imageWidth, imageHeight)).ToArray();
 
-                this.Activity.PresentGallery(images, initialPosition: position);
+                this.Activity.PresentGallery(images, selectedIndex: position);
             });
 
             var recyclerView = rootView.FindViewById<RecyclerView>(Resource.Id.recyclerView);

@@ -243,8 +243,8 @@ namespace Brivilor.Droid.Activities
             ApplyFeatures(_advancedFragment.ViewModel);
             ViewModel.DisableCriteriaChangedNotifications = false;
             
-            // only escalate event, but don't reload
-            ViewModel.RaiseCriteriasChanged(reload: false); 
+            // One event for the three groups; the search listening to it runs again.
+            ViewModel.RaiseCriteriasChanged(fromLocation: false); 
             Finish();
         }
         

@@ -74,7 +74,7 @@ namespace Brivilor.Droid.Activities
             _txbSearch.FocusChange += (s, e) =>
             {
                 // Suggestions are shown only while the search box has focus.
-                _locationListView?.Fade(enableInteraction: true, isVisible: e.HasFocus);
+                _locationListView?.Fade(e.HasFocus);
             };
 
             _locationListView = rootView.FindViewById<ListView>(Resource.Id.lv_locations);

@@ -88,7 +88,7 @@ namespace Brivilor.Droid.Activities
                 {
                     Activity.ShowPlaceDetail(item.Model);
                 }
-            }, showInvitAsso: EnableInvitAsso);
+            }, enableInvitAsso: EnableInvitAsso);
 
 
             var layoutManager = new GridLayoutManager(Context, 1);

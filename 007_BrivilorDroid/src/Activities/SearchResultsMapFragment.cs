@@ -533,13 +533,13 @@ namespace Brivilor.Droid.Activities
 			}
 
             _detailView.FadeIn(animated: animated,
-                setUpView: v =>
+                beforeAnimation: v =>
                 {
                     // The card starts a full height below its place and slides up to 0 as it fades
                     // in.
                     _detailView.TranslationY = _detailView.MeasuredHeight;
                 },
-                configureOperation: (anims, v) =>
+                configureAnimation: (anims, v) =>
 				{
                     anims.Add(ObjectAnimator.OfFloat(_detailView, "TranslationY", 0));
                 }
@@ -549,7 +549,7 @@ namespace Brivilor.Droid.Activities
         public void HideDetail(bool animated = true)
         {
             _detailView.FadeOut(animated: animated,
-                configureOperation: (anims, v) =>
+                configureAnimation: (anims, v) =>
                 {
                     anims.Add(ObjectAnimator.OfFloat(_detailView, "TranslationY", _detailView.MeasuredHeight));
                 }

@@ -110,7 +110,7 @@ namespace Brivilor.Droid.Activities
             if (canGoBack)
             {
                 // The screen is popped only once the success popup is closed.
-                Activity.ShowSuccessPopup(@"Votre mot de passe a été modifié", onClose: () => NavigationController.PopFragment());
+                Activity.ShowSuccessPopup(@"Votre mot de passe a été modifié", dismissCallback: () => NavigationController.PopFragment());
             }
             if(validated) this.HideLoader();
         }

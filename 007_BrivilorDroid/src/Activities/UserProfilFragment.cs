@@ -181,7 +181,7 @@ namespace Brivilor.Droid.Activities
 
             if (canGoBack)
             {
-                Activity.ShowSuccessPopup(@"Vos informations ont été enregistrées", onClose: () => NavigationController.PopFragment());
+                Activity.ShowSuccessPopup(@"Vos informations ont été enregistrées", dismissCallback: () => NavigationController.PopFragment());
             }
             if(validated) this.HideLoader();
         }

@@ -158,7 +158,7 @@ namespace Brivilor.Droid.Adapters
                 {
                     if (!Fragment.List.ItemsCount.HasValue)
                     {
-                        Fragment.ShowLoader(withBackButton: true);
+                        Fragment.ShowLoader();
                     }
                 }
             });
@@ -186,7 +186,7 @@ namespace Brivilor.Droid.Adapters
             {
                 Fragment.InvokeOnMainThread(() =>
                 {
-                    Fragment.ShowLoader(withBackButton: true, displayActivityIndicator: (Items?.Count ?? 0) == 0);
+                    Fragment.ShowLoader(showIndicator: (Items?.Count ?? 0) == 0);
                 });
             }
         }

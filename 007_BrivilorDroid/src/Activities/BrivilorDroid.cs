@@ -114,7 +114,7 @@ namespace Brivilor.Droid.Activities
 				}
 				else
 				{
-					ShowLoginScreen();
+					ShowLoginScreen(true);
 				}
 			}
 		}
@@ -341,7 +341,7 @@ namespace Brivilor.Droid.Activities
 
 		protected override void OnUserLoggedOut(object sender, IUser user)
 		{
-			string token = BrivilorDroidApp.Current.DeviceToken;
+			string token = BrivilorDroidApp.Current.DeviceToken as string;
 			if (token != null)
 			{
 				NotificationHelper.UnregisterNotificationToken(token, null);

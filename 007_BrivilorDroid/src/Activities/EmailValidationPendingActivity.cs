@@ -9,6 +9,7 @@ using Brivilor.Core.Helpers;
 using Brivilor.Droid.Core.Activities;
 using Brivilor.Droid.Core.Extensions;
 using Brivilor.Droid.Core.Helpers;
+using Brivilor.Droid.Core.UI;
 using Brivilor.Droid.Core.UI.Controls;
 using Refit;
 using System;

@@ -17,6 +17,7 @@ namespace Brivilor.Droid.Activities
     [Activity(Theme = "@style/Theme.App", ConfigurationChanges = ConfigChanges.Orientation | ConfigChanges.ScreenSize, WindowSoftInputMode = SoftInput.AdjustPan)]
     public class EmailValidationRequiredActivity : FragmentActivityBase
     {
+        public override int ResourceIdFragmentContainer => 0;
         protected override int ResourceLayoutId => Resource.Layout.ActivityEmailValidationRequired;
         protected override int ResourceIdLoaderView => Resource.Id.loader;
         protected override int ResourceIdAlertPanel => Android.Resource.Id.Content;

@@ -36,7 +36,7 @@ namespace Brivilor.Droid.Activities
 			FontButton closeButton = FindViewById<FontButton>(Resource.Id.closeButton);
 			closeButton.Click += (s, e) => Finish();
             // The invitation form is the only content this activity hosts.
-            ShowFragment<InvitAssoFragment>();
+            this.ShowFragment<InvitAssoFragment>();
         }
     }
 }

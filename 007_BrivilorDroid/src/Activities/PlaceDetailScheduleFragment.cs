@@ -64,7 +64,7 @@ namespace Brivilor.Droid.Activities
             this.ShowLoader(null, true, true, true);
             TaskHelper.RunInBackground(async () =>
             {
-                var schedules = await ViewModel.GetForEntite(EntitieViewModel.Partenaire);
+                var schedules = await ViewModel.GetForEntite(EntitieViewModel.Partenaire, false);
                 var results = schedules;
                 this.InvokeOnMainThread(() =>
                 {

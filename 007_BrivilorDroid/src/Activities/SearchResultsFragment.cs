@@ -132,7 +132,7 @@ namespace Brivilor.Droid.Activities
 
                 // Badge and bindings touch views, so they are marshalled to the main thread while
                 // the search continues in the background.
-                InvokeOnMainThread(() =>
+                this.InvokeOnMainThread(() =>
                 {
 					UpdateCriteriaBadge();
 
@@ -261,7 +261,7 @@ namespace Brivilor.Droid.Activities
 
 		private void OnItemsCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
 		{
-			InvokeOnMainThread(() =>
+			this.InvokeOnMainThread(() =>
             {
                 // Changes that arrive during loading are ignored so the count label keeps its
                 // loading text until the list settles.

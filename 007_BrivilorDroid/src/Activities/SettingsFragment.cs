@@ -207,7 +207,7 @@ namespace Brivilor.Droid.Activities
 
         public void Logout()
         {
-            BrivilorDroidApp.Current.SetCurrentUser(null);
+            BrivilorDroidApp.Current.SetCurrentUser(null, true);
         }
 
         /// <summary>

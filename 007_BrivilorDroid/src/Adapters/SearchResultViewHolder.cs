@@ -207,7 +207,7 @@ namespace Brivilor.Droid.Adapters
                     {
                         imgPicture.SetScaleType(ImageView.ScaleType.FitCenter);
                         imgPicture.SetBackgroundResource(Resource.Color.black);
-                    });
+                    }, null);
             }
         }
 

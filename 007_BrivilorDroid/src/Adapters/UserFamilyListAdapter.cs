@@ -1,6 +1,7 @@
 using Android.App;
 using Android.Views;
 using Brivilor.Common.Models;
+using Brivilor.Common.Models.Brivilor;
 using Brivilor.Core.Extensions;
 using Brivilor.Core.Models;
 using Brivilor.Droid.Core.Adapters;

@@ -117,7 +117,7 @@ namespace Brivilor.Droid.Core.Activities.Authentication
         {
             // Clears any error from the previous attempt before validating again.
             _lblError.FadeOut(null, true);
-            CloseKeyboard();
+            this.CloseKeyboard();
 
             // Stops before the connectivity check, so an invalid form never triggers the offline
             // alert.

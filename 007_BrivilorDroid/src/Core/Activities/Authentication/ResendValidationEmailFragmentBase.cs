@@ -92,7 +92,7 @@ namespace Brivilor.Droid.Core.Activities.Authentication
         private async Task ResendValidationEmail()
         {
             _lblError.FadeOut(null, true);
-            CloseKeyboard();
+            this.CloseKeyboard();
             // Validation runs before the connectivity check, so the offline alert only appears for
             // a valid form.
             if (!this.ValidateBindings())

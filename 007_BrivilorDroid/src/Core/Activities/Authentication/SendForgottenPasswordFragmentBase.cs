@@ -96,7 +96,7 @@ namespace Brivilor.Droid.Core.Activities.Authentication
         private async Task SendForgottenPasswordEmail()
         {
             _lblError.FadeOut(null, true);
-            CloseKeyboard();
+            this.CloseKeyboard();
 
             // An invalid address returns before the connection check and before any request is
             // sent.

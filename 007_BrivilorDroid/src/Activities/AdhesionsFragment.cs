@@ -9,7 +9,6 @@ using Brivilor.Droid.Core.Helpers;
 using Brivilor.Droid.Core.UI;
 using Brivilor.Droid.Core.UI.Controls;
 using Brivilor.Droid.Extensions;
-using BrivilorDroid.Activities;
 using System;
 using System.Collections.Specialized;
 using System.Linq;

@@ -16,7 +16,6 @@ using Brivilor.Droid.Activities.Authentication;
 using Brivilor.Droid.Activities.UserDefaultPreferences;
 using Brivilor.Droid.Adapters;
 using Brivilor.Droid.Core.Activities;
-using Brivilor.Droid.Core.Controls.Extensions;
 using Brivilor.Droid.Core.Extensions;
 using Brivilor.Droid.Core.Helpers;
 using Brivilor.Droid.Core.IconFonts;

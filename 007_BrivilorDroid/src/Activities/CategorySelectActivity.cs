@@ -5,7 +5,6 @@ using Brivilor.Common.ViewModels.Components;
 using Brivilor.Droid.Activities;
 using Brivilor.Droid.Core.Activities;
 using Brivilor.Droid.Core.UI;
-using Brivilor.Droid.Core.UI.Additionnals;
 using Brivilor.Droid.Core.UI.Controls;
 using Brivilor.Droid.Core.UI.Extensions;
 using UIExtensions = Brivilor.Droid.Core.UI.Extensions.UIExtensions;

@@ -3,7 +3,6 @@ using Android.Content.PM;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
-using BrivilorDroid.Activities;
 using Brivilor.Droid.Core.Activities;
 using Brivilor.Droid.Core.Extensions;
 using Brivilor.Droid.Core.UI.Controls;

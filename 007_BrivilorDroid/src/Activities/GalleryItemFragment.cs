@@ -6,7 +6,6 @@ using Brivilor.Droid.Core.Activities;
 using Brivilor.Droid.Core.Extensions;
 using Brivilor.Droid.Core.UI;
 using Brivilor.Droid.Extensions;
-using Brivilor.Droid.Services;
 
 namespace Brivilor.Droid.Activities
 {

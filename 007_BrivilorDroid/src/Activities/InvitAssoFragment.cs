@@ -6,7 +6,6 @@ using Android.OS;
 using Android.Runtime;
 using Android.Views;
 using Android.Widget;
-using Brivilor.Common.Networking;
 using Brivilor.Common.ViewModels;
 using Brivilor.Droid.Core.Activities;
 using Brivilor.Droid.Core.Binders;

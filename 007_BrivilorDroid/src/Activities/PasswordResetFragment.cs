@@ -1,6 +1,5 @@
 using Android.OS;
 using Android.Views;
-using Fonts.Plugin.FlatIconWebfont;
 using Brivilor.Common.ViewModels;
 using Brivilor.Droid.Core.Binders;
 using Brivilor.Droid.Core.Extensions;

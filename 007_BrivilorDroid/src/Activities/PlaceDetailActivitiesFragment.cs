@@ -29,7 +29,6 @@ using Brivilor.Droid.Core.UI.Extensions;
 using Brivilor.Droid.Extensions;
 using AndroidX.RecyclerView.Widget;
 using Android.Content;
-using Brivilor.Droid.Core.UI.Abstractions;
 
 namespace Brivilor.Droid.Activities
 {

@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using Android.Views;
 using AndroidX.Fragment.App;
 using Brivilor.Common.ViewModels.Detail;
-using Brivilor.Common.Wrappers;
 using Brivilor.Core.Validation;
 using Brivilor.Droid.Activities;
 using Brivilor.Droid.Core.Activities;

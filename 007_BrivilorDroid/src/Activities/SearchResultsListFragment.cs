@@ -8,7 +8,6 @@ using Microsoft.Extensions.DependencyInjection;
 using Brivilor.Common.Models;
 using Brivilor.Common.Services;
 using Brivilor.Common.Services.Medias;
-using Brivilor.Common.Utils;
 using Brivilor.Common.ViewModels;
 using Brivilor.Droid.Adapters;
 using Brivilor.Droid.Core.Activities;

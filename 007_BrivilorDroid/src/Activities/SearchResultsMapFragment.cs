@@ -20,7 +20,6 @@ using Brivilor.Common.Services.Medias;
 using Brivilor.Common.ViewModels;
 using Brivilor.Core.ViewModels.List;
 using Brivilor.Droid.Core.Activities;
-using Brivilor.Droid.Core.Bindings;
 using Brivilor.Droid.Core.Extensions;
 using Brivilor.Droid.Core.IconFonts;
 using Brivilor.Droid.Core.Theme;

@@ -34,7 +34,6 @@ using AndroidX.Core.Content;
 using Java.IO;
 using Brivilor.Droid.Core;
 using Brivilor.Droid.Core.UI.Controls;
-using Brivilor.Droid.Extensions.Optimization;
 
 namespace Brivilor.Droid.Activities
 {

@@ -4,8 +4,6 @@ using Android.Views;
 using Android.Widget;
 
 using Brivilor.Core.Helpers;
-using Brivilor.Core.ViewModels.Home;
-using Brivilor.Core.ViewModels.Shared;
 using Brivilor.Droid.Core;
 using Brivilor.Droid.Core.IconFonts;
 

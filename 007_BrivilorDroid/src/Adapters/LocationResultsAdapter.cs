@@ -10,7 +10,6 @@ using Brivilor.Common.ViewModels.Components;
 using Brivilor.Droid.Core.Extensions;
 using Brivilor.Droid.Core.IconFonts;
 using Brivilor.Droid.Core.UI.Controls;
-using Brivilor.Droid.UI.Controls;
 using System.Collections.Generic;
 using System.Linq;
 using System.Collections.Specialized;

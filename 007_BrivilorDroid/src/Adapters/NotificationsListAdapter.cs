@@ -11,7 +11,6 @@ using Android.Webkit;
 using Android.Text;
 using Android.Content;
 using Brivilor.Droid.Activities;
-using Brivilor.Droid.Contracts;
 using Brivilor.Common.Models.Brivilor;
 using Android.Graphics;
 using Android.Graphics.Drawables;

@@ -4,9 +4,6 @@ using Android.Text;
 using Android.Views;
 using Android.Widget;
 
-using Brivilor.Core.Library;
-using Brivilor.Core.ViewModels.Home;
-using Brivilor.Core.ViewModels.Shared;
 using Brivilor.Droid.Core;
 using Brivilor.Droid.Core.UI.Controls;
 

@@ -21,7 +21,6 @@ using Brivilor.Droid.Core.IconFonts;
 using Brivilor.Droid.Core.Theme;
 using Brivilor.Droid.Core.UI.Controls;
 using Brivilor.Droid.Extensions;
-using Brivilor.Common.Models.Meteo;
 using Brivilor.Common.ViewModels;
 using Brivilor.Common.Services.Medias;
 using Brivilor.Core;

@@ -8,7 +8,6 @@ using Java.Lang;
 using Brivilor.Droid.Adapters;
 using Brivilor.Droid.Core;
 using Brivilor.Droid.Core.UI.Controls;
-using Brivilor.Droid.Resources.Drawable;
 using Microsoft.Extensions.DependencyInjection;
 using Square.Picasso;
 using System;

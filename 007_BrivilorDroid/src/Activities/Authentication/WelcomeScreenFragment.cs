@@ -1,7 +1,6 @@
 using Android.OS;
 using Android.Views;
 using Android.Widget;
-using Brivilor.Core.ViewModels.Home;
 using Brivilor.Droid.Adapters;
 using Brivilor.Droid.Core.Activities;
 using Brivilor.Droid.Core.UI.Controls;

@@ -10,7 +10,6 @@ using Android.Runtime;
 using Android.Widget;
 
 using Brivilor.Core.Helpers;
-using Brivilor.Droid.Core.Resources;
 using Brivilor.Droid.Core.UI.Controls;
 using Brivilor.Droid.Extensions;
 using Brivilor.Droid.Core.Helpers;

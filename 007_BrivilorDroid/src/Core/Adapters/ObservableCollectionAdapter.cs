@@ -4,7 +4,6 @@ using Android.Widget;
 using Brivilor.Core.ViewModels.List;
 using Brivilor.Core.ViewModels;
 using Brivilor.Droid.Core.Extensions;
-using Brivilor.Droid.Core.ViewModels.Presentation;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.Collections.Generic;

@@ -1,5 +1,3 @@
-using Brivilor.Core.Services.Shared;
-using Brivilor.Core.ViewModels.Bases;
 
 using Microsoft.Extensions.DependencyInjection;
 

@@ -2,7 +2,6 @@ using Brivilor.Core.Services;
 using Brivilor.Core.UI.Binders;
 using Brivilor.Droid.Core.Activities;
 using Brivilor.Droid.Core.Binders;
-using Brivilor.Droid.Core.UI.Validation.Attrubutes;
 
 
 namespace Brivilor.Droid.Core.UI.Validation

@@ -329,9 +329,9 @@ namespace Brivilor.Droid.Activities
                     TaskHelper.RunInBackground(async () =>
                     {
                         // The save goes through UserFamilyViewModel, which must be assigned before
-                        // this screen is shown; a null returned profile counts as a failure.
+                        // this screen is shown; a failed or missing response counts as a failure.
                         var updatedProfile = await UserFamilyViewModel.SaveFamilyMember(item);
-                        var success = updatedProfile != null;
+                        var success = updatedProfile?.IsSuccess ?? false;
                         this.InvokeOnMainThread(() =>
                         {
                             callback?.Invoke(success);

@@ -30,7 +30,7 @@ namespace Brivilor.Droid.Activities
                 // Uses the tag FragmentPagerAdapter gives its fragments (container id, then
                 // position as item id), so a page the manager already holds is reused instead of
                 // created twice.
-                frag = _fm.FindFragmentByTag("android:switcher:" + Resource.Id.first_launch_mainpane + ":" + position);
+                frag = _fm.FindFragmentByTag("android:switcher:" + Resource.Id.firstLaunchFragmentContainer + ":" + position);
             }
 
             // Positions outside Steps yield null rather than a new page.

@@ -285,7 +285,8 @@ namespace Brivilor.Droid.Activities
             
             var openInApp = rootView.FindViewById(Resource.Id.fl_activities);
             openInApp.Clickable = true;
-            openInApp.Click += (s, e) => OpenMap(_markerPosition);
+            // The position is known once the map is ready; a tap before that opens nothing.
+            openInApp.Click += (s, e) => { if (_markerPosition != null) OpenMap(_markerPosition); };
             rootView.Visibility = ViewStates.Invisible;
 
         }
@@ -313,7 +314,7 @@ namespace Brivilor.Droid.Activities
                 0f, //the angle of the camera
                 0f)); //the initial direction in degrees
             _map.AnimateCamera(cameraPosition);
-            _map.SetMapStyle(MapStyleOptions.LoadRawResourceStyle(Context, Resource.Raw.maps_style));
+            _map.SetMapStyle(MapStyleOptions.LoadRawResourceStyle(Context, Resource.Raw.map_style));
 
             CreateMarker(pos);
             _markerPosition = pos;

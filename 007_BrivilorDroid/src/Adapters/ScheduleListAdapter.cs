@@ -60,14 +60,14 @@ namespace Brivilor.Droid.Adapters
         public override RecyclerView.ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType)
         {
             var resourceId = Resource.Layout.SimpleTextBubbleItemWithIconRow;
-            // 1 and 2 must stay equal to the Schedule and Empty enum values. Category rows, and
-            // any other value, fall through to the icon bubble layout.
+            // Schedule and Empty rows have their own layouts. Category rows, and any other value,
+            // fall through to the icon bubble layout.
             switch (viewType)
             {
-                case 1:
+                case (int)ScheduleListItemType.Schedule:
                     resourceId = Resource.Layout.ScheduleListSchedules;
                     break;
-                case 2:
+                case (int)ScheduleListItemType.Empty:
                     resourceId = Resource.Layout.ScheduleListSchedulesEmpty;
                     break;
             }

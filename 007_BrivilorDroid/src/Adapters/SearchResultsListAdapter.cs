@@ -324,9 +324,9 @@ namespace Brivilor.Droid.Adapters
 
                 if (viewHolder is SearchResultPlaceRow placeRow)
                 {
-                    // Item index divided by page size, rounded up: with 20 per page, index 25
-                    // gives page 2, index 20 gives 1, index 0 gives 0.
-                    var pageIndex = (int)Math.Ceiling((double)Fragment.List.Items.IndexOf(placeRow.DataItem) / Fragment.List.Controller.PageSize);
+                    // Pages start at 1: with 20 per page, indexes 0 to 19 give page 1, index 25
+                    // gives page 2.
+                    var pageIndex = Fragment.List.Items.IndexOf(placeRow.DataItem) / Fragment.List.Controller.PageSize + 1;
 
                     Fragment.List.Controller.DisplayPageIndex = pageIndex;
                 }

@@ -12,7 +12,7 @@ namespace Brivilor.Droid.Core.Extensions.UI
         /// </summary>
         public static T ShowFragment<T>(this IFragmentContainer container, bool animated, Action<T> initializeFragment) where T : Fragment, new()
         {
-            return container.ShowFragment<T>(animated, configureHandler: initializeFragment);
+            return IFragmentContainerExtensions.ShowFragment<T>(container, animated, configureHandler: initializeFragment);
         }
     }
 }

@@ -53,7 +53,7 @@ namespace Brivilor.Droid.Adapters
         public ScheduleListItem GetItem(int position) => Items[position];
         /// <summary>
         /// The view type is the numeric value of ScheduleListItemType. OnCreateViewHolder switches
-        /// on those raw numbers.
+        /// on those values.
         /// </summary>
         public override int GetItemViewType(int position) => (int)GetItem(position).ItemType;
 

@@ -16,7 +16,6 @@ using Brivilor.Droid.Activities.Authentication;
 using Brivilor.Droid.Activities.UserDefaultPreferences;
 using Brivilor.Droid.Adapters;
 using Brivilor.Droid.Core.Activities;
-using Brivilor.Droid.Core.Controls.Extensions;
 using Brivilor.Droid.Core.Extensions;
 using Brivilor.Droid.Core.Helpers;
 using Brivilor.Droid.Core.IconFonts;
@@ -114,7 +113,7 @@ namespace Brivilor.Droid.Activities
 				}
 				else
 				{
-					ShowLoginScreen();
+					ShowLoginScreen(true);
 				}
 			}
 		}
@@ -341,7 +340,7 @@ namespace Brivilor.Droid.Activities
 
 		protected override void OnUserLoggedOut(object sender, IUser user)
 		{
-			string token = BrivilorDroidApp.Current.DeviceToken;
+			string token = BrivilorDroidApp.Current.DeviceToken as string;
 			if (token != null)
 			{
 				NotificationHelper.UnregisterNotificationToken(token, null);

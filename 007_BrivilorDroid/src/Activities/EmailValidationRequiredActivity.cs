@@ -3,7 +3,6 @@ using Android.Content.PM;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
-using BrivilorDroid.Activities;
 using Brivilor.Droid.Core.Activities;
 using Brivilor.Droid.Core.Extensions;
 using Brivilor.Droid.Core.UI.Controls;
@@ -17,6 +16,7 @@ namespace Brivilor.Droid.Activities
     [Activity(Theme = "@style/Theme.App", ConfigurationChanges = ConfigChanges.Orientation | ConfigChanges.ScreenSize, WindowSoftInputMode = SoftInput.AdjustPan)]
     public class EmailValidationRequiredActivity : FragmentActivityBase
     {
+        public override int ResourceIdFragmentContainer => 0;
         protected override int ResourceLayoutId => Resource.Layout.ActivityEmailValidationRequired;
         protected override int ResourceIdLoaderView => Resource.Id.loader;
         protected override int ResourceIdAlertPanel => Android.Resource.Id.Content;

@@ -1,6 +1,5 @@
 using Android.OS;
 using Android.Views;
-using Fonts.Plugin.FlatIconWebfont;
 using Brivilor.Common.ViewModels;
 using Brivilor.Droid.Core.Binders;
 using Brivilor.Droid.Core.Extensions;
@@ -79,7 +78,7 @@ namespace Brivilor.Droid.Activities
             // closing it finishes the activity.
             if (hasBeenUpdated)
             {
-                this.Activity.ShowSuccessPopup($"Votre mot de passe a été modifié", onOk: () =>
+                this.Activity.ShowSuccessPopup($"Votre mot de passe a été modifié", dismissCallback: () =>
                 {
                     this.Activity.Finish();
                 });

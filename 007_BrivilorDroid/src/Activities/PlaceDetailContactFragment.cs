@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using Android.Views;
 using AndroidX.Fragment.App;
 using Brivilor.Common.ViewModels.Detail;
-using Brivilor.Common.Wrappers;
 using Brivilor.Core.Validation;
 using Brivilor.Droid.Activities;
 using Brivilor.Droid.Core.Activities;
@@ -77,7 +76,7 @@ namespace Brivilor.Droid.Activities
 
             // Binding validation runs first to push field text into the view model before the view
             // model rules are checked.
-            if (IFieldBinderContainerExtensions.ValidateBindings(this) && ((ValidationContainer)this.ViewModel).Validate(applyDecorators: true))
+            if (IFieldBinderContainerExtensions.ValidateBindings(this) && ((ValidationContainer)this.ViewModel).Validate(force: true))
             {
                 if (BrivilorDroidApp.Current.IsOnline)
                 {

@@ -23,7 +23,7 @@ namespace Brivilor.Droid.Activities
         /// <summary>
         /// Only images of the Matching type count; a null media list means no data.
         /// </summary>
-        public bool HasData => this.EntitieViewModel?.Partenaire?.Media?.Any(p => p.TypeMedia == MediaImageTypeEnum.Matching) == true;
+        public bool HasData => this.EntitieViewModel?.Partenaire?.Media?.Any(p => p.TypeMedia == MediaImageTypeEnum.Galerie) == true;
 
         protected override int ResourceLayoutId => Resource.Layout.placedetailMedia;
 
@@ -42,7 +42,7 @@ namespace Brivilor.Droid.Activities
         {
             // The same Matching filter as HasData, so the gallery and the grid list the same
             // images in the same order.
-            var medias = this.EntitieViewModel?.Partenaire?.Media?.Where(p => p.TypeMedia == MediaImageTypeEnum.Matching)?.ToArray();
+            var medias = this.EntitieViewModel?.Partenaire?.Media?.Where(p => p.TypeMedia == MediaImageTypeEnum.Galerie)?.ToArray();
             var nbColumn = 2;
             var layoutManager = new GridFlowLayoutManager(this.Context, nbColumn);
 
@@ -51,14 +51,14 @@ namespace Brivilor.Droid.Activities
             var imageWidth = this.Resources.DisplayMetrics.WidthPixels;
             var imageHeight = this.Resources.DisplayMetrics.HeightPixels;
 
-            this.Adapter = new MediasListAdapter(this.EntitieViewModel.MediaService, onMediaSelectedAction: item =>
+            this.Adapter = new MediasListAdapter(this.EntitieViewModel.MediaService, onItemClick: item =>
             {
                 // The tapped item's index in the adapter picks the starting image, relying on the
                 // adapter holding the same items as medias.
                 var position = this.Adapter.Items.IndexOf(item);
                 var images = medias.Select(p => this.EntitieViewModel.MediaService.GetMediaUrl(p.IdMedia.ToString(), imageWidth, imageHeight)).ToArray();
 
-                this.Activity.PresentGallery(images, initialPosition: position);
+                this.Activity.PresentGallery(images, selectedIndex: position);
             });
 
             var recyclerView = rootView.FindViewById<RecyclerView>(Resource.Id.recyclerView);

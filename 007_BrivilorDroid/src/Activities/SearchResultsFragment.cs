@@ -74,7 +74,7 @@ namespace Brivilor.Droid.Activities
             _txbSearch.FocusChange += (s, e) =>
             {
                 // Suggestions are shown only while the search box has focus.
-                _locationListView?.Fade(enableInteraction: true, isVisible: e.HasFocus);
+                _locationListView?.Fade(e.HasFocus);
             };
 
             _locationListView = rootView.FindViewById<ListView>(Resource.Id.lv_locations);
@@ -132,7 +132,7 @@ namespace Brivilor.Droid.Activities
 
                 // Badge and bindings touch views, so they are marshalled to the main thread while
                 // the search continues in the background.
-                InvokeOnMainThread(() =>
+                this.InvokeOnMainThread(() =>
                 {
 					UpdateCriteriaBadge();
 
@@ -165,7 +165,7 @@ namespace Brivilor.Droid.Activities
         {
             return new []
             {
-                this.TextFieldBinder(LocationViewModel, _txbSearch, m => m.Input),
+                LocationViewModel.TextFieldBinder(_txbSearch, m => m.Input),
                 
             };
         }
@@ -261,7 +261,7 @@ namespace Brivilor.Droid.Activities
 
 		private void OnItemsCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
 		{
-			InvokeOnMainThread(() =>
+			this.InvokeOnMainThread(() =>
             {
                 // Changes that arrive during loading are ignored so the count label keeps its
                 // loading text until the list settles.

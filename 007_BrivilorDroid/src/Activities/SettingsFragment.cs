@@ -34,7 +34,6 @@ using AndroidX.Core.Content;
 using Java.IO;
 using Brivilor.Droid.Core;
 using Brivilor.Droid.Core.UI.Controls;
-using Brivilor.Droid.Extensions.Optimization;
 
 namespace Brivilor.Droid.Activities
 {
@@ -207,7 +206,7 @@ namespace Brivilor.Droid.Activities
 
         public void Logout()
         {
-            BrivilorDroidApp.Current.SetCurrentUser(null);
+            BrivilorDroidApp.Current.SetCurrentUser(null, true);
         }
 
         /// <summary>
@@ -303,7 +302,7 @@ namespace Brivilor.Droid.Activities
                 // Resize image then upload
                 var resizeBytes = ImageHelper.ReduceBitmap(bytes, 500, 500);
                 var idImage = (await this.RefitMediaService.UploadAvatar(
-                    new ByteArrayPart(resizeBytes, "photo-profil.jpg", "image/jpg"), BrivilorDroidApp.Current.User.Id, MediaImageTypeEnum.Avatar))?.Content;
+                    new ByteArrayPart(resizeBytes, "photo-profil.jpg", "image/jpg"), BrivilorDroidApp.Current.User.Id, MediaImageTypeEnum.Profil))?.Content;
 
                 if (idImage != null)
                 {

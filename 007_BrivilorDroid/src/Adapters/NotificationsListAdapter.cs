@@ -11,7 +11,6 @@ using Android.Webkit;
 using Android.Text;
 using Android.Content;
 using Brivilor.Droid.Activities;
-using Brivilor.Droid.Contracts;
 using Brivilor.Common.Models.Brivilor;
 using Android.Graphics;
 using Android.Graphics.Drawables;
@@ -41,8 +40,8 @@ namespace Brivilor.Droid.Adapters
         protected override void PrepareView(EntiteNotification item, View view, int position, bool isNew)
         {
             var isRead = item.Notification?.ReadDate != null;
-            var isPrivate = item.Notification?.Public == NotificationPublicType.MemberOnly;
-            var actionSimpleText = (item.Notification?.Type != NotificationType.PostPublish && item.Notification?.Type != NotificationType.PricePublish)
+            var isPrivate = item.Notification?.Public == NotificationPublicType.Adherent;
+            var actionSimpleText = (item.Notification?.Type != NotificationType.NewArticleByPartner && item.Notification?.Type != NotificationType.NewEventByPartner)
                     ? string.Format("{0} - {1}", item.Notification?.Type.GetLibelle(), item.Notification?.TexteDate)
                     : string.Format("{0} - {1:dd/MM/yyyy}", item.Notification?.Type.GetLibelle(), item.Notification?.PublishDate);
             view.FindViewById<FontTextView>(Resource.Id.notifitem_item_action).DisplayIcon(

@@ -21,7 +21,6 @@ using Brivilor.Droid.Core.IconFonts;
 using Brivilor.Droid.Core.Theme;
 using Brivilor.Droid.Core.UI.Controls;
 using Brivilor.Droid.Extensions;
-using Brivilor.Common.Models.Meteo;
 using Brivilor.Common.ViewModels;
 using Brivilor.Common.Services.Medias;
 using Brivilor.Core;
@@ -158,7 +157,7 @@ namespace Brivilor.Droid.Adapters
                 {
                     if (!Fragment.List.ItemsCount.HasValue)
                     {
-                        Fragment.ShowLoader(withBackButton: true);
+                        Fragment.ShowLoader();
                     }
                 }
             });
@@ -186,7 +185,7 @@ namespace Brivilor.Droid.Adapters
             {
                 Fragment.InvokeOnMainThread(() =>
                 {
-                    Fragment.ShowLoader(withBackButton: true, displayActivityIndicator: (Items?.Count ?? 0) == 0);
+                    Fragment.ShowLoader(showIndicator: (Items?.Count ?? 0) == 0);
                 });
             }
         }
@@ -325,9 +324,9 @@ namespace Brivilor.Droid.Adapters
 
                 if (viewHolder is SearchResultPlaceRow placeRow)
                 {
-                    // Item index divided by page size, rounded up: with 20 per page, index 25
-                    // gives page 2, index 20 gives 1, index 0 gives 0.
-                    var pageIndex = (int)Math.Ceiling((double)Fragment.List.Items.IndexOf(placeRow.DataItem) / Fragment.List.Controller.PageSize);
+                    // Pages start at 1: with 20 per page, indexes 0 to 19 give page 1, index 25
+                    // gives page 2.
+                    var pageIndex = Fragment.List.Items.IndexOf(placeRow.DataItem) / Fragment.List.Controller.PageSize + 1;
 
                     Fragment.List.Controller.DisplayPageIndex = pageIndex;
                 }

@@ -8,7 +8,6 @@ using Java.Lang;
 using Brivilor.Droid.Adapters;
 using Brivilor.Droid.Core;
 using Brivilor.Droid.Core.UI.Controls;
-using Brivilor.Droid.Resources.Drawable;
 using Microsoft.Extensions.DependencyInjection;
 using Square.Picasso;
 using System;
@@ -22,7 +21,7 @@ namespace Brivilor.Droid.Extensions
 {
     public static class PicassoBuilder
     {
-        public static Picasso With(Context context, Action<Java.Lang.Exception> onError = null, Dictionary<string, byte[]> cache = null, bool cacheOnlyFailedRequests = true)
+        public static Picasso With(this Context context, Action<Java.Lang.Exception> onError = null, Dictionary<string, byte[]> cache = null, bool cacheOnlyFailedRequests = true)
         {
             var builder = new Picasso
                 .Builder(context)

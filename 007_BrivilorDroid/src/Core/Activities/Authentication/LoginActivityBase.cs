@@ -35,11 +35,11 @@ namespace Brivilor.Droid.Core.Activities.Authentication
                     this.ShowResendValidationEmail();
                     break;
 
-                case UserCheck.NotRegistered:
+                case UserCheck.NotValidated:
                     this.ShowRegistrationForm();
                     break;
 
-                case UserCheck.NotValidated:
+                case UserCheck.NotRegistered:
                     this.ShowLoginForm();
                     break;
 

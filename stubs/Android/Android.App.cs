@@ -151,10 +151,12 @@ namespace Android.App
             Stack.Add(activity);
 
             activity.OnCreate(null);
+            activity.State = ActivityState.Created;
             activity.DispatchLifecycle(ActivityState.Created);
             if (!activity.IsFinishing)
             {
                 activity.OnStart();
+                activity.State = ActivityState.Started;
                 activity.DispatchLifecycle(ActivityState.Started);
                 activity.OnPostCreate(null);
                 Resume(activity, restart: false);
@@ -179,7 +181,7 @@ namespace Android.App
 
         static void Stop(Activity a)
         {
-            if (a.State is ActivityState.Stopped or ActivityState.Destroyed) return;
+            if (a.State is ActivityState.New or ActivityState.Created or ActivityState.Stopped or ActivityState.Destroyed) return;
             Pause(a);
             a.OnStop();
             a.State = ActivityState.Stopped;
@@ -192,6 +194,7 @@ namespace Android.App
             {
                 a.OnRestart();
                 a.OnStart();
+                a.State = ActivityState.Started;
                 a.DispatchLifecycle(ActivityState.Started);
             }
             a.OnResume();
@@ -227,14 +230,13 @@ namespace Android.App
             Looper.MainLooper.Post(() =>
             {
                 if (a.State == ActivityState.Destroyed) return;
-                bool wasTop = Stack.LastOrDefault() == a || Stack.Skip(Stack.IndexOf(a) + 1).All(x => x.IsFinishing);
+                // The activity below comes back only when the finishing one was shown (nothing live above it).
+                bool wasTop = Stack.Skip(Stack.IndexOf(a) + 1).All(x => x.IsFinishing);
                 Pause(a);
                 if (a.RequestCode is int code && a.ResultTo is { IsFinishing: false } to)
                     to.OnActivityResult(code, a.ResultCode, a.ResultData);
-                Stack.Remove(a);
                 var below = Top;
                 if (wasTop && below != null && below.State != ActivityState.Resumed) Resume(below, restart: below.State == ActivityState.Stopped);
-                Stack.Add(a);
                 Destroy(a);
             });
         }

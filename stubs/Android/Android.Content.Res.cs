@@ -215,7 +215,7 @@ namespace Android.Runtime
                     continue;
                 }
                 if (type == "styleable") continue;
-                Values[(type, name)] = type == "string" ? Unescape(e.Value) : e.Value.Trim();
+                Values[(type, name)] = Values[(type, Field(name))] = type == "string" ? Unescape(e.Value) : e.Value.Trim();
                 Register(type, name);
             }
         }

@@ -211,7 +211,12 @@ namespace Android.Runtime
                 if (!includeHidden && v.Visibility != ViewStates.Visible) return;
                 list.Add(new ViewInfo(v, depth, IdName(v), v.GetType().Name,
                     v is TextView t ? t.Text : null, v.Visibility, v is CompoundButton c ? c.Checked : null, v.Enabled));
-                if (v is ViewGroup g) for (int i = 0; i < g.ChildCount; i++) Walk(g.GetChildAt(i)!, depth + 1);
+                if (v is not ViewGroup g) return;
+                // Lists show the rows of their visible window only.
+                int first = 0, last = g.ChildCount - 1;
+                if (v is AdapterView av) { first = av.FirstVisiblePosition; last = av.LastVisiblePosition; }
+                if (v is AndroidX.RecyclerView.Widget.RecyclerView rv) { first = rv.FirstVisible; last = rv.LastVisible; }
+                for (int i = Math.Max(0, first); i <= last && i < g.ChildCount; i++) Walk(g.GetChildAt(i)!, depth + 1);
             }
             if (root != null) Walk(root, 0);
             else
@@ -285,7 +290,7 @@ namespace Android.Runtime
                     lv.ScrollToRow(position);
                     return lv.PerformItemClick(lv.GetRow(position), position, lv.GetItemIdAtPosition(position));
                 case AndroidX.RecyclerView.Widget.RecyclerView rv:
-                    rv.LayoutChildren();
+                    rv.EnsureLayout();
                     rv.ScrollWindowTo(position, fling: false);
                     return rv.FindViewHolderForAdapterPosition(position)?.ItemView.PerformClick() ?? false;
                 default: throw new InvalidOperationException($"{list} is not a list");
@@ -298,7 +303,7 @@ namespace Android.Runtime
             switch (list)
             {
                 case AbsListView lv: lv.ScrollToRow(lv.Count - 1); break;
-                case AndroidX.RecyclerView.Widget.RecyclerView rv: rv.LayoutChildren(); rv.ScrollWindowTo(rv.GetAdapter()?.ItemCount - 1 ?? 0, fling: true); break;
+                case AndroidX.RecyclerView.Widget.RecyclerView rv: rv.EnsureLayout(); rv.ScrollWindowTo(rv.GetAdapter()?.ItemCount - 1 ?? 0, fling: true); break;
                 case ScrollView sv: sv.ScrollTo(0, sv.Height); break;
                 default: list.ScrollTo(0, list.Height); break;
             }

@@ -421,8 +421,9 @@ namespace Android.Views
         internal Window(Activity activity)
         {
             _activity = activity;
-            DecorView = new Android.Widget.FrameLayout(activity);
-            Content = new Android.Widget.FrameLayout(activity) { Id = ResourceTable.ContentId };
+            var full = new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent);
+            DecorView = new Android.Widget.FrameLayout(activity) { LayoutParameters = full };
+            Content = new Android.Widget.FrameLayout(activity) { Id = ResourceTable.ContentId, LayoutParameters = full };
             DecorView.AddView(Content);
         }
 
@@ -474,6 +475,7 @@ namespace Android.Views
     {
         static readonly ConcurrentDictionary<int, XDocument> Layouts = new();
         static Dictionary<string, Type>? _types;
+        static bool _retried;
         static readonly string[] FrameworkNamespaces = { "Android.Widget", "Android.Views", "Android.Webkit" };
 
         internal LayoutInflater(Context context) { Context = context; }
@@ -557,6 +559,7 @@ namespace Android.Views
             var lower = name.ToLowerInvariant();
             foreach (var candidate in new[] { lower, lower.StartsWith("com.google.") ? lower.Substring(11) : null, lower.StartsWith("com.") ? lower.Substring(4) : null })
                 if (candidate != null && types.TryGetValue(candidate, out var t)) return t;
+            if (_types != null && !_retried) { _retried = true; _types = null; return ResolveType(name); }
             // A class no assembly holds (a bare layout container such as CardView or ConstraintLayout): a plain frame.
             Host.Warn($"layout tag <{name}> has no class here; inflated as FrameLayout");
             return typeof(Android.Widget.FrameLayout);
@@ -578,8 +581,6 @@ namespace Android.Views
             return _types = map;
         }
 
-        /// <summary>Forgets the class map (after the app's assembly is loaded late).</summary>
-        internal static void Reset() => _types = null;
     }
 
     public class InflateException : Java.Lang.RuntimeException

@@ -119,8 +119,7 @@ namespace Android.Widget
             if (attrs is XmlAttributeSet a)
             {
                 if (a.Android("hint") is { } hint) Hint = ResourceTable.Resolve(hint);
-                if (a.Android("textColor") is { } color && !color.StartsWith("@drawable") && !color.StartsWith("@color/") | ResourceTable.Resolve(color).StartsWith("#"))
-                    try { CurrentTextColor = ResourceTable.ParseColor(color); } catch (FormatException) { }
+                if (a.Android("textColor") is { } color && ResourceTable.Resolve(color).StartsWith("#")) CurrentTextColor = ResourceTable.ParseColor(color);
                 if (a.Android("textSize") is { } size) TextSize = ResourceTable.ParseDimension(size, Resources.DisplayMetrics);
                 if (a.Android("inputType") is { } input) InputTypeName = input;
                 if (a.Android("text") is { } text) SetText(new Java.Lang.String(ResourceTable.Resolve(text)), BufferType.Normal);
@@ -535,7 +534,6 @@ namespace Android.Widget
         public Java.Lang.Object? SelectedItem => _selected >= 0 && _selected < Count ? RawAdapter!.GetItem(_selected) : null;
         public Java.Lang.Object? GetItemAtPosition(int position) => RawAdapter?.GetItem(position);
         public long GetItemIdAtPosition(int position) => RawAdapter?.GetItemId(position) ?? -1;
-        public IAdapter? OnItemSelectedListener => null;
 
         public virtual void SetSelection(int position)
         {
@@ -587,8 +585,6 @@ namespace Android.Widget
             ItemClick.Invoke(this, new ItemClickEventArgs(this, view ?? GetRow(position)!, position, id));
             return true;
         }
-
-        public override void AddView(View child) => base.AddView(child);
 
         sealed class Observer : DataSetObserver
         {
@@ -736,7 +732,7 @@ namespace Android.Widget
         public void SetText(string text) => Text = text;
         public void SetGravity(GravityFlags gravity, int xOffset, int yOffset) => Gravity = gravity;
         /// <summary>Records the toast (Host.Toasts).</summary>
-        public void Show() => Host.Toasts.Add(Text ?? "");
+        public void Show() { lock (Host.Toasts) Host.Toasts.Add(Text ?? ""); }
         public void Cancel() { }
     }
 

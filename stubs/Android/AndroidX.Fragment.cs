@@ -452,11 +452,6 @@ namespace AndroidX.AppCompat.App
         public AppCompatActivity(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
         public ActionBar SupportActionBar { get; } = new();
     }
-
-    public class AlertDialog : Android.App.AlertDialog
-    {
-        public AlertDialog(Context context) : base(context) { }
-    }
 }
 
 namespace AndroidX.AppCompat.Widget

@@ -87,11 +87,14 @@ namespace AndroidX.RecyclerView.Widget
         public ViewHolder? GetChildViewHolder(View child) => _holders.FirstOrDefault(h => h.ItemView == child);
         public IReadOnlyList<ViewHolder> Holders => _holders;
 
+        /// <summary>Runs a pending layout pass now (before the driver acts on rows).</summary>
+        internal void EnsureLayout() { if (_layoutPending) { _layoutPending = false; LayoutChildren(); } }
+
         internal void ScheduleLayout()
         {
             if (_layoutPending) return;
             _layoutPending = true;
-            Looper.MainLooper.Post(() => { _layoutPending = false; LayoutChildren(); });
+            Looper.MainLooper.Post(EnsureLayout);
         }
 
         /// <summary>One holder per position: the previous holder of the same position and type is rebound, others are created.</summary>

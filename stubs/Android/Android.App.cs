@@ -306,7 +306,10 @@ namespace Android.App
             var prefixes = (DataPathPrefixes ?? Array.Empty<string>()).Concat(DataPathPrefix == null ? Array.Empty<string>() : new[] { DataPathPrefix }).ToList();
             var paths = (DataPaths ?? Array.Empty<string>()).Concat(DataPath == null ? Array.Empty<string>() : new[] { DataPath }).ToList();
             if (prefixes.Count + paths.Count == 0) return true;
-            return prefixes.Any(p => path.StartsWith(p)) || paths.Contains(path);
+            // A '*' in a declared path is taken as "any characters" (as in pathPattern), so "/*" takes every path.
+            static bool Glob(string pattern, string value, bool prefix) =>
+                System.Text.RegularExpressions.Regex.IsMatch(value, "^" + string.Join(".*", pattern.Split('*').Select(System.Text.RegularExpressions.Regex.Escape)) + (prefix ? "" : "$"));
+            return prefixes.Any(p => Glob(p, path, true)) || paths.Any(p => Glob(p, path, false));
         }
     }
 
@@ -552,7 +555,7 @@ namespace Android.App
         public static NotificationManager FromContext(Context context) => Instance;
         public void CreateNotificationChannel(NotificationChannel channel) { lock (Channels) Channels[channel.Id] = channel; }
         public void Notify(int id, Notification notification) => Notify(null, id, notification);
-        public void Notify(string? tag, int id, Notification notification) { lock (Active) Active[(tag, id)] = notification; Host.Notifications.Add(notification); }
+        public void Notify(string? tag, int id, Notification notification) { lock (Active) Active[(tag, id)] = notification; lock (Host.Notifications) Host.Notifications.Add(notification); }
         public void Cancel(int id) => Cancel(null, id);
         public void Cancel(string? tag, int id) { lock (Active) Active.Remove((tag, id)); }
         public void CancelAll() { lock (Active) Active.Clear(); }

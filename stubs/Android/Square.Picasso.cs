@@ -24,7 +24,7 @@ namespace Square.Picasso
         /// <summary>Runs the first handler that claims the request, off the UI thread; the outcome comes back on the UI loop.</summary>
         internal void Fetch(Request request, ImageView? target, Action? onSuccess, Action<Java.Lang.Exception>? onError)
         {
-            Host.ImageRequests.Add(request.Uri?.ToString() ?? "(null)");
+            lock (Host.ImageRequests) Host.ImageRequests.Add(request.Uri?.ToString() ?? "(null)");
             var token = new Java.Lang.Object();
             target?.SetTag(RequestCreator.TagKey, token);
             System.Threading.Tasks.Task.Run(() =>

@@ -13,9 +13,7 @@ namespace Android.Animation
         public event EventHandler? AnimationCancel;
 
         public virtual long Duration { get; set; } = 300;
-        public long StartDelay { get; set; }
         public bool IsRunning => _running;
-        public bool IsStarted => _running;
 
         public virtual Animator SetDuration(long duration) { Duration = duration; return this; }
 
@@ -58,22 +56,12 @@ namespace Android.Animation
     public class ValueAnimator : Animator
     {
         internal float[] Values = Array.Empty<float>();
-        public event EventHandler<AnimatorUpdateEventArgs>? Update;
         public float AnimatedFraction { get; private set; }
-        public static ValueAnimator OfFloat(params float[] values) => new() { Values = values };
-        public void SetFloatValues(params float[] values) => Values = values;
         internal override void ApplyEnd()
         {
             AnimatedFraction = 1f;
-            Update?.Invoke(this, new AnimatorUpdateEventArgs(this));
         }
-        public Java.Lang.Object? AnimatedValue => Values.Length > 0 ? Values[^1] : null;
 
-        public class AnimatorUpdateEventArgs : EventArgs
-        {
-            public AnimatorUpdateEventArgs(ValueAnimator animation) { Animation = animation; }
-            public ValueAnimator Animation { get; }
-        }
     }
 
     /// <summary>Animates a named float property of a view (Alpha, ScaleX/Y, TranslationX/Y, Rotation).</summary>
@@ -98,9 +86,7 @@ namespace Android.Animation
                     case "alpha": v.Alpha = end; break;
                     case "scalex": v.ScaleX = end; break;
                     case "scaley": v.ScaleY = end; break;
-                    case "translationx": v.TranslationX = end; break;
                     case "translationy": v.TranslationY = end; break;
-                    case "rotation": v.Rotation = end; break;
                 }
             }
             base.ApplyEnd();
@@ -111,10 +97,7 @@ namespace Android.Animation
     {
         readonly List<Animator> _children = new();
 
-        public void PlayTogether(params Animator[] items) => _children.AddRange(items);
         public void PlayTogether(ICollection<Animator> items) => _children.AddRange(items);
-        public void PlaySequentially(params Animator[] items) => _children.AddRange(items);
-        public IList<Animator> ChildAnimations => _children;
 
         public override AnimatorSet SetDuration(long duration)
         {

@@ -23,8 +23,6 @@ namespace Android.App
         public Application(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { Current ??= this; }
 
         public virtual void OnCreate() { }
-        public virtual void OnLowMemory() { }
-        public virtual void OnTerminate() { }
     }
 
     internal enum ActivityState { New, Created, Started, Resumed, Paused, Stopped, Destroyed }
@@ -49,10 +47,8 @@ namespace Android.App
         public bool IsFinishing { get; internal set; }
         public bool IsDestroyed => State == ActivityState.Destroyed;
         public ScreenOrientation RequestedOrientation { get; set; }
-        public string? Title { get; set; }
         public int ThemeResId { get; private set; }
         public View? CurrentFocus => Window.DecorView.FindFocus();
-        public Activity? Parent => null;
         public bool HasWindowFocus { get; internal set; }
 
         public override void SetTheme(int resid) { ThemeResId = resid; }
@@ -73,9 +69,6 @@ namespace Android.App
         public void SetResult(Result resultCode) { ResultCode = resultCode; }
         public void SetResult(Result resultCode, Intent? data) { ResultCode = resultCode; ResultData = data; }
         public virtual void Finish() => ActivityManager.Finish(this);
-        public void FinishAffinity() { foreach (var a in ActivityManager.Stack.ToList()) a.Finish(); }
-        public bool MoveTaskToBack(bool nonRoot) { Host.MovedToBack = true; return true; }
-        public void OverridePendingTransition(int enterAnim, int exitAnim) { }
 
         protected internal virtual void OnCreate(Bundle? savedInstanceState) { State = ActivityState.Created; }
         protected internal virtual void OnStart() { State = ActivityState.Started; }
@@ -95,7 +88,6 @@ namespace Android.App
         public virtual void OnEnterAnimationComplete() { }
         public virtual void OnLowMemory() { }
         public virtual bool OnKeyDown(Keycode keyCode, KeyEvent? e) => false;
-        public virtual bool OnKeyUp(Keycode keyCode, KeyEvent? e) => false;
         public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, Permission[] grantResults) { }
 
         /// <summary>Hook for fragment hosts: called after each lifecycle step of the activity.</summary>
@@ -250,7 +242,6 @@ namespace Android.App
         public string? Icon { get; set; }
         public string? RoundIcon { get; set; }
         public string? Theme { get; set; }
-        public string? Name { get; set; }
         public LaunchMode LaunchMode { get; set; }
         public SoftInput WindowSoftInputMode { get; set; }
         public ScreenOrientation ScreenOrientation { get; set; }
@@ -263,9 +254,6 @@ namespace Android.App
     public sealed class ApplicationAttribute : Attribute
     {
         public bool Debuggable { get; set; }
-        public string? Label { get; set; }
-        public string? Icon { get; set; }
-        public string? Theme { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
@@ -283,15 +271,10 @@ namespace Android.App
         public string[]? Categories { get; set; }
         public bool AutoVerify { get; set; }
         public string? DataHost { get; set; }
-        public string[]? DataHosts { get; set; }
-        public string? DataPath { get; set; }
         public string[]? DataPaths { get; set; }
         public string? DataPathPrefix { get; set; }
-        public string[]? DataPathPrefixes { get; set; }
         public string? DataScheme { get; set; }
         public string[]? DataSchemes { get; set; }
-        public string? Label { get; set; }
-        public int Priority { get; set; }
 
         /// <summary>Whether an implicit intent (action and data) falls in this filter.</summary>
         internal bool Matches(Intent intent)
@@ -300,11 +283,10 @@ namespace Android.App
             if (intent.Data == null) return DataScheme == null && DataSchemes == null;
             var schemes = (DataSchemes ?? Array.Empty<string>()).Concat(DataScheme == null ? Array.Empty<string>() : new[] { DataScheme }).ToList();
             if (schemes.Count > 0 && !schemes.Contains(intent.Data.Scheme)) return false;
-            var hosts = (DataHosts ?? Array.Empty<string>()).Concat(DataHost == null ? Array.Empty<string>() : new[] { DataHost }).ToList();
-            if (hosts.Count > 0 && !hosts.Contains(intent.Data.Host)) return false;
+            if (DataHost != null && DataHost != intent.Data.Host) return false;
             var path = intent.Data.Path ?? "";
-            var prefixes = (DataPathPrefixes ?? Array.Empty<string>()).Concat(DataPathPrefix == null ? Array.Empty<string>() : new[] { DataPathPrefix }).ToList();
-            var paths = (DataPaths ?? Array.Empty<string>()).Concat(DataPath == null ? Array.Empty<string>() : new[] { DataPath }).ToList();
+            var prefixes = DataPathPrefix == null ? new List<string>() : new List<string> { DataPathPrefix };
+            var paths = (DataPaths ?? Array.Empty<string>()).ToList();
             if (prefixes.Count + paths.Count == 0) return true;
             // A '*' in a declared path is taken as "any characters" (as in pathPattern), so "/*" takes every path.
             static bool Glob(string pattern, string value, bool prefix) =>
@@ -322,8 +304,6 @@ namespace Android.App
     }
 
     public interface IDialogInterfaceOnDismissListener { void OnDismiss(IDialogInterface? dialog); }
-    public interface IDialogInterfaceOnClickListener { void OnClick(IDialogInterface? dialog, int which); }
-
     /// <summary>A dialog: shown dialogs are recorded until answered or dismissed.</summary>
     public class Dialog : Java.Lang.Object, IDialogInterface
     {
@@ -379,7 +359,6 @@ namespace Android.App
         protected AlertDialog(Context context, bool cancelable, EventHandler? cancelHandler) : base(context) { Cancelable = cancelable; }
 
         public void SetMessage(string? message) => Message = message;
-        public void SetButton(int whichButton, string text, EventHandler<DialogClickEventArgs> handler) => Buttons[whichButton] = (text, handler);
 
         public override string? MessageText => Message;
         public override IReadOnlyList<string> Choices =>
@@ -422,7 +401,6 @@ namespace Android.App
             public Builder(Context context, int themeResId) { _context = context; _theme = themeResId; }
 
             public Builder SetTitle(string? title) { _title = title; return this; }
-            public Builder SetTitle(int titleId) { _title = _context.GetString(titleId); return this; }
             public Builder SetMessage(string? message) { _message = message; return this; }
             public Builder SetCancelable(bool cancelable) { _cancelable = cancelable; return this; }
             public Builder SetItems(string[] items, EventHandler<DialogClickEventArgs> handler) { _items = items; _itemsHandler = handler; return this; }
@@ -526,7 +504,6 @@ namespace Android.App
         public string Name { get; }
         public NotificationImportance Importance { get; }
         public string? Description { get; set; }
-        public void SetShowBadge(bool show) { }
     }
 
     public class Notification : Java.Lang.Object
@@ -552,13 +529,9 @@ namespace Android.App
         internal readonly Dictionary<(string? tag, int id), Notification> Active = new();
         internal readonly Dictionary<string, NotificationChannel> Channels = new();
 
-        public static NotificationManager FromContext(Context context) => Instance;
         public void CreateNotificationChannel(NotificationChannel channel) { lock (Channels) Channels[channel.Id] = channel; }
-        public void Notify(int id, Notification notification) => Notify(null, id, notification);
         public void Notify(string? tag, int id, Notification notification) { lock (Active) Active[(tag, id)] = notification; lock (Host.Notifications) Host.Notifications.Add(notification); }
-        public void Cancel(int id) => Cancel(null, id);
         public void Cancel(string? tag, int id) { lock (Active) Active.Remove((tag, id)); }
-        public void CancelAll() { lock (Active) Active.Clear(); }
     }
 
     [Flags]
@@ -569,7 +542,7 @@ namespace Android.App
         PendingIntent(Context context, Intent intent) { Context = context; Intent = intent; }
         public Context Context { get; }
         public Intent Intent { get; }
-        public static PendingIntent GetActivity(Context context, int requestCode, Intent intent, PendingIntentFlags flags) => new(context, new Intent(intent));
+        public static PendingIntent GetActivity(Context context, int requestCode, Intent intent, PendingIntentFlags flags) => new(context, intent);
         public void Send() => ActivityManager.Start(Context, Intent, null);
     }
 }

@@ -16,23 +16,14 @@ namespace Android.Content.Res
         public static Resources System { get; } = new();
 
         public DisplayMetrics DisplayMetrics { get; } = new();
-        public Configuration Configuration { get; } = new();
 
         public float GetDimension(int id) => ResourceTable.ParseDimension(Value(id, "dimen"), DisplayMetrics);
         public int GetDimensionPixelSize(int id) => id == 0 ? 0 : (int)Math.Round(GetDimension(id));
-        public int GetDimensionPixelOffset(int id) => (int)GetDimension(id);
         public int GetInteger(int id) => int.Parse(Value(id, "integer"), CultureInfo.InvariantCulture);
-        public bool GetBoolean(int id) => bool.Parse(Value(id, "bool"));
         public string GetString(int id) => Value(id, "string");
-        public string[] GetStringArray(int id) => ResourceTable.Arrays.TryGetValue(ResourceTable.NameOf(id).name, out var a) ? a : throw new NotFoundException(id);
         public int GetColor(int id) => ResourceTable.ParseColor(Value(id, "color"));
-        public int GetColor(int id, Theme? theme) => GetColor(id);
         public ColorStateList GetColorStateList(int id) => ResourceTable.ColorStateListOf(id);
         public Drawable GetDrawable(int id) => new ResourceDrawable(id);
-        public Drawable GetDrawable(int id, Theme? theme) => GetDrawable(id);
-        public string GetResourceEntryName(int id) => ResourceTable.NameOf(id).name;
-        public string GetResourceName(int id) { var n = ResourceTable.NameOf(id); return $"{ResourceTable.PackageName}:{n.type}/{n.name}"; }
-        public string GetResourceTypeName(int id) => ResourceTable.NameOf(id).type;
 
         /// <summary>The id of a resource by name; 0 when none (framework resources are not held).</summary>
         public int GetIdentifier(string name, string defType, string? defPackage)
@@ -55,24 +46,15 @@ namespace Android.Content.Res
             public NotFoundException(string message) : base(message) { }
         }
 
-        public class Theme : Java.Lang.Object { }
-    }
-
-    public class Configuration : Java.Lang.Object
-    {
-        public int Orientation { get; set; } = 1;
-        public float FontScale { get; set; } = 1f;
     }
 
     /// <summary>Attribute values of one inflated element, in the order of a styleable array.</summary>
     public class TypedArray : Java.Lang.Object
     {
         readonly string?[] _values;
-        readonly Resources _res;
 
         internal TypedArray(Resources res, IAttributeSet? attrs, int[] styleable)
         {
-            _res = res;
             _values = (styleable ?? Array.Empty<int>()).Select(attrId =>
             {
                 var name = ResourceTable.AttributeName(attrId);
@@ -81,18 +63,7 @@ namespace Android.Content.Res
             }).ToArray();
         }
 
-        public int Length() => _values.Length;
-        public int IndexCount => _values.Count(v => v != null);
-        public bool HasValue(int index) => index < _values.Length && _values[index] != null;
         public string? GetString(int index) => index < _values.Length ? _values[index] : null;
-        public string? GetText(int index) => GetString(index);
-        public bool GetBoolean(int index, bool defValue) => HasValue(index) ? bool.Parse(_values[index]!) : defValue;
-        public int GetInt(int index, int defValue) => HasValue(index) ? int.Parse(_values[index]!, CultureInfo.InvariantCulture) : defValue;
-        public int GetInteger(int index, int defValue) => GetInt(index, defValue);
-        public float GetFloat(int index, float defValue) => HasValue(index) ? float.Parse(_values[index]!, CultureInfo.InvariantCulture) : defValue;
-        public int GetColor(int index, int defValue) => HasValue(index) ? ResourceTable.ParseColor(_values[index]!) : defValue;
-        public float GetDimension(int index, float defValue) => HasValue(index) ? ResourceTable.ParseDimension(_values[index]!, _res.DisplayMetrics) : defValue;
-        public int GetDimensionPixelSize(int index, int defValue) => (int)GetDimension(index, defValue);
         public void Recycle() { }
     }
 
@@ -100,8 +71,6 @@ namespace Android.Content.Res
     {
         public ColorStateList(int defaultColor) { DefaultColor = defaultColor; }
         public int DefaultColor { get; }
-        public static ColorStateList ValueOf(Color color) => new(color.ToArgb());
-        public int GetColorForState(int[]? stateSet, int defaultColor) => DefaultColor;
     }
 
     /// <summary>The app's Assets folder, as copied beside the app.</summary>
@@ -110,11 +79,6 @@ namespace Android.Content.Res
         internal static AssetManager Instance { get; } = new();
         public static string Root => global::System.IO.Path.Combine(AppContext.BaseDirectory, "Assets");
         public Stream Open(string fileName) => File.OpenRead(global::System.IO.Path.Combine(Root, fileName));
-        public string[] List(string path)
-        {
-            var dir = global::System.IO.Path.Combine(Root, path);
-            return Directory.Exists(dir) ? Directory.GetFileSystemEntries(dir).Select(global::System.IO.Path.GetFileName).ToArray()! : Array.Empty<string>();
-        }
     }
 }
 
@@ -132,7 +96,6 @@ namespace Android.Runtime
         static readonly Dictionary<int, (string type, string name)> ById = new();
         static readonly Dictionary<(string type, string name), int> ByName = new();
         internal static readonly Dictionary<(string type, string name), string> Values = new();
-        internal static readonly Dictionary<string, string[]> Arrays = new();
         static int _nextSynthetic = 0x7f7f0000;
         static string? _package;
 
@@ -208,13 +171,7 @@ namespace Android.Runtime
                     "declare-styleable" => "styleable",
                     var t => t,
                 };
-                if (type == "array")
-                {
-                    Arrays[name] = e.Elements("item").Select(i => i.Value).ToArray();
-                    Register("array", name);
-                    continue;
-                }
-                if (type == "styleable") continue;
+                if (type is "array" or "styleable") continue;
                 Values[(type, name)] = Values[(type, Field(name))] = type == "string" ? Unescape(e.Value) : e.Value.Trim();
                 Register(type, name);
             }
@@ -341,9 +298,6 @@ namespace Android.Runtime
             {
                 "dp" or "dip" => number * metrics.Density,
                 "sp" => number * metrics.ScaledDensity,
-                "pt" => number * metrics.Xdpi / 72f,
-                "in" => number * metrics.Xdpi,
-                "mm" => number * metrics.Xdpi / 25.4f,
                 _ => number,
             };
         }

@@ -13,8 +13,6 @@ namespace Android.Content
     {
         public const string InputMethodService = "input_method";
         public const string NotificationService = "notification";
-        public const string ConnectivityService = "connectivity";
-        public const string LocationService = "location";
 
         protected Context() { }
         protected Context(IntPtr handle, JniHandleOwnership transfer) { }
@@ -25,11 +23,9 @@ namespace Android.Content
         public ContentResolver ContentResolver { get; } = new();
         public PackageManager PackageManager { get; } = new();
         public string PackageName => ResourceTable.PackageName;
-        public virtual Resources.Theme? Theme => null;
 
         public int GetColor(int id) => Resources.GetColor(id);
         public string GetString(int id) => Resources.GetString(id);
-        public string GetString(int id, params Java.Lang.Object[] args) => string.Format(Resources.GetString(id), args.Select(Java.Lang.Object.Unbox).ToArray());
 
         public virtual Java.Lang.Object? GetSystemService(string name) => name switch
         {
@@ -49,9 +45,6 @@ namespace Android.Content
             Directory.CreateDirectory(dir);
             return new Java.IO.File(dir);
         }
-        public Java.IO.File FilesDir => Dir("files");
-        public Java.IO.File CacheDir => Dir("cache");
-        static Java.IO.File Dir(string name) { var d = Path.Combine(Host.DataDirectory, name); Directory.CreateDirectory(d); return new Java.IO.File(d); }
 
         public virtual void SetTheme(int resid) { }
     }
@@ -80,7 +73,7 @@ namespace Android.Content
         public Stream? OpenInputStream(Android.Net.Uri uri) => File.OpenRead(uri.Path ?? uri.ToString());
     }
 
-    public interface IDialogInterface { void Dismiss() { } void Cancel() { } }
+    public interface IDialogInterface { }
 
     [Flags]
     public enum ActivityFlags
@@ -94,14 +87,10 @@ namespace Android.Content
     {
         public const string ActionView = "android.intent.action.VIEW";
         public const string ActionSend = "android.intent.action.SEND";
-        public const string ActionSendMultiple = "android.intent.action.SEND_MULTIPLE";
-        public const string ActionSendto = "android.intent.action.SENDTO";
         public const string ActionMain = "android.intent.action.MAIN";
         public const string ActionChooser = "android.intent.action.CHOOSER";
-        public const string ActionDial = "android.intent.action.DIAL";
         public const string CategoryBrowsable = "android.intent.category.BROWSABLE";
         public const string CategoryDefault = "android.intent.category.DEFAULT";
-        public const string CategoryLauncher = "android.intent.category.LAUNCHER";
         public const string ExtraEmail = "android.intent.extra.EMAIL";
         public const string ExtraStream = "android.intent.extra.STREAM";
         public const string ExtraSubject = "android.intent.extra.SUBJECT";
@@ -115,12 +104,6 @@ namespace Android.Content
         public Intent(string? action) { Action = action; }
         public Intent(string? action, Android.Net.Uri? uri) { Action = action; Data = uri; }
         public Intent(Context? packageContext, Type type) { ComponentType = type; }
-        public Intent(Intent other)
-        {
-            Action = other.Action; Data = other.Data; ComponentType = other.ComponentType; Flags = other.Flags; Type = other.Type;
-            if (other._extras != null) _extras = new Bundle(other._extras);
-            Categories.AddRange(other.Categories);
-        }
 
         /// <summary>The activity class the intent names, or null for an implicit intent.</summary>
         public Type? ComponentType { get; set; }
@@ -134,12 +117,10 @@ namespace Android.Content
         Bundle Bag => _extras ??= new Bundle();
 
         public Intent SetAction(string action) { Action = action; return this; }
-        public Intent SetData(Android.Net.Uri uri) { Data = uri; return this; }
         public Intent SetType(string type) { Type = type; return this; }
         public Intent SetFlags(ActivityFlags flags) { Flags = flags; return this; }
         public Intent AddFlags(ActivityFlags flags) { Flags |= flags; return this; }
         public Intent AddCategory(string category) { Categories.Add(category); return this; }
-        public Intent SetClass(Context context, Type type) { ComponentType = type; return this; }
 
         public Intent PutExtra(string name, string? value) { Bag.Values[name] = value; return this; }
         public Intent PutExtra(string name, string[]? value) { Bag.Values[name] = value; return this; }
@@ -148,16 +129,12 @@ namespace Android.Content
         public Intent PutExtra(string name, long value) { Bag.Values[name] = value; return this; }
         public Intent PutExtra(string name, double value) { Bag.Values[name] = value; return this; }
         public Intent PutExtra(string name, IParcelable? value) { Bag.Values[name] = value; return this; }
-        public Intent PutExtras(Bundle extras) { foreach (var kv in extras.Values) Bag.Values[kv.Key] = kv.Value; return this; }
 
         public bool HasExtra(string name) => _extras?.ContainsKey(name) == true;
         public string? GetStringExtra(string name) => _extras?.GetString(name);
-        public string[]? GetStringArrayExtra(string name) => _extras?.Get(name) as string[];
         public bool GetBooleanExtra(string name, bool defaultValue) => _extras?.ContainsKey(name) == true ? _extras.GetBoolean(name) : defaultValue;
         public int GetIntExtra(string name, int defaultValue) => _extras?.ContainsKey(name) == true ? _extras.GetInt(name) : defaultValue;
-        public long GetLongExtra(string name, long defaultValue) => _extras?.ContainsKey(name) == true ? _extras.GetLong(name) : defaultValue;
         public double GetDoubleExtra(string name, double defaultValue) => _extras?.ContainsKey(name) == true ? _extras.GetDouble(name) : defaultValue;
-        public Java.Lang.Object? GetParcelableExtra(string name) => _extras?.Get(name) as Java.Lang.Object;
 
         public static Intent CreateChooser(Intent target, string? title)
         {
@@ -174,7 +151,6 @@ namespace Android.Content
         }
     }
 
-    public class BroadcastReceiver : Java.Lang.Object { public virtual void OnReceive(Context context, Intent intent) { } }
 }
 
 namespace Android.Content.PM
@@ -194,12 +170,8 @@ namespace Android.Content.PM
     {
         public string? PackageName { get; set; }
         public int VersionCode { get; set; }
-        public long LongVersionCode => VersionCode;
         public string? VersionName { get; set; }
     }
-
-    [Flags]
-    public enum PackageInfoFlags { MetaData = 128 }
 
     public class PackageManager : Java.Lang.Object
     {
@@ -210,6 +182,5 @@ namespace Android.Content.PM
             VersionCode = ResourceTable.VersionCode,
             VersionName = ResourceTable.VersionName,
         };
-        public PackageInfo GetPackageInfo(string packageName, PackageInfoFlags flags) => GetPackageInfo(packageName, (int)flags);
     }
 }

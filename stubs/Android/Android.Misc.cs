@@ -18,24 +18,15 @@ namespace Android.Net
         public static Uri Parse(string uriString) => new(uriString);
         public static Uri FromFile(Java.IO.File file) => new(new System.Uri(file.AbsolutePath).AbsoluteUri);
         public static string Encode(string s) => System.Uri.EscapeDataString(s);
-        public static string Decode(string s) => System.Uri.UnescapeDataString(s);
-        public static Uri Empty { get; } = new("");
 
         public string? Scheme => _uri?.Scheme ?? (_text.Contains(':') ? _text.Substring(0, _text.IndexOf(':')) : null);
         public string? Host => _uri != null && !string.IsNullOrEmpty(_uri.Host) ? _uri.Host : null;
-        public int Port => _uri?.IsDefaultPort == false ? _uri.Port : -1;
         public string? Path => _uri == null ? null : _uri.IsFile ? _uri.LocalPath : System.Uri.UnescapeDataString(_uri.AbsolutePath);
         public string? Query => _uri == null || _uri.Query.Length == 0 ? null : System.Uri.UnescapeDataString(_uri.Query.Substring(1));
         public string? EncodedQuery => _uri == null || _uri.Query.Length == 0 ? null : _uri.Query.Substring(1);
-        public string? Fragment => _uri == null || _uri.Fragment.Length == 0 ? null : _uri.Fragment.Substring(1);
-        public string? LastPathSegment => PathSegments.LastOrDefault();
-        public IList<string> PathSegments => (Path ?? "").Split('/', StringSplitOptions.RemoveEmptyEntries);
-        public string? SchemeSpecificPart => Scheme == null ? _text : _text.Substring(Scheme.Length + 1);
 
         /// <summary>The first value of a query parameter, case-sensitive as on Android.</summary>
         public string? GetQueryParameter(string key) => QueryParameters(key).FirstOrDefault();
-        public IList<string> GetQueryParameters(string key) => QueryParameters(key).ToList();
-        public ICollection<string> QueryParameterNames => (EncodedQuery ?? "").Split('&', StringSplitOptions.RemoveEmptyEntries).Select(p => System.Uri.UnescapeDataString(p.Split('=')[0])).Distinct().ToList();
 
         IEnumerable<string> QueryParameters(string key)
         {
@@ -73,9 +64,6 @@ namespace Android.Locations
         public string Provider { get; }
         public double Latitude { get; set; }
         public double Longitude { get; set; }
-        public double Altitude { get; set; }
-        public float Accuracy { get; set; }
-        public long Time { get; set; }
     }
 }
 
@@ -96,11 +84,6 @@ namespace Android
         {
             public const string AccessCoarseLocation = "android.permission.ACCESS_COARSE_LOCATION";
             public const string AccessFineLocation = "android.permission.ACCESS_FINE_LOCATION";
-            public const string Camera = "android.permission.CAMERA";
-            public const string Internet = "android.permission.INTERNET";
-            public const string ReadExternalStorage = "android.permission.READ_EXTERNAL_STORAGE";
-            public const string WriteExternalStorage = "android.permission.WRITE_EXTERNAL_STORAGE";
-            public const string PostNotifications = "android.permission.POST_NOTIFICATIONS";
         }
     }
 
@@ -110,19 +93,6 @@ namespace Android
         public static class Id
         {
             public const int Content = 16908290;
-            public const int Home = 16908332;
-        }
-        public static class Attribute
-        {
-            public const int StateSelected = 16842913;
-            public const int StatePressed = 16842919;
-            public const int StateEnabled = 16842910;
-        }
-        public static class Color
-        {
-            public const int Transparent = 17170445;
-            public const int White = 17170443;
-            public const int Black = 17170444;
         }
     }
 }

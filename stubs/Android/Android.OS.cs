@@ -104,9 +104,6 @@ namespace Android.OS
     public class Message : Java.Lang.Object
     {
         public int What { get; set; }
-        public int Arg1 { get; set; }
-        public int Arg2 { get; set; }
-        public Java.Lang.Object? Obj { get; set; }
     }
 
     /// <summary>Posts work and messages to the UI looper.</summary>
@@ -116,39 +113,24 @@ namespace Android.OS
         readonly Action<Message>? _handle;
 
         public Handler() : this(Looper.MainLooper, null) { }
-        public Handler(Looper looper) : this(looper, null) { }
         public Handler(Action<Message> handleMessage) : this(Looper.MainLooper, handleMessage) { }
         public Handler(Looper looper, Action<Message>? handleMessage) { _looper = looper; _handle = handleMessage; }
 
-        public Looper Looper => _looper;
         public virtual void HandleMessage(Message msg) => _handle?.Invoke(msg);
 
         public bool Post(Action action) { _looper.Post(action); return true; }
         public bool PostDelayed(Action action, long delayMillis) { _looper.Post(action, delayMillis); return true; }
-        public void RemoveCallbacks(Action action) => _looper.Remove(action);
         public bool SendMessage(Message msg) { _looper.Post(() => HandleMessage(msg)); return true; }
         public bool SendEmptyMessage(int what) => SendMessage(new Message { What = what });
-        public bool SendEmptyMessageDelayed(int what, long delayMillis) { _looper.Post(() => HandleMessage(new Message { What = what }), delayMillis); return true; }
     }
 
     public class Bundle : Java.Lang.Object
     {
         internal readonly Dictionary<string, object?> Values = new();
         public Bundle() { }
-        public Bundle(Bundle other) { foreach (var kv in other.Values) Values[kv.Key] = kv.Value; }
         public bool ContainsKey(string key) => Values.ContainsKey(key);
-        public ICollection<string> KeySet() => Values.Keys;
-        public bool IsEmpty => Values.Count == 0;
-        public int Size() => Values.Count;
         public object? Get(string key) => Values.TryGetValue(key, out var v) ? v : null;
-        public void Remove(string key) => Values.Remove(key);
-        public void PutString(string key, string? value) => Values[key] = value;
-        public void PutInt(string key, int value) => Values[key] = value;
-        public void PutLong(string key, long value) => Values[key] = value;
-        public void PutBoolean(string key, bool value) => Values[key] = value;
-        public void PutDouble(string key, double value) => Values[key] = value;
         public string? GetString(string key) => Get(key)?.ToString();
-        public string? GetString(string key, string defaultValue) => ContainsKey(key) ? GetString(key) : defaultValue;
         public int GetInt(string key, int defaultValue = 0) => Get(key) is { } v ? Convert.ToInt32(v) : defaultValue;
         public long GetLong(string key, long defaultValue = 0) => Get(key) is { } v ? Convert.ToInt64(v) : defaultValue;
         public bool GetBoolean(string key, bool defaultValue = false) => Get(key) is { } v ? Convert.ToBoolean(v) : defaultValue;
@@ -166,24 +148,16 @@ namespace Android.OS
 
     public static class Build
     {
-        public static string Manufacturer => "Headless";
-        public static string Model => "Android stand-in";
-        public static string Brand => "headless";
-        public static string Device => "headless";
-        public static string Product => "headless";
 
         public static class VERSION
         {
             public static BuildVersionCodes SdkInt => BuildVersionCodes.Tiramisu;
-            public static string Release => "13";
         }
     }
 
     public static class Environment
     {
         public static string DirectoryDocuments => "Documents";
-        public static string DirectoryDownloads => "Download";
-        public static string DirectoryPictures => "Pictures";
     }
 
     public sealed class StrictMode

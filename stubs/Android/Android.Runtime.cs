@@ -111,7 +111,7 @@ namespace Android.Runtime
         /// <summary>Starts an activity as the launcher does (action MAIN, category LAUNCHER).</summary>
         public static void Launch(Type activityType)
         {
-            var intent = new Intent(Application.Context, activityType).SetAction(Intent.ActionMain).AddCategory(Intent.CategoryLauncher).AddFlags(ActivityFlags.NewTask);
+            var intent = new Intent(Application.Context, activityType).SetAction(Intent.ActionMain).AddCategory("android.intent.category.LAUNCHER").AddFlags(ActivityFlags.NewTask);
             Looper.MainLooper.Post(() => ActivityManager.Launch(intent, null, null));
         }
 
@@ -270,13 +270,6 @@ namespace Android.Runtime
             if (tv is EditText e) e.SetSelection(text.Length);
         });
 
-        /// <summary>The keyboard's action key on a field (EditorAction), then the focus leaves it.</summary>
-        public static void PressEnter(View view) => Run(() =>
-        {
-            (view as TextView)?.RaiseEditorAction(Android.Views.InputMethods.ImeAction.Done);
-            view.ClearFocus();
-        });
-
         /// <summary>Takes the focus away from the focused field (a tap elsewhere).</summary>
         public static void ClearFocus() => Run(() => ActivityManager.Top?.CurrentFocus?.ClearFocus());
 
@@ -288,7 +281,7 @@ namespace Android.Runtime
                 case Spinner s: s.SetSelection(position); return true;
                 case AbsListView lv:
                     lv.ScrollToRow(position);
-                    return lv.PerformItemClick(lv.GetRow(position), position, lv.GetItemIdAtPosition(position));
+                    return lv.PerformItemClick(lv.GetRow(position), position, lv.RawAdapter!.GetItemId(position));
                 case AndroidX.RecyclerView.Widget.RecyclerView rv:
                     rv.EnsureLayout();
                     rv.ScrollWindowTo(position, fling: false);
@@ -332,9 +325,4 @@ namespace Android.Runtime
             top.OnBackPressed();
         });
     }
-}
-
-namespace Android.Views.InputMethods
-{
-    public enum ImeAction { Unspecified = 0, None = 1, Go = 2, Search = 3, Send = 4, Next = 5, Done = 6 }
 }

@@ -11,9 +11,6 @@ namespace Android.Text
     [Flags]
     public enum SpanTypes { InclusiveExclusive = 17, InclusiveInclusive = 18, ExclusiveExclusive = 33, ExclusiveInclusive = 34, Paragraph = 51 }
 
-    [Flags]
-    public enum InputTypes { Null = 0, ClassText = 1, ClassNumber = 2, ClassPhone = 3, ClassDatetime = 4, TextVariationEmailAddress = 32, TextVariationPassword = 128, TextFlagMultiLine = 131072 }
-
     public interface ISpanned : ICharSequence
     {
         Java.Lang.Object[] GetSpans(int start, int end, Java.Lang.Class? kind) => Array.Empty<Java.Lang.Object>();
@@ -55,9 +52,6 @@ namespace Android.Text
             SetSpan(what, start, _text.Length, flags);
             return this;
         }
-        public SpannableStringBuilder Insert(int where, string s) { _text.Insert(where, s); return this; }
-        public SpannableStringBuilder Replace(int start, int end, string s) { _text.Remove(start, end - start).Insert(start, s); return this; }
-        public void Clear() { _text.Clear(); _spans.Clear(); }
         public int Length() => _text.Length;
         public char CharAt(int index) => _text[index];
         public virtual void SetSpan(Java.Lang.Object? what, int start, int end, SpanTypes flags) { if (what != null) _spans.Add((what, start, end, flags)); }
@@ -65,20 +59,10 @@ namespace Android.Text
         public override string ToString() => _text.ToString();
     }
 
-    public class SpannableString : SpannableStringBuilder
-    {
-        public SpannableString(string? text) : base(text) { }
-        public SpannableString(ICharSequence? text) : base(text) { }
-    }
-
-    [Flags]
-    public enum FromHtmlOptions { ModeLegacy = 0, ModeCompact = 63 }
-
     public static class Html
     {
         /// <summary>The text of the HTML: tags dropped, line breaks for br/p, entities decoded.</summary>
-        public static ISpanned FromHtml(string? source) => FromHtml(source, FromHtmlOptions.ModeLegacy);
-        public static ISpanned FromHtml(string? source, FromHtmlOptions flags)
+        public static ISpanned FromHtml(string? source)
         {
             var s = Regex.Replace(source ?? "", @"<\s*(br|/p|/div)\s*/?>", "\n", RegexOptions.IgnoreCase);
             s = Regex.Replace(s, "<[^>]+>", "");
@@ -89,17 +73,12 @@ namespace Android.Text
     public static class TextUtils
     {
         public static bool IsEmpty(string? s) => string.IsNullOrEmpty(s);
-        public static bool IsEmpty(ICharSequence? s) => s == null || s.Length() == 0;
-        public static string Join(string delimiter, IEnumerable<string> tokens) => string.Join(delimiter, tokens);
 
         public sealed class TruncateAt : Java.Lang.Object
         {
             readonly string _name;
             TruncateAt(string name) { _name = name; }
-            public static TruncateAt Start { get; } = new("START");
-            public static TruncateAt Middle { get; } = new("MIDDLE");
             public static TruncateAt End { get; } = new("END");
-            public static TruncateAt Marquee { get; } = new("MARQUEE");
             public override string ToString() => _name;
         }
     }
@@ -109,9 +88,6 @@ namespace Android.Text
         public TextPaint() { }
         public TextPaint(PaintFlags flags) : base(flags) { }
         public float Density { get; set; } = 2f;
-        public int BgColor { get; set; }
-        public int LinkColor { get; set; }
-        public int BaselineShift { get; set; }
     }
 
     public class TextChangedEventArgs : EventArgs
@@ -129,15 +105,6 @@ namespace Android.Text
         public IEditable Editable { get; }
     }
 
-    public interface IMovementMethod { }
-}
-
-namespace Android.Text.Method
-{
-    public class LinkMovementMethod : Java.Lang.Object, IMovementMethod
-    {
-        public static IMovementMethod Instance { get; } = new LinkMovementMethod();
-    }
 }
 
 namespace Android.Text.Style
@@ -155,16 +122,8 @@ namespace Android.Text.Style
     public class ForegroundColorSpan : CharacterStyle
     {
         public ForegroundColorSpan(Color color) { ForegroundColor = color.ToArgb(); }
-        public ForegroundColorSpan(int color) { ForegroundColor = color; }
         public int ForegroundColor { get; }
         public override void UpdateDrawState(TextPaint tp) => tp.Color = new Color(ForegroundColor);
-    }
-
-    public class BackgroundColorSpan : CharacterStyle
-    {
-        public BackgroundColorSpan(Color color) { BackgroundColor = color.ToArgb(); }
-        public int BackgroundColor { get; }
-        public override void UpdateDrawState(TextPaint tp) => tp.BgColor = BackgroundColor;
     }
 
     public class AbsoluteSizeSpan : MetricAffectingSpan
@@ -175,27 +134,6 @@ namespace Android.Text.Style
         public bool Dip { get; }
         public override void UpdateDrawState(TextPaint tp) => tp.TextSize = Dip ? Size * tp.Density : Size;
         public override void UpdateMeasureState(TextPaint tp) => UpdateDrawState(tp);
-    }
-
-    public class RelativeSizeSpan : MetricAffectingSpan
-    {
-        public RelativeSizeSpan(float proportion) { SizeChange = proportion; }
-        public float SizeChange { get; }
-        public override void UpdateDrawState(TextPaint tp) => tp.TextSize *= SizeChange;
-        public override void UpdateMeasureState(TextPaint tp) => UpdateDrawState(tp);
-    }
-
-    public class StyleSpan : MetricAffectingSpan
-    {
-        public StyleSpan(TypefaceStyle style) { Style = style; }
-        public TypefaceStyle Style { get; }
-        public override void UpdateDrawState(TextPaint tp) => tp.SetTypeface(Typeface.Create(tp.Typeface, Style));
-        public override void UpdateMeasureState(TextPaint tp) => UpdateDrawState(tp);
-    }
-
-    public class UnderlineSpan : CharacterStyle
-    {
-        public override void UpdateDrawState(TextPaint tp) { }
     }
 
     public interface ILineHeightSpan

@@ -1,5 +1,5 @@
-// Stand-in for Android.Util: DisplayMetrics (a fixed 1080x1920 portrait screen), IAttributeSet (the attributes of an
-// inflated XML element), Log and TypedValue.
+// Stand-in for Android.Util: DisplayMetrics (a fixed 1080x1920 portrait screen) and IAttributeSet (the attributes of an
+// inflated XML element).
 using System.Globalization;
 using System.Xml.Linq;
 
@@ -9,11 +9,8 @@ namespace Android.Util
     {
         public float Density { get; set; } = 2f;
         public float ScaledDensity { get; set; } = 2f;
-        public int DensityDpi { get; set; } = 320;
         public int WidthPixels { get; set; } = 1080;
         public int HeightPixels { get; set; } = 1920;
-        public float Xdpi { get; set; } = 320f;
-        public float Ydpi { get; set; } = 320f;
     }
 
     public interface IAttributeSet
@@ -38,29 +35,4 @@ namespace Android.Util
         internal string? Android(string name) => GetAttributeValue("http://schemas.android.com/apk/res/android", name);
     }
 
-    public static class Log
-    {
-        public static bool Enabled { get; set; } = false;
-        static int Write(string level, string tag, string msg) { if (Enabled) Console.Error.WriteLine($"{level}/{tag}: {msg}"); return 0; }
-        public static int Debug(string tag, string msg) => Write("D", tag, msg);
-        public static int Info(string tag, string msg) => Write("I", tag, msg);
-        public static int Warn(string tag, string msg) => Write("W", tag, msg);
-        public static int Error(string tag, string msg) => Write("E", tag, msg);
-        public static int Verbose(string tag, string msg) => Write("V", tag, msg);
-    }
-
-    public enum ComplexUnitType { Px = 0, Dip = 1, Sp = 2, Pt = 3, In = 4, Mm = 5 }
-
-    public class TypedValue : Java.Lang.Object
-    {
-        public static float ApplyDimension(ComplexUnitType unit, float value, DisplayMetrics metrics) => unit switch
-        {
-            ComplexUnitType.Dip => value * metrics.Density,
-            ComplexUnitType.Sp => value * metrics.ScaledDensity,
-            ComplexUnitType.Pt => value * metrics.Xdpi / 72f,
-            ComplexUnitType.In => value * metrics.Xdpi,
-            ComplexUnitType.Mm => value * metrics.Xdpi / 25.4f,
-            _ => value,
-        };
-    }
 }

@@ -27,9 +27,6 @@ namespace Android.Views
     [Flags]
     public enum SoftInput { StateUnspecified = 0, StateHidden = 2, StateAlwaysHidden = 3, StateVisible = 4, AdjustResize = 16, AdjustPan = 32, AdjustNothing = 48 }
 
-    [Flags]
-    public enum WindowManagerFlags { KeepScreenOn = 128, Fullscreen = 1024, TranslucentStatus = 67108864, DrawsSystemBarBackgrounds = unchecked((int)0x80000000) }
-
     public enum Keycode { Unknown = 0, Back = 4, Enter = 66, Menu = 82, Search = 84 }
 
     public enum KeyEventActions { Down = 0, Up = 1 }
@@ -49,17 +46,12 @@ namespace Android.Views
         void RequestLayout() { }
     }
 
-    public interface IMenu { }
-    public interface IMenuItem { }
 
     /// <summary>Raised once per pass after the view tree of a window changed (attach, add/remove, visibility, layout).</summary>
     public class ViewTreeObserver : Java.Lang.Object
     {
         public event EventHandler? GlobalLayout;
-        public event EventHandler<PreDrawEventArgs>? PreDraw;
-        public bool IsAlive => true;
-        internal void DispatchGlobalLayout() { GlobalLayout?.Invoke(this, EventArgs.Empty); PreDraw?.Invoke(this, new PreDrawEventArgs(true)); }
-        public class PreDrawEventArgs : EventArgs { public PreDrawEventArgs(bool handled) { Handled = handled; } public bool Handled { get; set; } }
+        internal void DispatchGlobalLayout() => GlobalLayout?.Invoke(this, EventArgs.Empty);
     }
 
     public class View : Java.Lang.Object
@@ -118,9 +110,6 @@ namespace Android.Views
         public bool IsAttachedToWindow => AttachedWindow != null;
         public IBinder? WindowToken => AttachedWindow?.Token;
         public ViewTreeObserver ViewTreeObserver => RootView == this ? (_observer ??= new ViewTreeObserver()) : RootView.ViewTreeObserver;
-        public Handler Handler { get; } = new Handler(Looper.MainLooper);
-        public bool Post(Action action) { Looper.MainLooper.Post(action); return true; }
-        public bool PostDelayed(Action action, long delayMillis) { Looper.MainLooper.Post(action, delayMillis); return true; }
 
         // ---- state ----
         public ViewStates Visibility
@@ -132,31 +121,19 @@ namespace Android.Views
         public virtual bool Enabled { get => _enabled; set => _enabled = value; }
         public virtual bool Selected { get => _selected; set => _selected = value; }
         public virtual bool Pressed { get => _pressed; set => _pressed = value; }
-        public bool Activated { get; set; }
         public bool Clickable { get; set; }
-        public bool LongClickable { get; set; }
         public bool Focusable { get; set; }
-        public bool FocusableInTouchMode { get; set; }
         public float Alpha { get; set; } = 1f;
         public float ScaleX { get; set; } = 1f;
         public float ScaleY { get; set; } = 1f;
-        public float TranslationX { get; set; }
         public float TranslationY { get; set; }
-        public float TranslationZ { get; set; }
         public float PivotX { get; set; }
         public float PivotY { get; set; }
-        public float Rotation { get; set; }
-        public float Elevation { get; set; }
-        public float X => Left + TranslationX;
-        public float Y => Top + TranslationY;
-        public string? ContentDescription { get; set; }
 
         // ---- background ----
         public Drawable? Background { get; set; }
-        public ColorStateList? BackgroundTintList { get; set; }
         public void SetBackgroundColor(Color color) => Background = new ColorDrawable(color);
         public void SetBackgroundDrawable(Drawable? d) => Background = d;
-        public void SetBackground(Drawable? d) => Background = d;
         public void SetBackgroundResource(int resid) => Background = resid == 0 ? null : new ResourceDrawable(resid);
 
         // ---- size and layout (no measuring: declared sizes or fixed defaults) ----
@@ -166,13 +143,11 @@ namespace Android.Views
             set { _layoutParams = value; RequestLayout(); }
         }
         public int MinimumHeight { get; private set; }
-        public int MinimumWidth { get; private set; }
         public void SetMinimumHeight(int minHeight) { MinimumHeight = minHeight; RequestLayout(); }
-        public void SetMinimumWidth(int minWidth) { MinimumWidth = minWidth; RequestLayout(); }
 
         /// <summary>The declared height (match_parent: the parent's), at least the minimum; never 0 for a shown view.</summary>
         public int Height => Math.Max(MinimumHeight, Declared(_layoutParams?.Height ?? ViewGroup.LayoutParams.WrapContent, true));
-        public int Width => Math.Max(MinimumWidth, Declared(_layoutParams?.Width ?? ViewGroup.LayoutParams.MatchParent, false));
+        public int Width => Declared(_layoutParams?.Width ?? ViewGroup.LayoutParams.MatchParent, false);
         int Declared(int size, bool height)
         {
             if (size >= 0) return size;
@@ -198,17 +173,11 @@ namespace Android.Views
         public void SetPadding(int left, int top, int right, int bottom) { PaddingLeft = left; PaddingTop = top; PaddingRight = right; PaddingBottom = bottom; }
         public void GetHitRect(Rect outRect) => outRect.Set(Left, Top, Right, Bottom);
         public bool GetLocalVisibleRect(Rect r) { r.Set(0, 0, Width, Height); return IsShown; }
-        public bool GetGlobalVisibleRect(Rect r) { r.Set(0, Top, Width, Top + Height); return IsShown; }
-        public void GetLocationOnScreen(int[] location) { location[0] = Left; location[1] = Top; }
-        public void GetLocationInWindow(int[] location) => GetLocationOnScreen(location);
 
         /// <summary>Schedules one layout pass of the window (GlobalLayout).</summary>
         public void RequestLayout() => AttachedWindow?.ScheduleLayout();
         public void Invalidate() { }
-        public void PostInvalidate() { }
         public void RefreshDrawableState() { }
-        public void ForceLayout() { }
-        public void BringToFront() { }
 
         protected virtual void OnAttachedToWindow() { }
         protected virtual void OnDetachedFromWindow() { }
@@ -240,13 +209,10 @@ namespace Android.Views
             _scrollX = x; _scrollY = y;
             ScrollChange?.Invoke(this, new ScrollChangeEventArgs(this, x, y, ox, oy));
         }
-        public void ScrollBy(int x, int y) => ScrollTo(_scrollX + x, _scrollY + y);
 
         // ---- click ----
         public event EventHandler? Click;
-        public event EventHandler<LongClickEventArgs>? LongClick;
         public void SetOnClickListener(IOnClickListener? l) { _clickListener = l; Clickable = true; }
-        public bool HasOnClickListeners => Click != null || _clickListener != null;
         /// <summary>A tap: runs the click listeners of an enabled view.</summary>
         public virtual bool PerformClick()
         {
@@ -256,7 +222,6 @@ namespace Android.Views
             _clickListener?.OnClick(this);
             return handled;
         }
-        public bool PerformLongClick() { var e = new LongClickEventArgs(true); LongClick?.Invoke(this, e); return e.Handled; }
 
         // ---- focus ----
         public event EventHandler<FocusChangeEventArgs>? FocusChange;
@@ -291,7 +256,6 @@ namespace Android.Views
             if (v == null) return null;
             return v as T ?? throw new InvalidCastException($"View {ResourceTable.Describe(id)} is {v.GetType().FullName}, not {typeof(T).FullName}");
         }
-        public View? FindViewWithTag(Java.Lang.Object tag) => Find(v => Equals(v.Tag, tag));
         internal virtual View? Find(Func<View, bool> match) => match(this) ? this : null;
 
         public static View Inflate(Context context, int resource, ViewGroup? root) => LayoutInflater.From(context).Inflate(resource, root);
@@ -304,12 +268,6 @@ namespace Android.Views
         {
             public FocusChangeEventArgs(bool hasFocus) { HasFocus = hasFocus; }
             public bool HasFocus { get; }
-        }
-
-        public class LongClickEventArgs : EventArgs
-        {
-            public LongClickEventArgs(bool handled) { Handled = handled; }
-            public bool Handled { get; set; }
         }
 
         public class ScrollChangeEventArgs : EventArgs
@@ -353,7 +311,6 @@ namespace Android.Views
         public virtual void AddView(View child) => AddView(child, -1);
         public void AddView(View child, LayoutParams lp) { child.LayoutParameters = lp; AddView(child, -1); }
         public void AddView(View child, int index, LayoutParams lp) { child.LayoutParameters = lp; AddView(child, index); }
-        public void AddView(View child, int width, int height) { child.LayoutParameters = new LayoutParams(width, height); AddView(child, -1); }
         public virtual void AddView(View child, int index)
         {
             if (child.ParentGroup != null) throw new Java.Lang.IllegalStateException("The specified child already has a parent. You must call removeView() on the child's parent first.");
@@ -369,7 +326,6 @@ namespace Android.Views
             child.ParentGroup = null;
             RequestLayout();
         }
-        public void RemoveViewAt(int index) => RemoveView(GetChildAt(index));
         public virtual void RemoveAllViews() { foreach (var c in Children.ToList()) RemoveView(c); }
 
         internal override void DispatchAttach(Window window)
@@ -431,19 +387,11 @@ namespace Android.Views
         internal ViewGroup Content { get; }
         internal View? Focused { get => Scope.Focused; set => Scope.Focused = value; }
         public bool IsAttached { get; private set; }
-        public SoftInput SoftInputMode { get; private set; }
-        public WindowManagerFlags Flags { get; private set; }
-        public int StatusBarColor { get; private set; }
         public View? CurrentFocus => Focused;
 
         public View? FindViewById(int id) => DecorView.FindViewById(id);
         public T? FindViewById<T>(int id) where T : View => DecorView.FindViewById<T>(id);
         public void SetContentView(View view) { Content.RemoveAllViews(); Content.AddView(view); }
-        public void SetSoftInputMode(SoftInput mode) => SoftInputMode = mode;
-        public void AddFlags(WindowManagerFlags flags) => Flags |= flags;
-        public void ClearFlags(WindowManagerFlags flags) => Flags &= ~flags;
-        public void SetFlags(WindowManagerFlags flags, WindowManagerFlags mask) => Flags = (Flags & ~mask) | (flags & mask);
-        public void SetStatusBarColor(Color color) => StatusBarColor = color.ToArgb();
 
         internal void Attach()
         {
@@ -593,14 +541,11 @@ namespace Android.Views
 namespace Android.Views.InputMethods
 {
     public enum HideSoftInputFlags { None = 0, ImplicitOnly = 1, NotAlways = 2 }
-    public enum ShowFlags { Implicit = 1, Forced = 2 }
 
     public class InputMethodManager : Java.Lang.Object
     {
         internal static InputMethodManager Instance { get; } = new();
         public bool IsKeyboardShown { get; private set; }
         public bool HideSoftInputFromWindow(Android.OS.IBinder? windowToken, HideSoftInputFlags flags) { var was = IsKeyboardShown; IsKeyboardShown = false; return was; }
-        public bool ShowSoftInput(View view, ShowFlags flags) { IsKeyboardShown = true; return true; }
-        public void ToggleSoftInput(ShowFlags showFlags, HideSoftInputFlags hideFlags) => IsKeyboardShown = !IsKeyboardShown;
     }
 }

@@ -14,23 +14,12 @@ namespace Android.Webkit
     {
         public bool JavaScriptEnabled { get; set; }
         public string? DefaultTextEncodingName { get; set; }
-        public bool DomStorageEnabled { get; set; }
-        public bool LoadWithOverviewMode { get; set; }
-        public bool UseWideViewPort { get; set; }
-        public bool BuiltInZoomControls { get; set; }
-        public bool DisplayZoomControls { get; set; }
-        public int DefaultFontSize { get; set; } = 16;
-        public void SetSupportZoom(bool support) { }
     }
 
     public class WebViewClient : Java.Lang.Object
     {
-        public virtual void OnPageStarted(WebView view, string url, Android.Graphics.Bitmap? favicon) { }
         public virtual void OnPageFinished(WebView view, string url) { }
-        public virtual bool ShouldOverrideUrlLoading(WebView view, string url) => false;
     }
-
-    public class WebChromeClient : Java.Lang.Object { }
 
     public class WebView : ViewGroup
     {
@@ -47,10 +36,7 @@ namespace Android.Webkit
         public List<string> EvaluatedScripts { get; } = new();
 
         public void SetWebViewClient(WebViewClient client) => _client = client;
-        public void SetWebChromeClient(WebChromeClient client) { }
 
-        public void LoadUrl(string url) { Url = url; Html = null; Loaded(url); }
-        public void LoadData(string data, string? mimeType, string? encoding) { Html = data; Url = "about:blank"; Loaded(Url); }
         public void LoadDataWithBaseURL(string? baseUrl, string data, string? mimeType, string? encoding, string? historyUrl)
         {
             Html = data;
@@ -62,7 +48,6 @@ namespace Android.Webkit
         {
             Looper.MainLooper.Post(() =>
             {
-                _client?.OnPageStarted(this, url, null);
                 _client?.OnPageFinished(this, url);
             });
         }
@@ -74,12 +59,5 @@ namespace Android.Webkit
             Looper.MainLooper.Post(() => resultCallback?.OnReceiveValue(new Java.Lang.String("null")));
         }
 
-        public void Reload() { if (Html != null) LoadDataWithBaseURL(Url, Html, null, null, null); else if (Url != null) LoadUrl(Url); }
-        public bool CanGoBack() => false;
-        public void GoBack() { }
-        public void StopLoading() { }
-        public void OnPause() { }
-        public void OnResume() { }
-        public void Destroy() { }
     }
 }

@@ -23,12 +23,6 @@ namespace Android.Widget
         public FrameLayout(Context context, IAttributeSet? attrs, int defStyleAttr, int defStyleRes) : base(context, attrs, defStyleAttr, defStyleRes) { }
         protected FrameLayout(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
-        public new class LayoutParams : MarginLayoutParams
-        {
-            public LayoutParams(int width, int height) : base(width, height) { }
-            public LayoutParams(int width, int height, GravityFlags gravity) : base(width, height) { Gravity = gravity; }
-            public GravityFlags Gravity { get; set; }
-        }
     }
 
     public enum Orientation { Horizontal = 0, Vertical = 1 }
@@ -53,50 +47,13 @@ namespace Android.Widget
         }
     }
 
-    public class RelativeLayout : ViewGroup
-    {
-        public RelativeLayout(Context context) : base(context) { }
-        public RelativeLayout(Context context, IAttributeSet? attrs) : base(context, attrs) { }
-        public RelativeLayout(Context context, IAttributeSet? attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
-
-        public new class LayoutParams : MarginLayoutParams
-        {
-            public LayoutParams(int width, int height) : base(width, height) { }
-            public LayoutParams(ViewGroup.LayoutParams source) : base(source) { }
-            public void AddRule(LayoutRules verb) { }
-            public void AddRule(LayoutRules verb, int subject) { }
-        }
-    }
-
-    public enum LayoutRules { AlignParentBottom = 12, AlignParentTop = 10, CenterInParent = 13, CenterHorizontal = 14, Below = 3, Above = 2 }
-
-    public class GridLayout : ViewGroup
-    {
-        public const int Undefined = int.MinValue;
-        public GridLayout(Context context) : base(context) { }
-        public GridLayout(Context context, IAttributeSet? attrs) : base(context, attrs) { }
-        public int ColumnCount { get; set; }
-        public int RowCount { get; set; }
-        public static Spec InvokeSpec(int start, int size) => new Spec(start, size);
-        public class Spec : Java.Lang.Object { internal Spec(int start, int size) { Start = start; Size = size; } public int Start { get; } public int Size { get; } }
-        public new class LayoutParams : MarginLayoutParams
-        {
-            public LayoutParams() : base(WrapContent, WrapContent) { }
-            public Spec? RowSpec { get; set; }
-            public Spec? ColumnSpec { get; set; }
-        }
-    }
-
     public class ScrollView : FrameLayout
     {
         public ScrollView(Context context) : base(context) { }
         public ScrollView(Context context, IAttributeSet? attrs) : base(context, attrs) { }
         public ScrollView(Context context, IAttributeSet? attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
         public void SmoothScrollTo(int x, int y) => ScrollTo(x, y);
-        public bool FullScroll(FocusSearchDirection direction) { ScrollTo(0, direction == FocusSearchDirection.Up ? 0 : Height); return true; }
     }
-
-    public enum FocusSearchDirection { Up = 33, Down = 130 }
 
     public class HorizontalScrollView : FrameLayout
     {
@@ -121,7 +78,6 @@ namespace Android.Widget
                 if (a.Android("hint") is { } hint) Hint = ResourceTable.Resolve(hint);
                 if (a.Android("textColor") is { } color && ResourceTable.Resolve(color).StartsWith("#")) CurrentTextColor = ResourceTable.ParseColor(color);
                 if (a.Android("textSize") is { } size) TextSize = ResourceTable.ParseDimension(size, Resources.DisplayMetrics);
-                if (a.Android("inputType") is { } input) InputTypeName = input;
                 if (a.Android("text") is { } text) SetText(new Java.Lang.String(ResourceTable.Resolve(text)), BufferType.Normal);
             }
         }
@@ -132,7 +88,6 @@ namespace Android.Widget
         public event EventHandler<TextChangedEventArgs>? BeforeTextChanged;
         public event EventHandler<TextChangedEventArgs>? TextChanged;
         public event EventHandler<AfterTextChangedEventArgs>? AfterTextChanged;
-        public event EventHandler<EditorActionEventArgs>? EditorAction;
 
         /// <summary>Every text change goes through the virtual SetText, as on Android.</summary>
         public string Text
@@ -158,7 +113,6 @@ namespace Android.Widget
             AfterTextChanged?.Invoke(this, new AfterTextChangedEventArgs(_text as IEditable ?? new SpannableStringBuilder(now)));
         }
 
-        public void Append(string text) => Text = Text + text;
         public int Length() => Text.Length;
         public string? Hint { get; set; }
         public string? Error { get; set; }
@@ -166,10 +120,7 @@ namespace Android.Widget
         public int CurrentTextColor { get; private set; } = unchecked((int)0xFF000000);
         public void SetTextColor(Color color) => CurrentTextColor = color.ToArgb();
         public void SetTextColor(ColorStateList colors) => CurrentTextColor = colors.DefaultColor;
-        public ColorStateList TextColors => new(CurrentTextColor);
-        public void SetHintTextColor(Color color) { }
         public float TextSize { get; set; } = 28f;
-        public void SetTextSize(ComplexUnitType unit, float size) => TextSize = TypedValue.ApplyDimension(unit, size, Resources.DisplayMetrics);
         public Typeface? Typeface { get; set; }
         public void SetTypeface(Typeface? tf, TypefaceStyle style) => Typeface = tf == null ? Typeface.Create(Typeface.Default, style) : tf.Style == style ? tf : Typeface.Create(tf, style);
         public void SetTypeface(Typeface? tf) => Typeface = tf;
@@ -178,31 +129,7 @@ namespace Android.Widget
         public void SetAllCaps(bool allCaps) => AllCaps = allCaps;
         public int MaxLines { get; private set; } = int.MaxValue;
         public void SetMaxLines(int maxLines) => MaxLines = maxLines;
-        public void SetLines(int lines) => MaxLines = lines;
-        public void SetSingleLine(bool singleLine) => MaxLines = singleLine ? 1 : int.MaxValue;
-        public GravityFlags Gravity { get; set; }
-        public Android.Text.InputTypes InputType { get; set; }
-        internal string? InputTypeName;
-        public int LineCount => Text.Split('\n').Length;
         public void SetCompoundDrawablesWithIntrinsicBounds(int left, int top, int right, int bottom) { }
-        public void SetCompoundDrawablesWithIntrinsicBounds(Drawable? left, Drawable? top, Drawable? right, Drawable? bottom) { }
-        public void SetLineSpacing(float add, float mult) { }
-        public IMovementMethod? MovementMethod { get; set; }
-
-        /// <summary>The driver's "enter" on the keyboard.</summary>
-        internal bool RaiseEditorAction(Android.Views.InputMethods.ImeAction action)
-        {
-            var e = new EditorActionEventArgs(action);
-            EditorAction?.Invoke(this, e);
-            return e.Handled;
-        }
-
-        public class EditorActionEventArgs : EventArgs
-        {
-            public EditorActionEventArgs(Android.Views.InputMethods.ImeAction actionId) { ActionId = actionId; }
-            public Android.Views.InputMethods.ImeAction ActionId { get; }
-            public bool Handled { get; set; }
-        }
     }
 
     public class EditText : TextView
@@ -216,14 +143,6 @@ namespace Android.Widget
         public int SelectionStart { get; private set; }
         public int SelectionEnd { get; private set; }
         public void SetSelection(int index) { SelectionStart = SelectionEnd = Math.Min(index, Text.Length); }
-        public void SetSelection(int start, int stop) { SelectionStart = start; SelectionEnd = stop; }
-        public void SelectAll() => SetSelection(0, Text.Length);
-    }
-
-    public class AutoCompleteTextView : EditText
-    {
-        public AutoCompleteTextView(Context context) : base(context) { }
-        public AutoCompleteTextView(Context context, IAttributeSet? attrs) : base(context, attrs) { }
     }
 
     public class Button : TextView
@@ -272,22 +191,10 @@ namespace Android.Widget
         public CheckBox(Context context, IAttributeSet? attrs) : base(context, attrs) { }
     }
 
-    public class RadioButton : CompoundButton
-    {
-        public RadioButton(Context context) : base(context) { }
-        public RadioButton(Context context, IAttributeSet? attrs) : base(context, attrs) { }
-    }
-
     public class Switch : CompoundButton
     {
         public Switch(Context context) : base(context) { }
         public Switch(Context context, IAttributeSet? attrs) : base(context, attrs) { }
-    }
-
-    public class ToggleButton : CompoundButton
-    {
-        public ToggleButton(Context context) : base(context) { }
-        public ToggleButton(Context context, IAttributeSet? attrs) : base(context, attrs) { }
     }
 
     // ---- images and progress ----
@@ -307,35 +214,21 @@ namespace Android.Widget
         protected ImageView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         public Drawable? Drawable { get; private set; }
-        public Bitmap? ImageBitmap => (Drawable as BitmapDrawable)?.Bitmap;
         public ScaleType? CurrentScaleType { get; private set; }
         public void SetImageBitmap(Bitmap? bm) => Drawable = bm == null ? null : new BitmapDrawable(Resources, bm);
         public void SetImageDrawable(Drawable? drawable) => Drawable = drawable;
         public void SetImageResource(int resId) => Drawable = resId == 0 ? null : new ResourceDrawable(resId);
-        public void SetImageURI(Android.Net.Uri? uri) => Drawable = uri == null ? null : new UriDrawable(uri);
         public void SetScaleType(ScaleType scaleType) => CurrentScaleType = scaleType;
-        public void SetColorFilter(Color color) { }
-        public void SetColorFilter(int color) { }
-        public ColorStateList? ImageTintList { get; set; }
 
         public sealed class ScaleType : Java.Lang.Object
         {
             readonly string _name;
             ScaleType(string name) { _name = name; }
-            public static ScaleType Center { get; } = new("CENTER");
             public static ScaleType CenterCrop { get; } = new("CENTER_CROP");
             public static ScaleType CenterInside { get; } = new("CENTER_INSIDE");
             public static ScaleType FitCenter { get; } = new("FIT_CENTER");
-            public static ScaleType FitXy { get; } = new("FIT_XY");
-            public static ScaleType Matrix { get; } = new("MATRIX");
             public override string ToString() => _name;
         }
-    }
-
-    public class ImageButton : ImageView
-    {
-        public ImageButton(Context context) : base(context) { Clickable = true; }
-        public ImageButton(Context context, IAttributeSet? attrs) : base(context, attrs) { Clickable = true; }
     }
 
     public class ProgressBar : View
@@ -351,32 +244,21 @@ namespace Android.Widget
         public ProgressBar(Context context, IAttributeSet? attrs, int defStyleAttr) : this(context, attrs) { }
 
         public int Max { get; set; } = 100;
-        public int Min { get; set; }
-        public bool Indeterminate { get; set; }
         public virtual int Progress
         {
             get => _progress;
             set => SetProgressCore(value, false);
         }
-        internal virtual void SetProgressCore(int value, bool fromUser) => _progress = Math.Clamp(value, Min, Max);
-        public void SetProgress(int progress, bool animate) => Progress = progress;
+        internal virtual void SetProgressCore(int value, bool fromUser) => _progress = Math.Clamp(value, 0, Max);
     }
 
-    public class AbsSeekBar : ProgressBar
-    {
-        public AbsSeekBar(Context context) : base(context) { }
-        public AbsSeekBar(Context context, IAttributeSet? attrs) : base(context, attrs) { }
-    }
-
-    public class SeekBar : AbsSeekBar
+    public class SeekBar : ProgressBar
     {
         public SeekBar(Context context) : base(context) { }
         public SeekBar(Context context, IAttributeSet? attrs) : base(context, attrs) { }
         public SeekBar(Context context, IAttributeSet? attrs, int defStyleAttr) : base(context, attrs) { }
 
         public event EventHandler<ProgressChangedEventArgs>? ProgressChanged;
-        public event EventHandler<StartTrackingTouchEventArgs>? StartTrackingTouch;
-        public event EventHandler<StopTrackingTouchEventArgs>? StopTrackingTouch;
 
         /// <summary>Raises ProgressChanged only when the clamped value changes.</summary>
         internal override void SetProgressCore(int value, bool fromUser)
@@ -389,9 +271,7 @@ namespace Android.Widget
         /// <summary>The driver's drag of the thumb to a value.</summary>
         internal void UserSetProgress(int value)
         {
-            StartTrackingTouch?.Invoke(this, new StartTrackingTouchEventArgs(this));
             SetProgressCore(value, true);
-            StopTrackingTouch?.Invoke(this, new StopTrackingTouchEventArgs(this));
         }
 
         public class ProgressChangedEventArgs : EventArgs
@@ -401,8 +281,6 @@ namespace Android.Widget
             public int Progress { get; }
             public bool FromUser { get; }
         }
-        public class StartTrackingTouchEventArgs : EventArgs { public StartTrackingTouchEventArgs(SeekBar s) { SeekBar = s; } public SeekBar SeekBar { get; } }
-        public class StopTrackingTouchEventArgs : EventArgs { public StopTrackingTouchEventArgs(SeekBar s) { SeekBar = s; } public SeekBar SeekBar { get; } }
     }
 
     public class DatePicker : FrameLayout
@@ -411,8 +289,6 @@ namespace Android.Widget
         public DatePicker(Context context, IAttributeSet? attrs) : base(context, attrs) { }
         public long MinDate { get; set; }
         public long MaxDate { get; set; } = long.MaxValue;
-        public void SetMinDate(long millis) => MinDate = millis;
-        public void SetMaxDate(long millis) => MaxDate = millis;
         public int Year { get; private set; } = DateTime.Today.Year;
         public int Month { get; private set; } = DateTime.Today.Month - 1;
         public int DayOfMonth { get; private set; } = DateTime.Today.Day;
@@ -485,23 +361,6 @@ namespace Android.Widget
 
     internal sealed class JavaObjectBox : Java.Lang.Object { public JavaObjectBox(object value) : base(value) { } }
 
-    public class ArrayAdapter : BaseAdapter
-    {
-        readonly Context _context;
-        readonly int _resource;
-        readonly List<string> _items;
-        public ArrayAdapter(Context context, int resource, IList<string> objects) { _context = context; _resource = resource; _items = objects.ToList(); }
-        public override int Count => _items.Count;
-        public override Java.Lang.Object? GetItem(int position) => _items[position];
-        public override long GetItemId(int position) => position;
-        public override View? GetView(int position, View? convertView, ViewGroup? parent)
-        {
-            var view = convertView as TextView ?? new TextView(_context);
-            view.Text = _items[position];
-            return view;
-        }
-    }
-
     /// <summary>
     /// A list bound to an adapter. Rows are built through GetView for every position (no recycling beyond reusing the row
     /// of the same position and type); a window of visible rows is kept for the scroll position.
@@ -523,9 +382,7 @@ namespace Android.Widget
         internal abstract IAdapter? RawAdapter { get; }
 
         public event EventHandler<ItemClickEventArgs>? ItemClick;
-        public event EventHandler<ItemLongClickEventArgs>? ItemLongClick;
         public event EventHandler<ItemSelectedEventArgs>? ItemSelected;
-        public event EventHandler<NothingSelectedEventArgs>? NothingSelected;
 
         public int Count => RawAdapter?.Count ?? 0;
         public int FirstVisiblePosition { get; internal set; }
@@ -533,14 +390,12 @@ namespace Android.Widget
         public int SelectedItemPosition => _selected;
         public Java.Lang.Object? SelectedItem => _selected >= 0 && _selected < Count ? RawAdapter!.GetItem(_selected) : null;
         public Java.Lang.Object? GetItemAtPosition(int position) => RawAdapter?.GetItem(position);
-        public long GetItemIdAtPosition(int position) => RawAdapter?.GetItemId(position) ?? -1;
 
         public virtual void SetSelection(int position)
         {
             if (position == _selected) return;
             _selected = position;
-            if (position >= 0 && position < Count) ItemSelected?.Invoke(this, new ItemSelectedEventArgs(this, GetRow(position), position, GetItemIdAtPosition(position)));
-            else NothingSelected?.Invoke(this, new NothingSelectedEventArgs(this));
+            if (position >= 0 && position < Count) ItemSelected?.Invoke(this, new ItemSelectedEventArgs(this, GetRow(position), position, RawAdapter!.GetItemId(position)));
         }
 
         /// <summary>Called by the Adapter setters of subclasses.</summary>
@@ -602,11 +457,6 @@ namespace Android.Widget
             public int Position { get; }
             public long Id { get; }
         }
-        public class ItemLongClickEventArgs : ItemClickEventArgs
-        {
-            public ItemLongClickEventArgs(AdapterView parent, View view, int position, long id) : base(parent, view, position, id) { }
-            public bool Handled { get; set; }
-        }
         public class ItemSelectedEventArgs : EventArgs
         {
             public ItemSelectedEventArgs(AdapterView parent, View? view, int position, long id) { Parent = parent; View = view; Position = position; Id = id; }
@@ -615,7 +465,6 @@ namespace Android.Widget
             public int Position { get; }
             public long Id { get; }
         }
-        public class NothingSelectedEventArgs : EventArgs { public NothingSelectedEventArgs(AdapterView parent) { Parent = parent; } public AdapterView Parent { get; } }
     }
 
     public abstract class AdapterView<T> : AdapterView where T : IAdapter
@@ -645,9 +494,7 @@ namespace Android.Widget
         public override IListAdapter Adapter { get => _adapter!; set { _adapter = value; Bind(value); } }
 
         public event EventHandler<ScrollStateChangedEventArgs>? ScrollStateChanged;
-        public event EventHandler<ScrollEventArgs>? Scroll;
 
-        public void SmoothScrollToPosition(int position) => ScrollToRow(position);
         public override void SetSelection(int position) { base.SetSelection(position); ScrollToRow(position); }
 
         /// <summary>Moves the visible window so that the row is shown, raising the scroll events a fling would.</summary>
@@ -658,7 +505,6 @@ namespace Android.Widget
             else if (position <= LastVisiblePosition) first = FirstVisiblePosition;
             ScrollStateChanged?.Invoke(this, new ScrollStateChangedEventArgs(this, ScrollState.TouchScroll));
             FirstVisiblePosition = first;
-            Scroll?.Invoke(this, new ScrollEventArgs(this, FirstVisiblePosition, LastVisiblePosition - FirstVisiblePosition + 1, Count));
             ScrollStateChanged?.Invoke(this, new ScrollStateChangedEventArgs(this, ScrollState.Idle));
         }
 
@@ -667,14 +513,6 @@ namespace Android.Widget
             public ScrollStateChangedEventArgs(AbsListView view, ScrollState scrollState) { View = view; ScrollState = scrollState; }
             public AbsListView View { get; }
             public ScrollState ScrollState { get; }
-        }
-        public class ScrollEventArgs : EventArgs
-        {
-            public ScrollEventArgs(AbsListView view, int first, int visible, int total) { View = view; FirstVisibleItem = first; VisibleItemCount = visible; TotalItemCount = total; }
-            public AbsListView View { get; }
-            public int FirstVisibleItem { get; }
-            public int VisibleItemCount { get; }
-            public int TotalItemCount { get; }
         }
     }
 
@@ -688,10 +526,6 @@ namespace Android.Widget
 
         internal override bool StacksVertically => true;
         public override IListAdapter Adapter { get => base.Adapter; set => base.Adapter = value; }
-        public int DividerHeight { get; set; }
-        public Drawable? Divider { get; set; }
-        public void AddHeaderView(View v) { }
-        public void AddFooterView(View v) { }
     }
 
     public class GridView : AbsListView
@@ -699,7 +533,6 @@ namespace Android.Widget
         public GridView(Context context) : base(context) { }
         public GridView(Context context, IAttributeSet? attrs) : base(context, attrs) { }
         public int NumColumns { get; set; } = 1;
-        public void SetNumColumns(int numColumns) => NumColumns = numColumns;
     }
 
     public abstract class AbsSpinner : AdapterView<ISpinnerAdapter>
@@ -714,7 +547,6 @@ namespace Android.Widget
     {
         public Spinner(Context context) : base(context) { }
         public Spinner(Context context, IAttributeSet? attrs) : base(context, attrs) { }
-        public string? Prompt { get; set; }
     }
 
     // ---- windows ----
@@ -727,13 +559,9 @@ namespace Android.Widget
         public ToastLength Duration { get; set; }
         public GravityFlags Gravity { get; private set; }
         public static Toast MakeText(Context context, string? text, ToastLength duration) => new(context, text, duration);
-        public static Toast MakeText(Context context, ICharSequence? text, ToastLength duration) => new(context, text?.ToString(), duration);
-        public static Toast MakeText(Context context, int resId, ToastLength duration) => new(context, context.GetString(resId), duration);
-        public void SetText(string text) => Text = text;
         public void SetGravity(GravityFlags gravity, int xOffset, int yOffset) => Gravity = gravity;
         /// <summary>Records the toast (Host.Toasts).</summary>
         public void Show() { lock (Host.Toasts) Host.Toasts.Add(Text ?? ""); }
-        public void Cancel() { }
     }
 
     public enum ToastLength { Short = 0, Long = 1 }
@@ -755,11 +583,8 @@ namespace Android.Widget
         public bool OutsideTouchable { get; set; }
         public bool IsShowing { get; private set; }
         public Drawable? Background { get; private set; }
-        public event EventHandler? DismissEvent;
         public void SetBackgroundDrawable(Drawable? background) => Background = background;
         public void ShowAtLocation(View parent, GravityFlags gravity, int x, int y) => Showing();
-        public void ShowAsDropDown(View anchor) => Showing();
-        public void ShowAsDropDown(View anchor, int xoff, int yoff) => Showing();
         void Showing()
         {
             if (IsShowing) return;
@@ -772,7 +597,6 @@ namespace Android.Widget
             if (!IsShowing) return;
             IsShowing = false;
             Host.Popups.Remove(this);
-            DismissEvent?.Invoke(this, EventArgs.Empty);
         }
     }
 }

@@ -16,7 +16,6 @@ namespace AndroidX.Core.Content
     {
         public static int GetColor(Context context, int id) => context.Resources.GetColor(id);
         public static ColorStateList GetColorStateList(Context context, int id) => context.Resources.GetColorStateList(id);
-        public static Drawable GetDrawable(Context context, int id) => context.Resources.GetDrawable(id);
         /// <summary>Granted unless the host denied the permission (Host.DeniedPermissions).</summary>
         public static Permission CheckSelfPermission(Context context, string permission) => Host.IsGranted(permission) ? Permission.Granted : Permission.Denied;
     }
@@ -34,13 +33,11 @@ namespace AndroidX.Core.App
                 permissions.Select(p => Host.IsGranted(p) ? Permission.Granted : Permission.Denied).ToArray()));
         }
         public static bool ShouldShowRequestPermissionRationale(Activity activity, string permission) => !Host.IsGranted(permission) && Host.PermissionRequests.Count > 0;
-        public static void FinishAffinity(Activity activity) => activity.FinishAffinity();
     }
 
     public class NotificationCompat
     {
-        public const int PriorityMin = -2, PriorityLow = -1, PriorityDefault = 0, PriorityHigh = 1, PriorityMax = 2;
-        public const int BadgeIconSmall = 1;
+        public const int PriorityDefault = 0, PriorityHigh = 1, PriorityMax = 2;
 
         public class Builder : Java.Lang.Object
         {
@@ -56,8 +53,6 @@ namespace AndroidX.Core.App
             public Builder SetWhen(long when) { _n.When = when; return this; }
             public Builder SetSound(Android.Net.Uri? sound) { _n.Sound = sound; return this; }
             public Builder SetContentIntent(PendingIntent? intent) { _n.ContentIntent = intent; return this; }
-            public Builder SetBadgeIconType(int icon) => this;
-            public Builder SetShowWhen(bool show) => this;
             public Notification Build() => _n;
         }
     }
@@ -70,9 +65,6 @@ namespace AndroidX.CardView.Widget
         public CardView(Context context) : base(context) { }
         public CardView(Context context, IAttributeSet? attrs) : base(context, attrs) { }
         public CardView(Context context, IAttributeSet? attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
-        public float Radius { get; set; }
-        public float CardElevation { get; set; }
-        public void SetCardBackgroundColor(Android.Graphics.Color color) => SetBackgroundColor(color);
     }
 }
 

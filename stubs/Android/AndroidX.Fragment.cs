@@ -29,9 +29,7 @@ namespace AndroidX.Fragment.App
         public Context? Context => Activity;
         public Resources Resources => (Activity ?? (Context)Android.App.Application.Context).Resources;
         public FragmentManager? FragmentManager => Manager;
-        public FragmentManager ParentFragmentManager => Manager ?? throw new Java.Lang.IllegalStateException($"Fragment {this} not associated with a fragment manager.");
         public FragmentManager ChildFragmentManager => Child ??= new FragmentManager(Activity!, this);
-        public Fragment? ParentFragment => Manager?.ParentFragment;
         public View? View { get; internal set; }
         public Bundle? Arguments { get; set; }
         public string? Tag { get; internal set; }
@@ -42,17 +40,9 @@ namespace AndroidX.Fragment.App
         public bool IsResumed => State == FragmentState.Resumed;
         public bool IsDetached { get; internal set; }
         public bool IsRemoving { get; internal set; }
-        public bool RetainInstance { get; set; }
-        public bool UserVisibleHint { get; set; } = true;
-        public LayoutInflater LayoutInflater => LayoutInflater.From(Activity);
 
         public FragmentActivity RequireActivity() => Activity ?? throw new Java.Lang.IllegalStateException($"Fragment {this} not attached to an activity.");
-        public Context RequireContext() => RequireActivity();
-        public View RequireView() => View ?? throw new Java.Lang.IllegalStateException($"Fragment {this} did not return a View.");
-        public string GetString(int resId) => Resources.GetString(resId);
         public void StartActivity(Intent intent) => RequireActivity().StartActivity(intent);
-        public void StartActivityForResult(Intent intent, int requestCode) => RequireActivity().StartActivityForResult(intent, requestCode);
-        public void SetHasOptionsMenu(bool hasMenu) { }
 
         public virtual void OnAttach(Context context) { }
         public virtual void OnCreate(Bundle? savedInstanceState) { }
@@ -68,9 +58,7 @@ namespace AndroidX.Fragment.App
         public virtual void OnDetach() { }
         public virtual void OnLowMemory() { }
         public virtual void OnHiddenChanged(bool hidden) { }
-        public virtual void OnSaveInstanceState(Bundle outState) { }
         public virtual void OnActivityResult(int requestCode, int resultCode, Intent? data) { }
-        public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, Android.Content.PM.Permission[] grantResults) { }
 
         public override string ToString() => $"{GetType().Name}{(Tag != null ? " (" + Tag + ")" : "")}";
     }
@@ -88,26 +76,20 @@ namespace AndroidX.Fragment.App
 
         public IList<Fragment> Fragments => Added.ToList();
         public int BackStackEntryCount => BackStack.Count;
-        public bool IsDestroyed => Host.IsDestroyed;
-        public event EventHandler? BackStackChanged;
 
         public FragmentTransaction BeginTransaction() => new(this);
         public Fragment? FindFragmentByTag(string? tag) => Added.LastOrDefault(f => f.Tag == tag) ?? Detached.LastOrDefault(f => f.Tag == tag);
-        public Fragment? FindFragmentById(int id) => Added.LastOrDefault(f => f.ContainerId == id);
         internal readonly List<Fragment> Detached = new();
 
         public void PopBackStack() => Looper.MainLooper.Post(() => PopBackStackImmediate());
-        public void PopBackStack(string? name, int flags) => PopBackStack();
         public bool PopBackStackImmediate()
         {
             if (BackStack.Count == 0) return false;
             var ops = BackStack[^1];
             BackStack.RemoveAt(BackStack.Count - 1);
             for (int i = ops.Count - 1; i >= 0; i--) Undo(ops[i]);
-            BackStackChanged?.Invoke(this, EventArgs.Empty);
             return true;
         }
-        public bool ExecutePendingTransactions() => true;
 
         internal int NextId() => ++_nextId;
 
@@ -131,7 +113,7 @@ namespace AndroidX.Fragment.App
                     case FragmentTransaction.OpKind.Attach: op.Fragment.IsDetached = false; Add(op.Fragment, op.Fragment.ContainerId, op.Fragment.Tag); break;
                 }
             }
-            if (addToBackStack) { BackStack.Add(ops); BackStackChanged?.Invoke(this, EventArgs.Empty); }
+            if (addToBackStack) BackStack.Add(ops);
         }
 
         void Undo(FragmentTransaction.Op op)
@@ -306,18 +288,13 @@ namespace AndroidX.Fragment.App
         }
         public FragmentTransaction Add(int containerViewId, Fragment fragment) => With(OpKind.Add, fragment, containerViewId);
         public FragmentTransaction Add(int containerViewId, Fragment fragment, string? tag) => With(OpKind.Add, fragment, containerViewId, tag);
-        public FragmentTransaction Add(Fragment fragment, string? tag) => With(OpKind.Add, fragment, 0, tag);
         public FragmentTransaction Replace(int containerViewId, Fragment fragment) => With(OpKind.Replace, fragment, containerViewId);
-        public FragmentTransaction Replace(int containerViewId, Fragment fragment, string? tag) => With(OpKind.Replace, fragment, containerViewId, tag);
         public FragmentTransaction Remove(Fragment fragment) => With(OpKind.Remove, fragment, fragment.ContainerId, fragment.Tag);
         public FragmentTransaction Hide(Fragment fragment) => With(OpKind.Hide, fragment);
-        public FragmentTransaction Show(Fragment fragment) => With(OpKind.Show, fragment);
         public FragmentTransaction Detach(Fragment fragment) => With(OpKind.Detach, fragment);
         public FragmentTransaction Attach(Fragment fragment) => With(OpKind.Attach, fragment);
-        public FragmentTransaction SetCustomAnimations(int enter, int exit) => this;
         public FragmentTransaction SetCustomAnimations(int enter, int exit, int popEnter, int popExit) => this;
         public FragmentTransaction SetTransition(int transit) { Transition = transit; return this; }
-        public FragmentTransaction SetReorderingAllowed(bool allowed) => this;
         public FragmentTransaction AddToBackStack(string? name)
         {
             if (!_allowAddToBackStack) throw new Java.Lang.IllegalStateException("This FragmentTransaction is not allowed to be added to the back stack.");
@@ -330,7 +307,6 @@ namespace AndroidX.Fragment.App
             _allowAddToBackStack = false;
             return this;
         }
-        public bool IsEmpty => _ops.Count == 0;
 
         /// <summary>Runs the transaction from the UI loop, as Android does.</summary>
         public int Commit()
@@ -371,13 +347,11 @@ namespace AndroidX.Fragment.App
     /// <summary>Pages that are fragments, kept (detached, not destroyed) when out of the window.</summary>
     public abstract class FragmentPagerAdapter : AndroidX.ViewPager.Widget.PagerAdapter
     {
-        public const int BehaviorResumeOnlyCurrentFragment = 1, BehaviorSetUserVisibleHint = 0;
         readonly FragmentManager _manager;
         readonly bool _destroyPages;
         FragmentTransaction? _current;
 
-        protected FragmentPagerAdapter(FragmentManager fm) : this(fm, 0) { }
-        protected FragmentPagerAdapter(FragmentManager fm, int behavior) : this(fm, false) { }
+        protected FragmentPagerAdapter(FragmentManager fm) : this(fm, false) { }
         private protected FragmentPagerAdapter(FragmentManager fm, bool destroyPages) { _manager = fm; _destroyPages = destroyPages; }
 
         public abstract Fragment GetItem(int position);
@@ -418,7 +392,6 @@ namespace AndroidX.Fragment.App
     public abstract class FragmentStatePagerAdapter : FragmentPagerAdapter
     {
         protected FragmentStatePagerAdapter(FragmentManager fm) : base(fm, true) { }
-        protected FragmentStatePagerAdapter(FragmentManager fm, int behavior) : base(fm, true) { }
     }
 }
 
@@ -435,15 +408,10 @@ namespace AndroidX.AppCompat.App
 {
     public class ActionBar : Java.Lang.Object
     {
-        public string? Title { get; set; }
         public bool DisplayHomeAsUpEnabled { get; private set; }
         public int HomeAsUpIndicator { get; private set; }
-        public bool IsShowing { get; private set; } = true;
         public void SetDisplayHomeAsUpEnabled(bool showHomeAsUp) => DisplayHomeAsUpEnabled = showHomeAsUp;
         public void SetHomeAsUpIndicator(int resId) => HomeAsUpIndicator = resId;
-        public void SetDisplayShowTitleEnabled(bool show) { }
-        public void Hide() => IsShowing = false;
-        public void Show() => IsShowing = true;
     }
 
     public class AppCompatActivity : AndroidX.Fragment.App.FragmentActivity
@@ -460,13 +428,6 @@ namespace AndroidX.AppCompat.Widget
     {
         public SwitchCompat(Context context) : base(context) { }
         public SwitchCompat(Context context, IAttributeSet? attrs) : base(context, attrs) { }
-        public SwitchCompat(Context context, IAttributeSet? attrs, int defStyleAttr) : base(context, attrs) { }
-    }
-
-    public class AppCompatTextView : TextView
-    {
-        public AppCompatTextView(Context context) : base(context) { }
-        public AppCompatTextView(Context context, IAttributeSet? attrs) : base(context, attrs) { }
     }
 }
 
@@ -486,9 +447,7 @@ namespace AndroidX.ViewPager.Widget
         public virtual void DestroyItem(ViewGroup container, int position, Java.Lang.Object @object) => throw new Java.Lang.UnsupportedOperationException("Required method destroyItem was not overridden");
         public virtual void StartUpdate(ViewGroup container) { }
         public virtual void FinishUpdate(ViewGroup container) { }
-        public virtual void SetPrimaryItem(ViewGroup container, int position, Java.Lang.Object @object) { }
         public virtual int GetItemPosition(Java.Lang.Object @object) => PositionUnchanged;
-        public virtual Java.Lang.ICharSequence? GetPageTitleFormatted(int position) => null;
         public virtual void RegisterDataSetObserver(DataSetObserver observer) => _observers.Add(observer);
         public virtual void UnregisterDataSetObserver(DataSetObserver observer) => _observers.Remove(observer);
         public virtual void NotifyDataSetChanged() { foreach (var o in _observers.ToList()) o.OnChanged(); }
@@ -508,7 +467,6 @@ namespace AndroidX.ViewPager.Widget
 
         public int OffscreenPageLimit { get; set; } = 1;
         public int CurrentItem { get => _current; set => SetCurrentItem(value, true); }
-        public event EventHandler<PageSelectedEventArgs>? PageSelected;
 
         public PagerAdapter? Adapter
         {
@@ -531,8 +489,6 @@ namespace AndroidX.ViewPager.Widget
         }
 
         public void SetOnPageChangeListener(IOnPageChangeListener? listener) { _listeners.Clear(); if (listener != null) _listeners.Add(listener); }
-        public void AddOnPageChangeListener(IOnPageChangeListener listener) => _listeners.Add(listener);
-        public void RemoveOnPageChangeListener(IOnPageChangeListener listener) => _listeners.Remove(listener);
 
         public void SetCurrentItem(int item, bool smoothScroll)
         {
@@ -543,12 +499,9 @@ namespace AndroidX.ViewPager.Widget
             _current = item;
             Populate();
             foreach (var l in _listeners.ToList()) { l.OnPageScrolled(item, 0f, 0); l.OnPageSelected(item); }
-            PageSelected?.Invoke(this, new PageSelectedEventArgs(item));
             foreach (var l in _listeners.ToList()) l.OnPageScrollStateChanged(0);
         }
 
-        /// <summary>The view of the current page.</summary>
-        public View? CurrentPageView => _items.TryGetValue(_current, out var o) ? Children.FirstOrDefault(c => _adapter!.IsViewFromObject(c, o)) : null;
 
         void Populate()
         {
@@ -566,7 +519,6 @@ namespace AndroidX.ViewPager.Widget
             }
             for (int pos = from; pos <= to; pos++)
                 if (!_items.ContainsKey(pos)) _items[pos] = adapter.InstantiateItem(this, pos);
-            if (_items.TryGetValue(_current, out var primary)) adapter.SetPrimaryItem(this, _current, primary);
             adapter.FinishUpdate(this);
             // Only the current page is shown.
             foreach (var (pos, item) in _items)
@@ -597,11 +549,6 @@ namespace AndroidX.ViewPager.Widget
             void OnPageSelected(int position);
         }
 
-        public class PageSelectedEventArgs : EventArgs
-        {
-            public PageSelectedEventArgs(int position) { Position = position; }
-            public int Position { get; }
-        }
     }
 }
 

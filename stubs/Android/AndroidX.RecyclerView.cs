@@ -29,10 +29,6 @@ namespace AndroidX.RecyclerView.Widget
         protected RecyclerView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         public bool HasFixedSize { get; set; }
-        public void SetHasFixedSize(bool hasFixedSize) => HasFixedSize = hasFixedSize;
-        public bool NestedScrollingEnabled { get; set; } = true;
-        public int ScrollState { get; private set; }
-        public IReadOnlyList<ItemDecoration> ItemDecorations => _decorations;
 
         public Adapter? GetAdapter() => _adapter;
         public void SetAdapter(Adapter? adapter)
@@ -48,16 +44,12 @@ namespace AndroidX.RecyclerView.Widget
         public LayoutManager? GetLayoutManager() => _layout;
         public void SetLayoutManager(LayoutManager? layout) { _layout = layout; if (layout != null) layout.Owner = this; ScheduleLayout(); }
         public void AddItemDecoration(ItemDecoration decor) => _decorations.Add(decor);
-        public void RemoveItemDecoration(ItemDecoration decor) => _decorations.Remove(decor);
         public void AddOnScrollListener(OnScrollListener listener) => _scrollListeners.Add(listener);
-        public void RemoveOnScrollListener(OnScrollListener listener) => _scrollListeners.Remove(listener);
-        public void ClearOnScrollListeners() => _scrollListeners.Clear();
 
         internal int ItemCount => _adapter?.ItemCount ?? 0;
         internal int LastVisible => Math.Min(ItemCount, FirstVisible + VisibleRows) - 1;
 
         public void ScrollToPosition(int position) => ScrollWindowTo(position, fling: false);
-        public void SmoothScrollToPosition(int position) => ScrollWindowTo(position, fling: true);
 
         /// <summary>Moves the visible window so the position is shown, telling the scroll listeners.</summary>
         internal void ScrollWindowTo(int position, bool fling)
@@ -77,15 +69,10 @@ namespace AndroidX.RecyclerView.Widget
 
         void SetScrollState(int state)
         {
-            ScrollState = state;
             foreach (var l in _scrollListeners.ToList()) l.OnScrollStateChanged(this, state);
         }
 
         public ViewHolder? FindViewHolderForAdapterPosition(int position) => _holders.FirstOrDefault(h => h.AdapterPosition == position);
-        public ViewHolder? FindViewHolderForLayoutPosition(int position) => FindViewHolderForAdapterPosition(position);
-        public int GetChildAdapterPosition(View child) => _holders.FirstOrDefault(h => h.ItemView == child)?.AdapterPosition ?? NoPosition;
-        public ViewHolder? GetChildViewHolder(View child) => _holders.FirstOrDefault(h => h.ItemView == child);
-        public IReadOnlyList<ViewHolder> Holders => _holders;
 
         /// <summary>Runs a pending layout pass now (before the driver acts on rows).</summary>
         internal void EnsureLayout() { if (_layoutPending) { _layoutPending = false; LayoutChildren(); } }
@@ -142,22 +129,10 @@ namespace AndroidX.RecyclerView.Widget
             public abstract int ItemCount { get; }
             public abstract ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType);
             public abstract void OnBindViewHolder(ViewHolder holder, int position);
-            public virtual void OnBindViewHolder(ViewHolder holder, int position, IList<Java.Lang.Object> payloads) => OnBindViewHolder(holder, position);
             public virtual int GetItemViewType(int position) => 0;
-            public virtual long GetItemId(int position) => NoPosition;
-            public bool HasStableIds { get; set; }
-            public void SetHasStableIds(bool hasStableIds) => HasStableIds = hasStableIds;
 
             void Changed() { foreach (var v in Views.ToList()) v.ScheduleLayout(); }
             public void NotifyDataSetChanged() => Changed();
-            public void NotifyItemChanged(int position) => Changed();
-            public void NotifyItemChanged(int position, Java.Lang.Object? payload) => Changed();
-            public void NotifyItemInserted(int position) => Changed();
-            public void NotifyItemRemoved(int position) => Changed();
-            public void NotifyItemMoved(int fromPosition, int toPosition) => Changed();
-            public void NotifyItemRangeChanged(int positionStart, int itemCount) => Changed();
-            public void NotifyItemRangeInserted(int positionStart, int itemCount) => Changed();
-            public void NotifyItemRangeRemoved(int positionStart, int itemCount) => Changed();
         }
 
         public abstract class ViewHolder : Java.Lang.Object
@@ -168,12 +143,7 @@ namespace AndroidX.RecyclerView.Widget
 
             public View ItemView { get; }
             public int AdapterPosition { get; internal set; } = NoPosition;
-            public int LayoutPosition => AdapterPosition;
-            public int BindingAdapterPosition => AdapterPosition;
-            public int AbsoluteAdapterPosition => AdapterPosition;
             public int ItemViewType { get; internal set; }
-            public bool IsRecyclable { get; set; } = true;
-            public void SetIsRecyclable(bool recyclable) => IsRecyclable = recyclable;
         }
 
         public abstract class LayoutManager : Java.Lang.Object
@@ -182,12 +152,7 @@ namespace AndroidX.RecyclerView.Widget
             protected LayoutManager() { }
             protected LayoutManager(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
             public virtual bool CanScrollVertically() => true;
-            public virtual bool CanScrollHorizontally() => false;
             public int ItemCount => Owner?.ItemCount ?? 0;
-            public int ChildCount => Owner?.ChildCount ?? 0;
-            public View? GetChildAt(int index) => Owner?.GetChildAt(index);
-            public View? FindViewByPosition(int position) => Owner?.FindViewHolderForAdapterPosition(position)?.ItemView;
-            public virtual void ScrollToPosition(int position) => Owner?.ScrollToPosition(position);
         }
 
         public abstract class ItemDecoration : Java.Lang.Object
@@ -209,21 +174,15 @@ namespace AndroidX.RecyclerView.Widget
         public const int Horizontal = 0, Vertical = 1;
 
         public LinearLayoutManager(Context context) : this(context, Vertical, false) { }
-        public LinearLayoutManager(Context context, int orientation, bool reverseLayout) { Orientation = orientation; ReverseLayout = reverseLayout; }
+        public LinearLayoutManager(Context context, int orientation, bool reverseLayout) { Orientation = orientation; }
         public LinearLayoutManager(Context context, IAttributeSet? attrs, int defStyleAttr, int defStyleRes) { Orientation = Vertical; }
         protected LinearLayoutManager(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { Orientation = Vertical; }
 
         public int Orientation { get; set; }
-        public bool ReverseLayout { get; set; }
-        public bool StackFromEnd { get; set; }
         public override bool CanScrollVertically() => Orientation == Vertical;
-        public override bool CanScrollHorizontally() => Orientation == Horizontal;
 
         public int FindFirstVisibleItemPosition() => ItemCount == 0 ? RecyclerView.NoPosition : Owner!.FirstVisible;
         public int FindLastVisibleItemPosition() => ItemCount == 0 ? RecyclerView.NoPosition : Owner!.LastVisible;
-        public int FindFirstCompletelyVisibleItemPosition() => FindFirstVisibleItemPosition();
-        public int FindLastCompletelyVisibleItemPosition() => FindLastVisibleItemPosition();
-        public void ScrollToPositionWithOffset(int position, int offset) => ScrollToPosition(position);
     }
 
     public class GridLayoutManager : LinearLayoutManager
@@ -234,7 +193,6 @@ namespace AndroidX.RecyclerView.Widget
         protected GridLayoutManager(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { SpanCount = 1; }
 
         public int SpanCount { get; set; }
-        public SpanSizeLookup? GetSpanSizeLookup() => _lookup;
         SpanSizeLookup? _lookup;
         public void SetSpanSizeLookup(SpanSizeLookup? lookup) => _lookup = lookup;
 
@@ -249,8 +207,6 @@ namespace AndroidX.RecyclerView.Widget
     public class DividerItemDecoration : RecyclerView.ItemDecoration
     {
         public const int Horizontal = 0, Vertical = 1;
-        public DividerItemDecoration(Context context, int orientation) { Orientation = orientation; }
-        public int Orientation { get; }
-        public void SetDrawable(Android.Graphics.Drawables.Drawable drawable) { }
+        public DividerItemDecoration(Context context, int orientation) { }
     }
 }

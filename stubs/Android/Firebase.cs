@@ -18,19 +18,16 @@ namespace Android.App
 
 namespace Firebase.Iid
 {
-    public interface IInstanceIdResult { string Token { get; } string Id { get; } }
 
-    internal sealed class InstanceIdResult : Java.Lang.Object, IInstanceIdResult
+    internal sealed class InstanceIdResult : Java.Lang.Object
     {
         public InstanceIdResult(string token) { Token = token; }
         public string Token { get; }
-        public string Id => "headless";
     }
 
     public class FirebaseInstanceId : Java.Lang.Object
     {
         public static FirebaseInstanceId Instance { get; } = new();
-        public string? Token => Host.PushToken;
 
         /// <summary>Completes with the host's token, or fails when the host has none.</summary>
         public Task GetInstanceId()
@@ -64,14 +61,9 @@ namespace Firebase.Messaging
         {
             Data = data;
             if (title != null || body != null) _notification = new Notification(title, body);
-            MessageId = Guid.NewGuid().ToString("N");
-            SentTime = Java.Lang.JavaSystem.CurrentTimeMillis();
         }
 
         public IDictionary<string, string> Data { get; }
-        public string? From { get; init; }
-        public string MessageId { get; }
-        public long SentTime { get; }
         public Notification? GetNotification() => _notification;
 
         public class Notification : Java.Lang.Object
@@ -88,7 +80,6 @@ namespace Firebase.Messaging
         public FirebaseMessagingService() { }
         public virtual void OnMessageReceived(RemoteMessage message) { }
         public virtual void OnNewToken(string token) { }
-        public virtual void OnDeletedMessages() { }
     }
 }
 

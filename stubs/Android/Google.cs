@@ -91,13 +91,11 @@ namespace Android.Gms.Maps
         public GoogleMapOptions InvokeTiltGesturesEnabled(bool v) => Set("tiltGestures", v);
         public GoogleMapOptions InvokeZoomControlsEnabled(bool v) => Set("zoomControls", v);
         public GoogleMapOptions InvokeZoomGesturesEnabled(bool v) => Set("zoomGestures", v);
-        public GoogleMapOptions InvokeCamera(CameraPosition camera) => Set("camera", camera);
     }
 
     /// <summary>A view that hands its GoogleMap to OnMapReady callbacks from the UI loop.</summary>
     public class MapView : FrameLayout
     {
-        public MapView(Context context) : this(context, new GoogleMapOptions()) { }
         public MapView(Context context, IAttributeSet? attrs) : base(context, attrs) { Options = new GoogleMapOptions(); }
         public MapView(Context context, GoogleMapOptions options) : base(context) { Options = options; }
 
@@ -106,13 +104,10 @@ namespace Android.Gms.Maps
 
         public void GetMapAsync(IOnMapReadyCallback callback) => Looper.MainLooper.Post(() => callback.OnMapReady(Map));
         public void OnCreate(Bundle? savedInstanceState) { }
-        public void OnStart() { }
         public void OnResume() { }
         public void OnPause() { }
-        public void OnStop() { }
         public void OnDestroy() { }
         public void OnLowMemory() { }
-        public void OnSaveInstanceState(Bundle outState) { }
     }
 
     public class CameraUpdate : Java.Lang.Object
@@ -127,10 +122,7 @@ namespace Android.Gms.Maps
     public static class CameraUpdateFactory
     {
         public static CameraUpdate NewCameraPosition(CameraPosition position) => new($"position {position}", position, null);
-        public static CameraUpdate NewLatLng(LatLng latLng) => new($"center {latLng}", new CameraPosition(latLng, 0, 0, 0), null);
-        public static CameraUpdate NewLatLngZoom(LatLng latLng, float zoom) => new($"center {latLng} zoom {zoom}", new CameraPosition(latLng, zoom, 0, 0), null);
         public static CameraUpdate NewLatLngBounds(LatLngBounds bounds, int padding) => new($"bounds {bounds} padding {padding}", new CameraPosition(bounds.Center, 0, 0, 0), bounds);
-        public static CameraUpdate ZoomTo(float zoom) => new($"zoom {zoom}", null, null);
     }
 
     /// <summary>Records markers, camera and style; Host.ClickMarker raises MarkerClick.</summary>
@@ -145,13 +137,8 @@ namespace Android.Gms.Maps
         public CameraPosition CameraPosition { get; private set; } = new(new LatLng(0, 0), 2, 0, 0);
         public List<CameraUpdate> CameraUpdates { get; } = new();
         public MapStyleOptions? Style { get; private set; }
-        public bool MyLocationEnabled { get; set; }
-        public UiSettings UiSettings { get; } = new();
 
         public event EventHandler<MarkerClickEventArgs>? MarkerClick;
-        public event EventHandler<MapClickEventArgs>? MapClick;
-        public event EventHandler<InfoWindowClickEventArgs>? InfoWindowClick;
-        public event EventHandler? CameraIdle;
 
         public Marker AddMarker(MarkerOptions options)
         {
@@ -162,15 +149,12 @@ namespace Android.Gms.Maps
         internal void RemoveMarker(Marker m) => _markers.Remove(m);
         public void Clear() => _markers.Clear();
         public void AnimateCamera(CameraUpdate update) => MoveCamera(update);
-        public void AnimateCamera(CameraUpdate update, int durationMs, ICancelableCallback? callback) { MoveCamera(update); callback?.OnFinish(); }
         public void MoveCamera(CameraUpdate update)
         {
             CameraUpdates.Add(update);
             if (update.Position != null) CameraPosition = update.Position;
-            Looper.MainLooper.Post(() => CameraIdle?.Invoke(this, EventArgs.Empty));
         }
         public bool SetMapStyle(MapStyleOptions? style) { Style = style; return true; }
-        public void SetOnMarkerClickListener(object? listener) { }
 
         /// <summary>A tap on a marker: MarkerClick handlers, as the map would call them.</summary>
         public bool ClickMarker(Marker marker)
@@ -179,9 +163,7 @@ namespace Android.Gms.Maps
             MarkerClick?.Invoke(this, e);
             return e.Handled;
         }
-        public void ClickMap(LatLng point) => MapClick?.Invoke(this, new MapClickEventArgs(point));
 
-        public interface ICancelableCallback { void OnFinish(); void OnCancel(); }
 
         public class MarkerClickEventArgs : EventArgs
         {
@@ -189,18 +171,8 @@ namespace Android.Gms.Maps
             public bool Handled { get; set; }
             public Marker Marker { get; }
         }
-        public class MapClickEventArgs : EventArgs { public MapClickEventArgs(LatLng point) { Point = point; } public LatLng Point { get; } }
-        public class InfoWindowClickEventArgs : EventArgs { public InfoWindowClickEventArgs(Marker marker) { Marker = marker; } public Marker Marker { get; } }
     }
 
-    public class UiSettings : Java.Lang.Object
-    {
-        public bool ZoomControlsEnabled { get; set; }
-        public bool MapToolbarEnabled { get; set; }
-        public bool MyLocationButtonEnabled { get; set; }
-        public bool CompassEnabled { get; set; }
-        public void SetAllGesturesEnabled(bool enabled) { }
-    }
 }
 
 namespace Android.Gms.Maps.Model
@@ -221,7 +193,6 @@ namespace Android.Gms.Maps.Model
         public LatLng Southwest { get; }
         public LatLng Northeast { get; }
         public LatLng Center => new((Southwest.Latitude + Northeast.Latitude) / 2, (Southwest.Longitude + Northeast.Longitude) / 2);
-        public bool Contains(LatLng p) => p.Latitude >= Southwest.Latitude && p.Latitude <= Northeast.Latitude && p.Longitude >= Southwest.Longitude && p.Longitude <= Northeast.Longitude;
         public override string ToString() => $"{Southwest}-{Northeast}";
 
         public sealed class Builder : Java.Lang.Object
@@ -259,29 +230,19 @@ namespace Android.Gms.Maps.Model
 
     public static class BitmapDescriptorFactory
     {
-        public const float HueRed = 0f, HueAzure = 210f, HueGreen = 120f;
         public static BitmapDescriptor FromBitmap(Bitmap image) => new($"bitmap {image.Width}x{image.Height}");
-        public static BitmapDescriptor FromResource(int resourceId) => new("@" + ResourceTable.Describe(resourceId));
-        public static BitmapDescriptor DefaultMarker() => new("default");
-        public static BitmapDescriptor DefaultMarker(float hue) => new($"default hue {hue}");
     }
 
     public class MarkerOptions : Java.Lang.Object
     {
         public LatLng? Position { get; private set; }
         public BitmapDescriptor? Icon { get; private set; }
-        public string? Title { get; private set; }
-        public string? Snippet { get; private set; }
         public float AnchorU { get; private set; } = 0.5f;
         public float AnchorV { get; private set; } = 1f;
         public float ZIndex { get; private set; }
-        public bool Visible { get; private set; } = true;
         public MarkerOptions SetPosition(LatLng position) { Position = position; return this; }
         public MarkerOptions SetIcon(BitmapDescriptor? icon) { Icon = icon; return this; }
-        public MarkerOptions SetTitle(string? title) { Title = title; return this; }
-        public MarkerOptions SetSnippet(string? snippet) { Snippet = snippet; return this; }
         public MarkerOptions Anchor(float u, float v) { AnchorU = u; AnchorV = v; return this; }
-        public MarkerOptions InvokeZIndex(float z) { ZIndex = z; return this; }
     }
 
     public class Marker : Java.Lang.Object
@@ -289,22 +250,14 @@ namespace Android.Gms.Maps.Model
         readonly Android.Gms.Maps.GoogleMap _map;
         internal Marker(Android.Gms.Maps.GoogleMap map, string id, MarkerOptions o)
         {
-            _map = map; Id = id; Position = o.Position!; Icon = o.Icon; Title = o.Title; Snippet = o.Snippet; ZIndex = o.ZIndex; Visible = o.Visible;
+            _map = map; Id = id; Position = o.Position!; Icon = o.Icon; ZIndex = o.ZIndex;
         }
         public string Id { get; }
         public LatLng Position { get; set; }
         public BitmapDescriptor? Icon { get; private set; }
-        public string? Title { get; set; }
-        public string? Snippet { get; set; }
         public float ZIndex { get; set; }
-        public bool Visible { get; set; }
-        public Java.Lang.Object? Tag { get; set; }
-        public bool IsInfoWindowShown { get; private set; }
-        public void SetIcon(BitmapDescriptor? icon) => Icon = icon;
-        public void ShowInfoWindow() => IsInfoWindowShown = true;
-        public void HideInfoWindow() => IsInfoWindowShown = false;
         public void Remove() => _map.RemoveMarker(this);
-        public override string ToString() => $"{Id} {Title} {Position}";
+        public override string ToString() => $"{Id} {Position}";
     }
 
     /// <summary>A JSON map style, as read from a raw resource.</summary>
@@ -332,22 +285,6 @@ namespace Google.Android.Material.TextField
         /// <summary>Setting an error turns ErrorEnabled on, as the real control does.</summary>
         public string? Error { get => _error; set { _error = value; if (!string.IsNullOrEmpty(value)) ErrorEnabled = true; } }
         public bool ErrorEnabled { get; set; }
-        public string? Hint { get; set; }
-        public string? HelperText { get; set; }
-        public EditText? EditText => FindEditText(this);
-        static EditText? FindEditText(ViewGroup g)
-        {
-            for (int i = 0; i < g.ChildCount; i++)
-                if (g.GetChildAt(i) is EditText e) return e;
-                else if (g.GetChildAt(i) is ViewGroup sub && FindEditText(sub) is { } found) return found;
-            return null;
-        }
-    }
-
-    public class TextInputEditText : EditText
-    {
-        public TextInputEditText(Context context) : base(context) { }
-        public TextInputEditText(Context context, IAttributeSet? attrs) : base(context, attrs) { }
     }
 }
 

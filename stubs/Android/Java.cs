@@ -14,7 +14,6 @@ namespace Java.Lang
         public Object(IntPtr handle, JniHandleOwnership transfer) { }
         internal Object(object boxed) { Boxed = boxed; }
 
-        public IntPtr Handle => IntPtr.Zero;
         public Class Class => new Class(Boxed?.GetType() ?? GetType(), Boxed ?? this);
 
         public void Dispose() { Dispose(true); GC.SuppressFinalize(this); }
@@ -58,11 +57,6 @@ namespace Java.Lang
         public override string ToString() => _value;
     }
 
-    public static class CharSequenceExtensions
-    {
-        public static ICharSequence? ToCharSequence(this string? s) => s == null ? null : new String(s);
-    }
-
     public class Throwable : System.Exception
     {
         public Throwable() { }
@@ -97,7 +91,6 @@ namespace Java.Lang
         readonly Type _type;
         readonly object _target;
         internal Class(Type type, object target) { _type = type; _target = target; }
-        public string Name => _type.FullName ?? _type.Name;
 
         /// <summary>Finds "getX" as a method GetX or a property X.</summary>
         public Reflect.Method? GetMethod(string name, params Class[] parameterTypes)
@@ -136,13 +129,7 @@ namespace Java.IO
     public class File : Java.Lang.Object
     {
         public File(string path) { AbsolutePath = System.IO.Path.GetFullPath(path); }
-        public File(File parent, string child) : this(System.IO.Path.Combine(parent.AbsolutePath, child)) { }
         public string AbsolutePath { get; }
-        public string Path => AbsolutePath;
-        public string Name => System.IO.Path.GetFileName(AbsolutePath);
-        public bool Exists() => System.IO.File.Exists(AbsolutePath) || Directory.Exists(AbsolutePath);
-        public bool Mkdirs() { Directory.CreateDirectory(AbsolutePath); return true; }
-        public bool Delete() { if (System.IO.File.Exists(AbsolutePath)) System.IO.File.Delete(AbsolutePath); return true; }
 
         public static File CreateTempFile(string prefix, string? suffix, File? directory)
         {

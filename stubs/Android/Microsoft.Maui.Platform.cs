@@ -11,30 +11,18 @@ namespace Microsoft.Maui.ApplicationModel
     public static class Platform
     {
         public static Activity? CurrentActivity { get; private set; }
-        public static Application? AppContext => Application.Current;
         public static Intent? LastIntent { get; private set; }
-        public static event EventHandler<ActivityStateChangedEventArgs>? ActivityStateChanged;
 
-        public static void Init(Application application) { }
         public static void Init(Activity activity, Bundle? bundle)
         {
             CurrentActivity = activity;
-            ActivityStateChanged?.Invoke(null, new ActivityStateChangedEventArgs(activity, "Created"));
         }
         public static void OnResume(Activity? activity = null)
         {
             if (activity != null) CurrentActivity = activity;
-            ActivityStateChanged?.Invoke(null, new ActivityStateChangedEventArgs(CurrentActivity, "Resumed"));
         }
         public static void OnNewIntent(Intent? intent) => LastIntent = intent;
         public static void OnRequestPermissionsResult(int requestCode, string[] permissions, Permission[] grantResults) { }
-
-        public class ActivityStateChangedEventArgs : EventArgs
-        {
-            public ActivityStateChangedEventArgs(Activity? activity, string state) { Activity = activity; State = state; }
-            public Activity? Activity { get; }
-            public string State { get; }
-        }
     }
 }
 

@@ -18,8 +18,6 @@ namespace Square.Picasso
         public Context Context { get; }
 
         public RequestCreator Load(string? path) => new(this, string.IsNullOrEmpty(path) ? null : Android.Net.Uri.Parse(path));
-        public RequestCreator Load(Android.Net.Uri? uri) => new(this, uri);
-        public void CancelRequest(ImageView view) => view.SetTag(RequestCreator.TagKey, null);
 
         /// <summary>Runs the first handler that claims the request, off the UI thread; the outcome comes back on the UI loop.</summary>
         internal void Fetch(Request request, ImageView? target, Action? onSuccess, Action<Java.Lang.Exception>? onError)
@@ -84,7 +82,6 @@ namespace Square.Picasso
             public Builder(Context context) { _context = context; }
             public Builder AddRequestHandler(RequestHandler handler) { _handlers.Add(handler); return this; }
             public Builder Listener(IListener listener) { _listener = listener; return this; }
-            public Builder LoggingEnabled(bool enabled) => this;
             public Picasso Build() => new(_context, _handlers, _listener);
         }
     }
@@ -101,7 +98,6 @@ namespace Square.Picasso
         internal const int TagKey = 0x7f7fff01;
         readonly Picasso _picasso;
         readonly Android.Net.Uri? _uri;
-        int _networkPolicy;
 
         internal RequestCreator(Picasso picasso, Android.Net.Uri? uri) { _picasso = picasso; _uri = uri; }
 
@@ -109,17 +105,10 @@ namespace Square.Picasso
         public bool HasPlaceholder { get; private set; } = true;
         public RequestCreator NoFade() { Faded = false; return this; }
         public RequestCreator NoPlaceholder() { HasPlaceholder = false; return this; }
-        public RequestCreator Placeholder(int resId) => this;
-        public RequestCreator Error(int resId) => this;
-        public RequestCreator Fit() => this;
-        public RequestCreator CenterCrop() => this;
-        public RequestCreator CenterInside() => this;
-        public RequestCreator Resize(int w, int h) => this;
-        public RequestCreator NetworkPolicy(NetworkPolicy policy, params NetworkPolicy[] more) { _networkPolicy |= policy.Index; foreach (var p in more) _networkPolicy |= p.Index; return this; }
 
         public void Into(ImageView target) => Into(target, null, null);
         public void Into(ImageView target, Action? onSuccess, Action<Java.Lang.Exception>? onError = null) =>
-            _picasso.Fetch(new Request(_uri, _networkPolicy), target, onSuccess, onError);
+            _picasso.Fetch(new Request(_uri, 0), target, onSuccess, onError);
     }
 
     public abstract class RequestHandler : Java.Lang.Object
@@ -141,9 +130,7 @@ namespace Square.Picasso
         internal int Index { get; }
         public static NetworkPolicy NoCache { get; } = new(1);
         public static NetworkPolicy NoStore { get; } = new(2);
-        public static NetworkPolicy Offline { get; } = new(4);
         public static bool ShouldReadFromDiskCache(int networkPolicy) => (networkPolicy & NoCache.Index) == 0;
         public static bool ShouldWriteToDiskCache(int networkPolicy) => (networkPolicy & NoStore.Index) == 0;
-        public static bool IsOfflineOnly(int networkPolicy) => (networkPolicy & Offline.Index) != 0;
     }
 }

@@ -170,16 +170,21 @@ namespace Android.Runtime
 
         // ---- waiting ----
         /// <summary>
-        /// Waits until the UI thread has had nothing to do for the quiet period (no message running or due within the
-        /// lookahead; background work that posts back later restarts the wait). False on timeout.
+        /// Waits until the app has had nothing to do for the quiet period: no UI message running or due within the
+        /// lookahead, and no thread-pool work (background tasks, network completions) queued or finished meanwhile.
+        /// A background task that only sleeps (Task.Delay) is not seen: pass a longer quiet period to outwait it. False on timeout.
         /// </summary>
         public static bool WaitIdle(TimeSpan timeout, int quietMillis = 300, int lookaheadMillis = 1500)
         {
             var end = DateTime.UtcNow + timeout;
             var quietSince = DateTime.UtcNow;
+            long completed = ThreadPool.CompletedWorkItemCount;
             while (DateTime.UtcNow < end)
             {
-                if (!Looper.MainLooper.IsIdle(lookaheadMillis)) quietSince = DateTime.UtcNow;
+                long nowCompleted = ThreadPool.CompletedWorkItemCount;
+                bool poolBusy = ThreadPool.PendingWorkItemCount > 0 || nowCompleted != completed;
+                completed = nowCompleted;
+                if (poolBusy || !Looper.MainLooper.IsIdle(lookaheadMillis)) quietSince = DateTime.UtcNow;
                 else if ((DateTime.UtcNow - quietSince).TotalMilliseconds >= quietMillis) return true;
                 Thread.Sleep(20);
             }

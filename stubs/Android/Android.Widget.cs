@@ -569,11 +569,7 @@ namespace Android.Widget
     /// <summary>A floating window over an anchor; shown popups are kept in Host.Popups until dismissed.</summary>
     public class PopupWindow : Java.Lang.Object
     {
-        public PopupWindow() { }
-        public PopupWindow(Context context) { }
         public PopupWindow(View? contentView, int width, int height) { ContentView = contentView; Width = width; Height = height; }
-        public PopupWindow(View? contentView, int width, int height, bool focusable) : this(contentView, width, height) { Focusable = focusable; }
-        protected PopupWindow(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         public View? ContentView { get; set; }
         public int Width { get; set; }
@@ -584,19 +580,20 @@ namespace Android.Widget
         public bool IsShowing { get; private set; }
         public Drawable? Background { get; private set; }
         public void SetBackgroundDrawable(Drawable? background) => Background = background;
-        public void ShowAtLocation(View parent, GravityFlags gravity, int x, int y) => Showing();
-        void Showing()
+        public void ShowAtLocation(View parent, GravityFlags gravity, int x, int y) => Showing(parent);
+        void Showing(View anchor)
         {
             if (IsShowing) return;
             IsShowing = true;
             Host.Popups.Add(this);
-            if (ContentView != null && ContentView.AttachedWindow == null && Host.TopActivity is { } a) ContentView.DispatchAttach(a.Window);
+            if (ContentView != null && ContentView.AttachedWindow == null && anchor.AttachedWindow is { } window) ContentView.DispatchAttach(window);
         }
         public virtual void Dismiss()
         {
             if (!IsShowing) return;
             IsShowing = false;
             Host.Popups.Remove(this);
+            if (ContentView?.AttachedWindow != null) ContentView.DispatchDetach();
         }
     }
 }

@@ -25,6 +25,12 @@ namespace Android.Widget
 
     }
 
+    public class RelativeLayout : ViewGroup
+    {
+        public RelativeLayout(Context context) : base(context) { }
+        public RelativeLayout(Context context, IAttributeSet? attrs) : base(context, attrs) { }
+    }
+
     public enum Orientation { Horizontal = 0, Vertical = 1 }
 
     public class LinearLayout : ViewGroup

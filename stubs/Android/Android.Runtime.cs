@@ -190,19 +190,24 @@ namespace Android.Runtime
         // ---- waiting ----
         /// <summary>
         /// Waits until the app has had nothing to do for the quiet period: no UI message running or due within the
-        /// lookahead, and no thread-pool work (background tasks, network completions) queued or finished meanwhile.
-        /// A background task that only sleeps (Task.Delay) is not seen: pass a longer quiet period to outwait it. False on timeout.
+        /// lookahead, and no burst of thread-pool work (background tasks, network completions: two or more work items
+        /// within 200 ms; a lone periodic timer tick does not count). A background task that only sleeps (Task.Delay)
+        /// is not seen: pass a longer quiet period to outwait it. False on timeout.
         /// </summary>
         public static bool WaitIdle(TimeSpan timeout, int quietMillis = 300, int lookaheadMillis = 1500)
         {
             var end = DateTime.UtcNow + timeout;
             var quietSince = DateTime.UtcNow;
-            long completed = ThreadPool.CompletedWorkItemCount;
+            var recent = new Queue<long>();
+            long completed = ThreadPool.CompletedWorkItemCount, inWindow = 0;
             while (DateTime.UtcNow < end)
             {
                 long nowCompleted = ThreadPool.CompletedWorkItemCount;
-                bool poolBusy = ThreadPool.PendingWorkItemCount > 0 || nowCompleted != completed;
+                recent.Enqueue(nowCompleted - completed);
+                inWindow += nowCompleted - completed;
+                if (recent.Count > 10) inWindow -= recent.Dequeue();
                 completed = nowCompleted;
+                bool poolBusy = ThreadPool.PendingWorkItemCount > 0 || inWindow >= 2;
                 if (poolBusy || !Looper.MainLooper.IsIdle(lookaheadMillis)) quietSince = DateTime.UtcNow;
                 else if ((DateTime.UtcNow - quietSince).TotalMilliseconds >= quietMillis) return true;
                 Thread.Sleep(20);
@@ -214,11 +219,11 @@ namespace Android.Runtime
         public static Activity? TopActivity => Run(() => ActivityManager.Top);
         public static IReadOnlyList<Activity> Activities => Run(() => ActivityManager.Stack.Where(a => !a.IsFinishing).ToList());
 
-        /// <summary>The added, shown fragments of an activity (and their children), outermost first.</summary>
+        /// <summary>The added fragments of an activity (and their children) whose views are on screen, outermost first.</summary>
         public static IReadOnlyList<AndroidX.Fragment.App.Fragment> VisibleFragments(Activity? activity = null) => Run(() =>
         {
             var list = new List<AndroidX.Fragment.App.Fragment>();
-            void Walk(FragmentManager fm) { foreach (var f in fm.Added) if (f.IsVisible) { list.Add(f); if (f.Child != null) Walk(f.Child); } }
+            void Walk(FragmentManager fm) { foreach (var f in fm.Added) if (f.IsVisible && f.View!.IsShown) { list.Add(f); if (f.Child != null) Walk(f.Child); } }
             if ((activity ?? ActivityManager.Top) is FragmentActivity fa) Walk(fa.SupportFragmentManager);
             return list;
         });

@@ -263,24 +263,30 @@ namespace Android.Runtime
         public static string DescribeScreen() => Run(() =>
         {
             var sb = new StringBuilder();
+            void Describe(View root)
+            {
+                foreach (var v in Views(root))
+                {
+                    if (v.IdName == null && v.Text == null) continue;
+                    sb.Append(new string(' ', Math.Min(v.Depth, 20))).Append(v.IdName ?? "-").Append(' ').Append(v.Type);
+                    if (v.Text != null) sb.Append(" \"").Append(v.Text.Replace("\n", "\\n")).Append('"');
+                    if (v.Checked is bool c) sb.Append(c ? " [x]" : " [ ]");
+                    if (!v.Enabled) sb.Append(" (disabled)");
+                    if (v.View is AdapterView av) sb.Append($" ({av.Count} rows)");
+                    if (v.View is AndroidX.RecyclerView.Widget.RecyclerView rv) sb.Append($" ({rv.GetAdapter()?.ItemCount ?? 0} rows)");
+                    sb.AppendLine();
+                }
+            }
             var top = ActivityManager.Top;
             sb.AppendLine($"activity: {top?.GetType().Name ?? "(none)"}");
             if (top != null)
             {
                 var frags = VisibleFragments(top);
                 if (frags.Count > 0) sb.AppendLine("fragments: " + string.Join(", ", frags.Select(f => f.GetType().Name)));
+                Describe(top.Window.DecorView);
             }
-            foreach (var v in Views())
-            {
-                if (v.IdName == null && v.Text == null) continue;
-                sb.Append(new string(' ', Math.Min(v.Depth, 20))).Append(v.IdName ?? "-").Append(' ').Append(v.Type);
-                if (v.Text != null) sb.Append(" \"").Append(v.Text.Replace("\n", "\\n")).Append('"');
-                if (v.Checked is bool c) sb.Append(c ? " [x]" : " [ ]");
-                if (!v.Enabled) sb.Append(" (disabled)");
-                if (v.View is AdapterView av) sb.Append($" ({av.Count} rows)");
-                if (v.View is AndroidX.RecyclerView.Widget.RecyclerView rv) sb.Append($" ({rv.GetAdapter()?.ItemCount ?? 0} rows)");
-                sb.AppendLine();
-            }
+            foreach (var p in Popups.ToList())
+                if (p.ContentView != null) { sb.AppendLine("popup:"); Describe(p.ContentView); }
             foreach (var d in OpenDialogs.ToList())
                 sb.AppendLine($"dialog: {d.TitleText} {d.MessageText} [{string.Join(" | ", d.Choices)}]");
             return sb.ToString();
@@ -288,12 +294,20 @@ namespace Android.Runtime
 
         // ---- acting ----
         /// <summary>A tap on a view: its click listeners (a compound button toggles).</summary>
-        public static bool Click(View view) => Run(() => view.PerformClick());
+        public static bool Click(View view) => Run(() => { Touchable(view); return view.PerformClick(); });
+
+        /// <summary>A shown dialog takes every touch, as on a device: the screen under it cannot be touched.</summary>
+        static void Touchable(View view)
+        {
+            if (OpenDialogs.Count > 0) throw new InvalidOperationException("A dialog is open: answer it or press back first.");
+            if (!view.IsShown) throw new InvalidOperationException($"{view} is not shown.");
+        }
 
         /// <summary>Typing into a field: it takes the focus (the previous one loses it), then its text is replaced.</summary>
         public static void TypeText(View view, string text) => Run(() =>
         {
             if (view is not TextView tv) throw new InvalidOperationException($"{view} is not a text field");
+            Touchable(view);
             view.RequestFocus();
             tv.Text = text;
             if (tv is EditText e) e.SetSelection(text.Length);
@@ -305,6 +319,7 @@ namespace Android.Runtime
         /// <summary>A tap on row N of a list: ItemClick of a ListView/Spinner, or a click on the row's view in a RecyclerView.</summary>
         public static bool ClickItem(View list, int position) => Run(() =>
         {
+            Touchable(list);
             switch (list)
             {
                 case Spinner s: s.SetSelection(position); return true;

@@ -61,7 +61,6 @@ namespace Android.Animation
         {
             AnimatedFraction = 1f;
         }
-
     }
 
     /// <summary>Animates a named float property of a view (Alpha, ScaleX/Y, TranslationX/Y, Rotation).</summary>

@@ -98,7 +98,7 @@ namespace Android.App
     internal static class ActivityManager
     {
         internal static readonly List<Activity> Stack = new();
-        public static Activity? Top => Stack.LastOrDefault(a => !a.IsFinishing) ;
+        public static Activity? Top => Stack.LastOrDefault(a => !a.IsFinishing);
 
         public static void Start(Context from, Intent intent, int? requestCode)
         {
@@ -131,7 +131,7 @@ namespace Android.App
             {
                 Pause(top);
                 top.OnNewIntent(intent);
-                Resume(top, restart: false);
+                Resume(top, restart: top.State == ActivityState.Stopped);
                 return;
             }
 

@@ -45,7 +45,6 @@ namespace Android.Content.Res
             public NotFoundException(int id) : base($"Resource ID #0x{id:x} ({ResourceTable.Describe(id)}) not found") { }
             public NotFoundException(string message) : base(message) { }
         }
-
     }
 
     /// <summary>Attribute values of one inflated element, in the order of a styleable array.</summary>

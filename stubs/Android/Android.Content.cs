@@ -150,7 +150,6 @@ namespace Android.Content
             return $"Intent {{ {ComponentType?.Name ?? Action}{(Data != null ? " " + Data : "")}{(Type != null ? " type=" + Type : "")}{extras} }}";
         }
     }
-
 }
 
 namespace Android.Content.PM

@@ -57,7 +57,6 @@ namespace Android.Runtime
         public static bool PlayServicesAvailable { get; set; } = true;
         /// <summary>Permissions the "user" refuses; every other one is granted.</summary>
         public static HashSet<string> DeniedPermissions { get; } = new();
-        public static bool MovedToBack { get; internal set; }
         /// <summary>The app's designer class (_Microsoft.Android.Resource.Designer.ResourceConstant), when not found among the loaded assemblies.</summary>
         public static Type? ResourceDesigner { get => ResourceTable.DesignerType; set => ResourceTable.DesignerType = value; }
 
@@ -99,7 +98,7 @@ namespace Android.Runtime
             System.Exception? error = null;
             using var done = new ManualResetEventSlim();
             Looper.MainLooper.Post(() => { try { result = func(); } catch (System.Exception e) { error = e; } finally { done.Set(); } });
-            done.Wait();
+            if (!done.Wait(TimeSpan.FromMinutes(1))) throw new TimeoutException("The UI thread has been busy for a minute (blocked?).");
             if (error != null) throw new InvalidOperationException(error.Message, error);
             return result;
         }

@@ -104,7 +104,6 @@ namespace Android.Text
         public AfterTextChangedEventArgs(IEditable editable) { Editable = editable; }
         public IEditable Editable { get; }
     }
-
 }
 
 namespace Android.Text.Style

@@ -34,5 +34,4 @@ namespace Android.Util
             _attrs.FirstOrDefault(a => a.Name.LocalName == name && (namespaceUri == null || a.Name.NamespaceName == namespaceUri))?.Value;
         internal string? Android(string name) => GetAttributeValue("http://schemas.android.com/apk/res/android", name);
     }
-
 }

@@ -46,7 +46,6 @@ namespace Android.Views
         void RequestLayout() { }
     }
 
-
     /// <summary>Raised once per pass after the view tree of a window changed (attach, add/remove, visibility, layout).</summary>
     public class ViewTreeObserver : Java.Lang.Object
     {
@@ -528,7 +527,6 @@ namespace Android.Views
             }
             return _types = map;
         }
-
     }
 
     public class InflateException : Java.Lang.RuntimeException

@@ -58,6 +58,5 @@ namespace Android.Webkit
             EvaluatedScripts.Add(script);
             Looper.MainLooper.Post(() => resultCallback?.OnReceiveValue(new Java.Lang.String("null")));
         }
-
     }
 }

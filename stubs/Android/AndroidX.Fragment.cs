@@ -502,7 +502,6 @@ namespace AndroidX.ViewPager.Widget
             foreach (var l in _listeners.ToList()) l.OnPageScrollStateChanged(0);
         }
 
-
         void Populate()
         {
             var adapter = _adapter!;
@@ -548,7 +547,6 @@ namespace AndroidX.ViewPager.Widget
             void OnPageScrolled(int position, float positionOffset, int positionOffsetPixels);
             void OnPageSelected(int position);
         }
-
     }
 }
 

@@ -164,7 +164,6 @@ namespace Android.Gms.Maps
             return e.Handled;
         }
 
-
         public class MarkerClickEventArgs : EventArgs
         {
             public MarkerClickEventArgs(bool handled, Marker marker) { Handled = handled; Marker = marker; }
@@ -172,7 +171,6 @@ namespace Android.Gms.Maps
             public Marker Marker { get; }
         }
     }
-
 }
 
 namespace Android.Gms.Maps.Model

@@ -163,14 +163,9 @@ namespace Android.Runtime
             {
                 var name = (string?)e.Attribute("name");
                 if (name == null) continue;
-                var type = e.Name.LocalName switch
-                {
-                    "item" => (string?)e.Attribute("type") ?? "item",
-                    "string-array" or "integer-array" or "array" => "array",
-                    "declare-styleable" => "styleable",
-                    var t => t,
-                };
-                if (type is "array" or "styleable") continue;
+                // Values only: ids, attrs, styleables and public.xml entries come from the designer class.
+                var type = e.Name.LocalName == "item" ? (string?)e.Attribute("type") : e.Name.LocalName;
+                if (type is not ("string" or "color" or "dimen" or "integer" or "bool" or "style")) continue;
                 Values[(type, name)] = Values[(type, Field(name))] = type == "string" ? Unescape(e.Value) : e.Value.Trim();
                 Register(type, name);
             }

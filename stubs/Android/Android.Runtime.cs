@@ -47,11 +47,7 @@ namespace Android.Runtime
         // ---- settings ----
         /// <summary>Folder for the app's files (external files dir): MAUI's app data folder ($APP_DATA_DIR, else a temp folder).</summary>
         public static string DataDirectory { get; set; } =
-#if MAUI_STUBS
             Microsoft.Maui.Storage.FileSystem.Current.AppDataDirectory;
-#else
-            System.Environment.GetEnvironmentVariable("APP_DATA_DIR") is { Length: > 0 } dir ? dir : Path.Combine(Path.GetTempPath(), "brivilor-app-data");
-#endif
         /// <summary>Token handed out by FirebaseInstanceId; null makes token requests fail.</summary>
         public static string? PushToken { get; set; } = "headless-" + Guid.NewGuid().ToString("N");
         public static bool PlayServicesAvailable { get; set; } = true;
@@ -74,19 +70,15 @@ namespace Android.Runtime
         /// <summary>Starts the UI thread (a Looper with its message queue and SynchronizationContext); MAUI's MainThread dispatches to it.</summary>
         public static void Start()
         {
-#if MAUI_STUBS
             Microsoft.Maui.ApplicationModel.MainThread.SetDispatcher(new LooperDispatcher());
-#endif
             Looper.MainLooper.Start();
         }
 
-#if MAUI_STUBS
         sealed class LooperDispatcher : Microsoft.Maui.Dispatching.IDispatcher
         {
             public bool IsDispatchRequired => !Looper.MainLooper.IsCurrentThread;
             public bool Dispatch(Action action) { Looper.MainLooper.Post(action); return true; }
         }
-#endif
 
         public static bool IsUiThread => Looper.MainLooper.IsCurrentThread;
 

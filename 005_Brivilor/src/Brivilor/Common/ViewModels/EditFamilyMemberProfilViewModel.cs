@@ -154,8 +154,7 @@ public class EditFamilyMemberProfilViewModel
     {
         try
         {
-            // The deletion is sent with the signed-in user's id, not the edited profile's id.
-            bool success = await _profileService.DeleteFavoriteAddress(id, App.Current.User.Id);
+            bool success = await _profileService.DeleteFavoriteAddress(id, Profil.Id);
             if (success)
             {
                 var cat = Profil.Address.FirstOrDefault(p => p.Id == id);

@@ -209,7 +209,11 @@ public class ProfileService
             addressInserted.ProfileId = address.ProfileId;
             var resp = await _refitProfile.AddNewFavoriteAddress(addressInserted, cancellationTokenSource);
             if (resp.IsSuccessStatusCode)
+            {
                 isAdded = true;
+                // The caller's address takes the saved id, so it can be edited or deleted later.
+                address.Id = addressInserted.Id;
+            }
         }
 
         // The cache is cleared only after a successful save. The key comes from the current app

@@ -153,7 +153,8 @@ namespace Java.IO
 
     public class FileOutputStream : OutputStream
     {
-        public FileOutputStream(File file) { Stream = System.IO.File.Create(file.AbsolutePath); }
+        // Unbuffered, as in Java: each write reaches the file.
+        public FileOutputStream(File file) { Stream = System.IO.File.Create(file.AbsolutePath, 1); }
     }
 }
 

@@ -17,7 +17,7 @@ public sealed class AppSession : IDisposable
 {
     public const string User = "claire.martin@example.com", Password = "Brivilor1!";
 
-    static readonly string Root = FindRoot();
+    public static readonly string Root = FindRoot();
     static readonly string Configuration = new DirectoryInfo(AppContext.BaseDirectory).Parent!.Name;
 
     readonly Process _server, _device;

@@ -93,7 +93,7 @@ namespace Brivilor.Droid.Activities
             txbCode.TextChanged += async (s, e) =>
             {
                 // A code of exactly 11 characters starts validation even when ValidateCodeFormat
-                // rejects it, so the server decides on codes of that length.
+                // rejects it; the view model's rules then refuse it before any request is sent.
                 if (this.ViewModel.ValidateCodeFormat(txbCode.Text) || txbCode.Text.Length == 11)
                 {
                     this.ViewModel.Code = txbCode.Text;

@@ -262,9 +262,11 @@ namespace Android.Runtime
                     sb.Append(new string(' ', Math.Min(v.Depth, 20))).Append(v.IdName ?? "-").Append(' ').Append(v.Type);
                     if (v.Text != null) sb.Append(" \"").Append(v.Text.Replace("\n", "\\n")).Append('"');
                     if (v.Checked is bool c) sb.Append(c ? " [x]" : " [ ]");
+                    if (FieldError(v.View) is { } error) sb.Append(" error: ").Append(error);
                     if (!v.Enabled) sb.Append(" (disabled)");
                     if (v.View is AdapterView av) sb.Append($" ({av.Count} rows)");
                     if (v.View is AndroidX.RecyclerView.Widget.RecyclerView rv) sb.Append($" ({rv.GetAdapter()?.ItemCount ?? 0} rows)");
+                    if (v.View is AndroidX.ViewPager.Widget.ViewPager vp) sb.Append($" (page {vp.CurrentItem + 1} of {vp.Adapter?.Count ?? 0})");
                     sb.AppendLine();
                 }
             }
@@ -282,6 +284,10 @@ namespace Android.Runtime
                 sb.AppendLine($"dialog: {d.TitleText} {d.MessageText} [{string.Join(" | ", d.Choices)}]");
             return sb.ToString();
         });
+
+        /// <summary>The error a field shows: its own, or the one of the TextInputLayout it sits in.</summary>
+        static string? FieldError(View view) => view is TextView { Error: { } error } ? error
+            : view is TextView && (view.Parent as View)?.Parent is Google.Android.Material.TextField.TextInputLayout { ErrorEnabled: true } layout ? layout.Error : null;
 
         // ---- acting ----
         /// <summary>A tap on a view: its click listeners (a compound button toggles).</summary>

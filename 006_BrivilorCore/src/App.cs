@@ -350,9 +350,10 @@ public abstract partial class App
 
         var previous = this.User;
         // User is cleared before the logout event, so handlers see IsAuthenticated as false.
-        // Logout fires only when the previous user is a different instance.
+        // Logout fires only when the previous user is another person: CheckUser replaces the
+        // instance on each authenticated request, so the same user may come back as a copy.
         this.User = null;
-        if (previous != null && previous != user)
+        if (previous != null && previous.Id != user?.Id)
             this.OnUserLoggedOut(previous);
 
         // Assign user

@@ -32,7 +32,7 @@ namespace Brivilor.Droid.Activities
 {
 	[Activity(MainLauncher = true,
 		Label = "@string/app_name", Icon = "@drawable/ic_launcher", RoundIcon = "@drawable/ic_launcher_round",
-		Theme = "@style/Theme.Launcher", LaunchMode = LaunchMode.SingleTop, WindowSoftInputMode = Android.Views.SoftInput.AdjustResize | Android.Views.SoftInput.StateHidden,
+		Theme = "@style/Theme.Launcher", LaunchMode = LaunchMode.SingleTask, WindowSoftInputMode = Android.Views.SoftInput.AdjustResize | Android.Views.SoftInput.StateHidden,
 		ScreenOrientation = Android.Content.PM.ScreenOrientation.Portrait)]
 
 	[IntentFilter(new[] { "ACTION_XE_APP_ACTION" }, Categories = new[] { Android.Content.Intent.CategoryDefault })]

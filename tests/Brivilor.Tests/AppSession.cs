@@ -20,9 +20,11 @@ public sealed class AppSession : IDisposable
     static readonly string Root = FindRoot();
     static readonly string Configuration = new DirectoryInfo(AppContext.BaseDirectory).Parent!.Name;
 
-    readonly Process _server, _device;
+    readonly Process _server;
+    readonly string[] _deviceArgs;
     readonly StringBuilder _serverLog = new();
-    readonly BlockingCollection<string> _lines = new();
+    Process _device = null!;
+    BlockingCollection<string> _lines = null!;
 
     public string DataFolder { get; } = Path.Combine(Path.GetTempPath(), "brivilor-device-" + Guid.NewGuid().ToString("N"));
 
@@ -37,10 +39,27 @@ public sealed class AppSession : IDisposable
         _server.OutputDataReceived += (_, e) => { lock (_serverLog) _serverLog.AppendLine(e.Data); };
         _server.BeginOutputReadLine();
         WaitForServer();
-        _device = Run("Device", ["--data", DataFolder, .. deviceArgs]);
-        _device.OutputDataReceived += (_, e) => { if (e.Data != null) _lines.Add(e.Data); else _lines.CompleteAdding(); };
+        _deviceArgs = deviceArgs;
+        StartDevice();
+    }
+
+    void StartDevice()
+    {
+        var lines = _lines = new BlockingCollection<string>();
+        _device = Run("Device", ["--data", DataFolder, .. _deviceArgs]);
+        _device.OutputDataReceived += (_, e) => { if (e.Data != null) lines.Add(e.Data); else lines.CompleteAdding(); };
         _device.BeginOutputReadLine();
         Screen = ReadScreen();
+    }
+
+    /// <summary>Quits the app and starts it again on the same data folder; returns the start screen.</summary>
+    public string Restart()
+    {
+        _device.StandardInput.WriteLine("quit");
+        if (!_device.WaitForExit(10000)) _device.Kill(true);
+        _device.Dispose();
+        StartDevice();
+        return Screen;
     }
 
     /// <summary>A session signed in with the seeded user, past the first-launch tour and preferences.</summary>

@@ -53,13 +53,15 @@ public class AccountJobsTests
     }
 
     [Fact]
-    public void The_validation_link_shows_the_success_page_and_a_wrong_code_the_error_page()
+    public void The_validation_link_shows_the_success_page_and_lets_the_user_in_and_a_wrong_code_the_error_page()
     {
         using var app = new AppSession();
         var link = app.MailLink("paul.durand@example.com");
         Assert.Contains("fragments: EmailValidationErrorFragment", app.Do("link " + link + "0"));
         app.Do("tap btnClose");
         Assert.Contains("fragments: EmailValidationSuccessFragment", app.Do("link " + link));
+        app.Do("tap btnClose");
+        Assert.Contains("activity: FirstLaunchActivity", app.LogIn("paul.durand@example.com", "Brivilor2!"));
     }
 
     [Fact]

@@ -258,15 +258,13 @@ namespace Android.Runtime
             {
                 foreach (var v in Views(root))
                 {
-                    // A field's validation message shows under it (TextInputLayout) or beside it (TextView).
-                    var error = v.View is Google.Android.Material.TextField.TextInputLayout til ? til.Error : (v.View as TextView)?.Error;
-                    if (v.IdName == null && v.Text == null && string.IsNullOrEmpty(error)) continue;
+                    var error = FieldError(v.View);
+                    if (v.IdName == null && v.Text == null && error == null) continue;
                     sb.Append(new string(' ', Math.Min(v.Depth, 20))).Append(v.IdName ?? "-").Append(' ').Append(v.Type);
                     if (v.Text != null) sb.Append(" \"").Append(v.Text.Replace("\n", "\\n")).Append('"');
                     if (v.Checked is bool c) sb.Append(c ? " [x]" : " [ ]");
-                    if (FieldError(v.View) is { } error) sb.Append(" error: ").Append(error);
+                    if (error != null) sb.Append(" error \"").Append(error).Append('"');
                     if (!v.Enabled) sb.Append(" (disabled)");
-                    if (!string.IsNullOrEmpty(error)) sb.Append(" error \"").Append(error).Append('"');
                     if (v.View is AdapterView av) sb.Append($" ({av.Count} rows)");
                     if (v.View is AndroidX.RecyclerView.Widget.RecyclerView rv) sb.Append($" ({rv.GetAdapter()?.ItemCount ?? 0} rows)");
                     if (v.View is AndroidX.ViewPager.Widget.ViewPager vp) sb.Append($" (page {vp.CurrentItem + 1} of {vp.Adapter?.Count ?? 0})");

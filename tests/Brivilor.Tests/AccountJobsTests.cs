@@ -12,7 +12,7 @@ public class AccountJobsTests
     {
         using var app = new AppSession();
         app.Do("tap btnLogin");
-        Assert.Contains("txbEmail FontEditText \"\" error: Le champ est requis", app.Do("tap btnConnect"));
+        Assert.Contains("txbEmail FontEditText \"\" error \"Le champ est requis\"", app.Do("tap btnConnect"));
         Assert.DoesNotContain("/connect/token", app.ServerLog);
 
         app.Do("type txbEmail " + AppSession.User);

@@ -18,11 +18,13 @@ namespace Fonts.Plugin
 			SolidIcons.Add("fas-map-marker-alt", '\uf3c5');
 
 			RegularIcons = new List<IIcon>();
+			RegularIcons.Add("far-check-circle", '\uf058');
 			RegularIcons.Add("far-check-square", '\uf14a');
 			RegularIcons.Add("far-circle", '\uf111');
 			RegularIcons.Add("far-envelope", '\uf0e0');
 			RegularIcons.Add("far-envelope-open", '\uf2b6');
 			RegularIcons.Add("far-heart", '\uf004');
+			RegularIcons.Add("far-square", '\uf0c8');
 
 			LightIcons = new List<IIcon>();
 			BrandIcons = new List<IIcon>();

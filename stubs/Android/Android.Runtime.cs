@@ -258,11 +258,14 @@ namespace Android.Runtime
             {
                 foreach (var v in Views(root))
                 {
-                    if (v.IdName == null && v.Text == null) continue;
+                    // A field's validation message shows under it (TextInputLayout) or beside it (TextView).
+                    var error = v.View is Google.Android.Material.TextField.TextInputLayout til ? til.Error : (v.View as TextView)?.Error;
+                    if (v.IdName == null && v.Text == null && string.IsNullOrEmpty(error)) continue;
                     sb.Append(new string(' ', Math.Min(v.Depth, 20))).Append(v.IdName ?? "-").Append(' ').Append(v.Type);
                     if (v.Text != null) sb.Append(" \"").Append(v.Text.Replace("\n", "\\n")).Append('"');
                     if (v.Checked is bool c) sb.Append(c ? " [x]" : " [ ]");
                     if (!v.Enabled) sb.Append(" (disabled)");
+                    if (!string.IsNullOrEmpty(error)) sb.Append(" error \"").Append(error).Append('"');
                     if (v.View is AdapterView av) sb.Append($" ({av.Count} rows)");
                     if (v.View is AndroidX.RecyclerView.Widget.RecyclerView rv) sb.Append($" ({rv.GetAdapter()?.ItemCount ?? 0} rows)");
                     sb.AppendLine();
@@ -284,8 +287,8 @@ namespace Android.Runtime
         });
 
         // ---- acting ----
-        /// <summary>A tap on a view: its click listeners (a compound button toggles).</summary>
-        public static bool Click(View view) => Run(() => { Touchable(view); return view.PerformClick(); });
+        /// <summary>A tap on a view: a focusable field takes the focus, then its click listeners run (a compound button toggles).</summary>
+        public static bool Click(View view) => Run(() => { Touchable(view); if (view is EditText { Focusable: true }) view.RequestFocus(); return view.PerformClick(); });
 
         /// <summary>A shown dialog takes every touch, as on a device: the screen under it cannot be touched.</summary>
         static void Touchable(View view)

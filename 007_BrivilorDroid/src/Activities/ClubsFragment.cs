@@ -45,6 +45,14 @@ namespace Brivilor.Droid.Activities
                 ShowFavorites(false), true);
         }
 
+        public override void OnViewDidAppeared()
+        {
+            base.OnViewDidAppeared();
+
+            // The shown tab appears with this screen, so a reload it deferred while hidden runs now.
+            (CurrentFragment as IViewContainer)?.OnViewDidAppeared();
+        }
+
         public void ShowFavorites(bool animated, Action<FavoritesFragment> onComplete = null)
         {
             this.ShowFragment(animated, (vc) =>

@@ -21,8 +21,8 @@ namespace Brivilor.Common.Models
 				return "Fermé";
 			}
 
-			var openDate = DateTime.UtcNow.Date.AddSeconds(openHour.Open_Minutes_1);
-			var closeDate = DateTime.UtcNow.Date.AddSeconds(openHour.Close_Minutes_1);
+			var openDate = DateTime.UtcNow.Date.AddMinutes(openHour.Open_Minutes_1);
+			var closeDate = DateTime.UtcNow.Date.AddMinutes(openHour.Close_Minutes_1);
 
 			// Minutes are written only when they are not zero, so a whole hour reads "9h" rather
 			// than "9h00".
@@ -43,8 +43,8 @@ namespace Brivilor.Common.Models
 
 			if (openHour.Open_Minutes_2 != 0)
 			{
-				var openDate2 = DateTime.UtcNow.Date.AddSeconds(openHour.Open_Minutes_2);
-				var closeDate2 = DateTime.UtcNow.Date.AddSeconds(openHour.Close_Minutes_2);
+				var openDate2 = DateTime.UtcNow.Date.AddMinutes(openHour.Open_Minutes_2);
+				var closeDate2 = DateTime.UtcNow.Date.AddMinutes(openHour.Close_Minutes_2);
 				// A null lineSeparator falls back to the platform newline, so the two ranges sit
 				// on separate lines by default.
 				builder.Append(lineSeparator ?? Environment.NewLine);

@@ -92,14 +92,16 @@ namespace Brivilor.Common.ViewModels
                     List.Items.Clear();
                 }
 
-                // The key includes only user and position because the favourites request takes no
-                // other criteria; a null position gives empty segments.
+                // The key holds the user, the position and the favourite ids the request asks for;
+                // a null position gives empty segments.
                 string cacheRef = string.Join("_", new object[] { App.Current.User?.Id,
                 List.ReferencePosition?.Latitude,
                 List.ReferencePosition?.Longitude}
+              .Concat((await FavoritesHelper.GetFavorites())?.Select(x => (object)x) ?? Enumerable.Empty<object>())
               .Select(p => p?.ToString()).ToArray());
 
-                // Moving or switching user invalidates the whole favourites cache before reading.
+                // Moving, switching user or changing a favourite invalidates the whole favourites
+                // cache before reading.
                 bool forceLoad = !string.IsNullOrEmpty(_cacheRef) && !string.Equals(cacheRef, _cacheRef);
 
                 if (forceLoad)
@@ -113,6 +115,8 @@ namespace Brivilor.Common.ViewModels
                  (await _profileService.GetEntiteFavorite())?.Content, cacheId, forceLoad: forceLoad);
 
                 ShouldReload = result == null;
+
+                _cacheRef = cacheRef;
 
                 List.ItemsCount = result?.Count ?? 0;
 

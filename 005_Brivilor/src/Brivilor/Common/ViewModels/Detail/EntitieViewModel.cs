@@ -81,7 +81,7 @@ namespace Brivilor.Common.ViewModels.Detail
         /// </summary>
         public Dictionary<Categorie, Categorie[]> GetPartenaireCategories()
         {
-            var categories = Partenaire?.Activities?.SelectMany(p => p.Categories).Distinct()
+            var categories = Partenaire?.Activities?.SelectMany(p => p.Categories).DistinctBy(p => p.Id)
                 .GroupBy(FindRoot)
                 .Where(p => p.Key?.Node is not null)
                 .OrderBy(p => p.Key.Node)

@@ -287,8 +287,8 @@ namespace Android.Runtime
         });
 
         // ---- acting ----
-        /// <summary>A tap on a view: a focusable field takes the focus, then its click listeners run (a compound button toggles).</summary>
-        public static bool Click(View view) => Run(() => { Touchable(view); if (view is EditText { Focusable: true }) view.RequestFocus(); return view.PerformClick(); });
+        /// <summary>A tap on a view: its click listeners (a compound button toggles).</summary>
+        public static bool Click(View view) => Run(() => { Touchable(view); return view.PerformClick(); });
 
         /// <summary>A shown dialog takes every touch, as on a device: the screen under it cannot be touched.</summary>
         static void Touchable(View view)

@@ -13,10 +13,10 @@ public class SearchJobsTests
     static int Nth(string screen, string id, string text) =>
         screen.Split('\n').Select(l => l.Trim()).Where(l => l.StartsWith(id + " ")).ToList().FindIndex(l => l.Contains(text));
 
-    /// <summary>Opens the place picker (typing into it or not) and picks the row that holds the text.</summary>
+    /// <summary>Opens the place picker (typing into it, or nothing) and picks the row that holds the text.</summary>
     static string Pick(AppSession app, string? typed, string row)
     {
-        var screen = app.Do(typed == null ? "tap txb_search" : "type txb_search " + typed);
+        var screen = app.Do("type txb_search " + typed);
         return app.Do($"item lv_locations {Nth(screen, "lblTitle", row)}");
     }
 

@@ -151,6 +151,10 @@ namespace Brivilor.Common.Services.Authentication
             // Signs in with the new credentials to get the account id, which the profile must
             // share; the login call gets no timeout, unlike the creation request.
             var _user = await Login(user.UserName, user.Password);
+            if (!_user.IsSuccessStatusCode || _user.Content == null)
+            {
+                return new ApiRequest<IUser>(string.Empty, false);
+            }
             var userModel = new UserProfil();
             userModel.Id = _user.Content.Id;
             userModel.FamilyId = (null);
@@ -667,8 +671,12 @@ namespace Brivilor.Common.Services.Authentication
                 await _refitAuthent.GetUsertInfo(
                     cancellationToken));
 
-            // GetUserFromDecodedToken returns null for empty content, so an error response without
-            // a body makes this line throw.
+            // GetUserFromDecodedToken returns null for empty content, so an error response is
+            // answered before reading the user.
+            if (!request.IsSuccessStatusCode)
+            {
+                return false;
+            }
             return GetUserFromDecodedToken(request.Content).EmailConfirmed;
         }
 

@@ -38,8 +38,8 @@ public static class CacheServiceExtensions
             {
                 App.Current.LogError(ex, $"[Cache] Error while loading data for {key} (discriminant: {discriminant}): {ex.Message}");
 
-                // A failed cache read returns null without falling back to the loader.
-                return null;
+                // A failed cache read falls back to the loader, which replaces the entry.
+                value = null;
             }
         }
 

@@ -33,7 +33,7 @@ public class AdherentService
                                               ? new CancellationTokenSource(timeoutDelay).Token
                                               : default;
 
-        var adhesion = new ApiRequest<List<Adhesion>>(await this._refitAdherent.GetAdhesionByUserId(IdUser), null);
+        var adhesion = new ApiRequest<List<Adhesion>>(await this._refitAdherent.GetAdhesionByUserId(IdUser, cancellationToken), null);
         // An empty or failed result is returned as is, with no follow-up requests.
         if (adhesion.IsSuccessStatusCode && adhesion.Content.Count > 0)
         {

@@ -10,7 +10,7 @@ namespace Brivilor.Common.ViewModels;
 
 /// <summary>
 /// Shows the memberships of one user, with the current user as the default, sorted by partner name
-/// and kept under the "GET_ADHESIONS" cache key.
+/// and kept under a "GET_ADHESIONS" cache key specific to that user.
 /// </summary>
 public class AdhesionsViewModel
 {
@@ -25,12 +25,17 @@ public class AdhesionsViewModel
         _adherentService = adherentService;
     }
 
+    private string GetCacheKey()
+    {
+        return "GET_ADHESIONS_" + (UserId ?? App.Current.User.Id);
+    }
+
     public async Task Initialize()
     {
         bool fromCache = true;
         // A cache hit returns at once and a background Reload refreshes it. On a miss the factory
         // loads synchronously, so fromCache is false and no second request goes out.
-        Adhesion[]? selectionnedAdhesions = await CacheServiceExtensions.GetValueAsync<Adhesion[]>("GET_ADHESIONS", async () =>
+        Adhesion[]? selectionnedAdhesions = await CacheServiceExtensions.GetValueAsync<Adhesion[]>(GetCacheKey(), async () =>
         {
             fromCache = false;
             await Reload();
@@ -55,14 +60,14 @@ public class AdhesionsViewModel
     {
         try
         {
-            // A null UserId falls back to the signed-in user. The cache key does not include the
-            // user, so another user's list may be served from it.
+            // A null UserId falls back to the signed-in user. The cache key includes that user,
+            // so each user's list is cached separately.
             var response = await _adherentService.GetAdhesion((UserId != null ? (Guid)UserId : App.Current.User.Id));
             // A null response or content gives null, and that null is cached and passed to
             // SetItems as is.
             Adhesion[]? selectionnedAdhesions = response?.Content?.OrderBy(p => p.Partenaire.Name).ToArray();
 
-            await App.Current.ServiceProvider.GetRequiredService<ICacheService>().SetValueAsync("GET_ADHESIONS", selectionnedAdhesions);
+            await App.Current.ServiceProvider.GetRequiredService<ICacheService>().SetValueAsync(GetCacheKey(), selectionnedAdhesions);
             Items.SetItems(selectionnedAdhesions);
         }
         catch (Exception ex)
@@ -90,7 +95,7 @@ public class AdhesionsViewModel
 
                 // The next Initialize then fetches again instead of showing the deleted
                 // membership.
-                await CacheServiceExtensions.InvalidateAsync("GET_ADHESIONS");
+                await CacheServiceExtensions.InvalidateAsync(GetCacheKey());
             }
 
             return success;

@@ -119,6 +119,8 @@ public class SearchCriteriaLocationViewModel : SelectableListOnInput<LocationRes
         catch (Exception e)
         {
             App.Current.LogError(e, e.Message);
+            SkipUpdateFromInput = false;
+            IgnoreSelectionChangeEvent = false;
         }
     }
 

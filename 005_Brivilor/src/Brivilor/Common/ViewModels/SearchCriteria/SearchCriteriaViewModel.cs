@@ -69,13 +69,19 @@ namespace Brivilor.Common.ViewModels.SearchCriteria
                 
                 // Children are initialized in turn and before any handler is attached, so their
                 // initial selections raise no change events.
-                await LocationViewModel.Initialize();
-                await CategoryViewModel.Initialize();
-                await DistanceViewModel.Initialize();
-                await FeaturesViewModel.Initialize();
+                try
+                {
+                    await LocationViewModel.Initialize();
+                    await CategoryViewModel.Initialize();
+                    await DistanceViewModel.Initialize();
+                    await FeaturesViewModel.Initialize();
+                }
+                finally
+                {
+                    _isInitializing = false;
+                }
 
                 IsInitialized = true;
-                _isInitializing = false;
 
                 
                 // Handlers are attached once only, since this block runs a single time; only

@@ -150,6 +150,7 @@ namespace Brivilor.Common.ViewModels
                     _refPosition.Longitude,
                     CriteriaViewModel.FeaturesViewModel.ScheduleDay,
                     CriteriaViewModel.FeaturesViewModel.ScheduleStartTime,
+                    CriteriaViewModel.FeaturesViewModel.ScheduleEndTime,
                     CriteriaViewModel.DistanceViewModel.Distance,
                     allCountry
                 }

@@ -107,15 +107,20 @@ namespace Brivilor.Common.ViewModels
         {
             try
             {
-                // Editing is delete-then-add; if the add fails the old address is already gone and
-                // the edit returns false.
-                bool result = await RemoveAddress(address.Id);
+                // Editing is add-then-delete; if the add fails the old address is kept, its id is
+                // restored and the edit returns false.
+                var oldId = address.Id;
+                // The id is cleared so the address is sent as a new one and the server assigns
+                // a fresh id.
+                address.Id = Guid.Empty;
+                bool result = await AddAddress(address);
                 if (result)
                 {
-                    // The id is cleared so the address is sent as a new one and the server assigns
-                    // a fresh id.
-                    address.Id = Guid.Empty;
-                    result = await AddAddress(address);
+                    result = await RemoveAddress(oldId);
+                }
+                else
+                {
+                    address.Id = oldId;
                 }
                 return result;
             }

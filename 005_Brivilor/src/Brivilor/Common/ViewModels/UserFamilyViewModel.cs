@@ -103,9 +103,12 @@ namespace Brivilor.Common.ViewModels
                     return SaveResult<UserProfil>.Failed();
                 }
 
-                // A null response is caught by the null-conditional check below and still yields a
-                // success result.
+                // A null response or a non-success status yields a failed result.
                 var response = await _profileService.AddNewProfil(profil);
+                if (response?.IsSuccessStatusCode != true)
+                {
+                    return SaveResult<UserProfil>.Failed();
+                }
                 if (response?.IsSuccessStatusCode == true && response.Content != null)
                 {
                     // The whole list is reloaded so the new member appears in its sorted place and
@@ -117,8 +120,8 @@ namespace Brivilor.Common.ViewModels
                     profil = Items.FirstOrDefault(p => p.Id == id) ?? profil;
                 }
 
-                // Success is returned even when the status code was not a success; only a null
-                // profile or an exception yields Failed.
+                // Success is returned only when the status code was a success; a null profile,
+                // a missing response, an error status or an exception yields Failed.
                 return SaveResult<UserProfil>.Successs(profil);
             }
             catch (Exception ex)

@@ -13,12 +13,12 @@ namespace Brivilor.Core.Comparers {
         public int Compare(string x, string y) {
             var s1 = x;
             if (s1 == null) {
-                return 0;
+                return y == null ? 0 : -1;
             }
 
             var s2 = y;
             if (s2 == null) {
-                return 0;
+                return 1;
             }
 
             var len1 = s1.Length;
@@ -74,10 +74,12 @@ namespace Brivilor.Core.Comparers {
                 // The comparison is numeric only when both runs are digits. A digit run against a
                 // letter run uses string order.
                 if (char.IsDigit(space1[0]) && char.IsDigit(space2[0])) {
-                    // A digit run beyond int range makes int.Parse throw OverflowException.
-                    var thisNumericChunk = int.Parse(str1);
-                    var thatNumericChunk = int.Parse(str2);
-                    result = thisNumericChunk.CompareTo(thatNumericChunk);
+                    // Digit runs of any length compare by value: fewer significant digits first, then digit by digit.
+                    var thisNumericChunk = new string(space1, 0, loc1).TrimStart('0');
+                    var thatNumericChunk = new string(space2, 0, loc2).TrimStart('0');
+                    result = thisNumericChunk.Length != thatNumericChunk.Length
+                        ? thisNumericChunk.Length.CompareTo(thatNumericChunk.Length)
+                        : string.CompareOrdinal(thisNumericChunk, thatNumericChunk);
                 } else {
                     // string.CompareTo is culture-sensitive, so letter order follows the current
                     // culture.

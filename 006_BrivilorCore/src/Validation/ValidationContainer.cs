@@ -101,6 +101,7 @@ namespace Brivilor.Core.Validation {
         public void AddValidationResults(IEnumerable<IValidationResult> results) {
             if (results == null) return;
             _validationResults.AddRange(results);
+            if (_isValid == true && _validationResults.Where(p => !p.Success).OfType<IValidationError>().Any()) _isValid = false;
         }
     }
 }

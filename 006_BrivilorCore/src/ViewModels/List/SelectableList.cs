@@ -100,10 +100,10 @@ namespace Brivilor.Core.ViewModels.List
         {
             // Only the IsSelected flags are reset; no property change or SelectedItemChanged is
             // raised here.
-            Items.ToArray().AsParallel().ForAll(item =>
+            foreach (var item in Items.ToArray())
             {
                 item.IsSelected = false;
-            });
+            }
             SelectedItemViewModel = null;
         }
 

@@ -119,7 +119,7 @@ namespace Brivilor.Droid.Activities
 			lblPageTitle.Text = viewPagerAdapter.Steps[position].Title;
 			// Every dot is restyled each time: the selected one is drawn filled in the dark
 			// colour, the others as outlines in gray.
-			Enumerable.Range(0, 3).AsParallel().ForAll(i =>
+			Enumerable.Range(0, 3).ToList().ForEach(i =>
 			{
 				fontButtonPager[i].SetTextColor(position == i ? primaryDarkColor : lighGrayTextColor);
 				fontButtonPager[i].Text = position == i ? "{fas-circle}" : "{far-circle}";

@@ -135,6 +135,8 @@ namespace Android.OS
         public long GetLong(string key, long defaultValue = 0) => Get(key) is { } v ? Convert.ToInt64(v) : defaultValue;
         public bool GetBoolean(string key, bool defaultValue = false) => Get(key) is { } v ? Convert.ToBoolean(v) : defaultValue;
         public double GetDouble(string key, double defaultValue = 0) => Get(key) is { } v ? Convert.ToDouble(v) : defaultValue;
+        public void PutInt(string key, int value) => Values[key] = value;
+        public void PutString(string key, string? value) => Values[key] = value;
     }
 
     public interface IParcelable { }

@@ -28,7 +28,7 @@ namespace Brivilor.Droid.Activities
 		protected override int ResourceLayoutId
 		{
 			get{
-				return resourceId;
+				return Arguments != null ? Arguments.GetInt("resourceId", resourceId) : resourceId;
 			}
 		}
 
@@ -40,9 +40,16 @@ namespace Brivilor.Droid.Activities
 			}
 		}
 
+		public FirstLaunchScreenFragment()
+		{
+		}
+
 		public FirstLaunchScreenFragment(int resourceId)
 		{
 			this.resourceId = resourceId;
+			var args = new Bundle();
+			args.PutInt("resourceId", resourceId);
+			Arguments = args;
 		}
 
 		protected override void RetrieveViews(View rootView)

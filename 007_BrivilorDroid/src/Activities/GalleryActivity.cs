@@ -50,7 +50,11 @@ namespace Brivilor.Droid.Activities
             Adapter = new GalleryPagerAdapter(this, imageUrls, selectedIndex);
 
             if (_viewPager != null)
+            {
                 _viewPager.Adapter = Adapter;
+                if (Adapter.SelectedIndex > 0)
+                    _viewPager.SetCurrentItem(Adapter.SelectedIndex, false);
+            }
         }
     }
 }

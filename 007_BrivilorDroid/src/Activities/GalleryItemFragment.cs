@@ -1,4 +1,5 @@
 using Android.Graphics;
+using Android.OS;
 using Android.Views;
 using Android.Widget;
 using Brivilor.Droid.Activities;
@@ -14,9 +15,11 @@ namespace Brivilor.Droid.Activities
     /// </summary>
     public class GalleryItemFragment : FragmentBase, ILoaderController
     {
+        const string ImageUrlKey = "image_url";
+
         View _loaderView;
 
-        public string ImageUrl { get; }
+        public string ImageUrl => Arguments?.GetString(ImageUrlKey);
 
         protected override int ResourceLayoutId => Resource.Layout.fragment_gallery_item;
 
@@ -27,9 +30,15 @@ namespace Brivilor.Droid.Activities
         /// </summary>
         public View LoaderView => _loaderView ?? (_loaderView = View.FindViewById(Resource.Id.layout_loader));
 
+        public GalleryItemFragment()
+        {
+        }
+
         public GalleryItemFragment(string imageUrl)
         {
-            ImageUrl = imageUrl;
+            var args = new Bundle();
+            args.PutString(ImageUrlKey, imageUrl);
+            Arguments = args;
         }
 
         protected override void RetrieveViews(View rootView)

@@ -418,7 +418,7 @@ namespace Brivilor.Droid.Activities
             // reached; intermediate sections passed on the way do not update the toolbar.
             if (animated)
             {
-                _targetFragment = fragment;
+                _targetFragment = fragment != CurrentFragment ? fragment : null;
                 this._scrollView.SmoothScrollTo(0, fragment.View.Top);
             }
             else

@@ -302,7 +302,14 @@ namespace Brivilor.Droid.Activities
             if (string.IsNullOrEmpty(url)) return false;
 
             var browserIntent = new Intent(Intent.ActionView, Android.Net.Uri.Parse(url));
-            StartActivity(browserIntent);
+            try
+            {
+                StartActivity(browserIntent);
+            }
+            catch (ActivityNotFoundException)
+            {
+                return false;
+            }
 
             return true;
         }

@@ -55,6 +55,7 @@ namespace Brivilor.Droid.Activities
         protected override void RetrieveViews(View rootView)
         {
             _listView = rootView.FindViewById<RecyclerView>(Resource.Id.lv_activities);
+            _isInitialized = false;
 
             // InitializeFrom may have been called before the view was created; calling it again
             // here builds the adapter once the RecyclerView exists.
@@ -77,7 +78,7 @@ namespace Brivilor.Droid.Activities
             // replayed later.
             if (_listView == null || list == null) return;
 
-            // The adapter is created only once; later calls just update List and the flag.
+            // The adapter is created only once per view; later calls just update List and the flag.
             if (_isInitialized) return;
             _isInitialized = true;
 

@@ -377,6 +377,10 @@ namespace Brivilor.Droid.Activities
 				this.InvokeOnMainThread(() =>
 				{
 					SetIsLoading(List.IsLoading);
+					if (!List.IsLoading)
+					{
+						Rebuild();
+					}
 				});
 			}
 		}

@@ -114,10 +114,9 @@ namespace Brivilor.Droid.Adapters
                        icon.SetBackgroundResource(2131034290);
                    });
             }
-            else
+            else if (imgInfo == null)
             {
-                // With no URL the image is cleared, which also removes the generated icon set
-                // above.
+                // With no URL and no generated icon the image is cleared.
                 icon.SetImageBitmap(null);
             }
         }

@@ -75,11 +75,14 @@ namespace Brivilor.Droid.Adapters
                         Item = leftItem,
                         SpaceTop = i > 1
                     });
-                    items.Add(new DetailActivitiesItem()
+                    if (groups.Count > 1)
                     {
-                        Item = rightItem,
-                        SpaceTop = i > 1
-                    });
+                        items.Add(new DetailActivitiesItem()
+                        {
+                            Item = rightItem,
+                            SpaceTop = i > 1
+                        });
+                    }
                 }
             }
 

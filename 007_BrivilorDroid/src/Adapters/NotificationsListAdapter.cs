@@ -89,7 +89,7 @@ namespace Brivilor.Droid.Adapters
                     imageView.SetBackgroundResource(Resource.Drawable.icon_sample);
                 }, null);
             }
-            else
+            else if (mainIcon == null)
             {
                 imageView.SetImageBitmap(null);
             }

@@ -90,7 +90,7 @@ namespace Brivilor.Droid.Adapters
             var addressLines = new[] {
                 item.Model.Address?.Address_1,
                 item.Model.Address?.Zip_Code,
-                item.Model?.Address.City
+                item.Model?.Address?.City
             };
 
             // A missing distance counts as 0, which hides both the distance label and the

@@ -104,6 +104,7 @@ namespace Brivilor.Droid.Core.Activities
             // arguments.
             RetrieveViews(view);
 
+            this.UnbindModel();
             Bindings = PrepareBindings();
             // With null Bindings nothing is bound; see BindModel.
             this.BindModel();
@@ -141,7 +142,7 @@ namespace Brivilor.Droid.Core.Activities
 
         /// <summary>
         /// Bindings are detached here rather than in OnDestroyView, so handlers stay on the old
-        /// views until the fragment itself is destroyed.
+        /// views until the view is recreated or the fragment itself is destroyed.
         /// </summary>
         public override void OnDestroy()
         {

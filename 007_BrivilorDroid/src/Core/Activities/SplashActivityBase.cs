@@ -155,6 +155,7 @@ namespace Brivilor.Droid.Core.Activities
         public override void Finish()
         {
             Brivilor.Core.App.Current.LogDebug("Splash closed");
+            _parentHandler = null;
             base.Finish();
         }
 

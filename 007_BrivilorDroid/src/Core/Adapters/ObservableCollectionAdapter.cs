@@ -114,6 +114,19 @@ namespace Brivilor.Droid.Core.Adapters
             }
 
             var item = this[position];
+            if (isNew)
+            {
+                // drop views created earlier for this item that were never handed back for re-use
+                var staleViews = new List<View>();
+                foreach (var pair in initializedViews)
+                {
+                    if (pair.Value == item) staleViews.Add(pair.Key);
+                }
+                foreach (var staleView in staleViews)
+                {
+                    initializedViews.Remove(staleView);
+                }
+            }
             // Subscribing after PrepareView means the view is filled before any change event can
             // reach it.
             initializedViews[view] = item;
@@ -121,7 +134,10 @@ namespace Brivilor.Droid.Core.Adapters
             PrepareView(item, view, position, isNew);
 
             if (item is INotifyPropertyChanged eventNotifier2)
+            {
+                eventNotifier2.PropertyChanged -= OnItemChanged;
                 eventNotifier2.PropertyChanged += OnItemChanged;
+            }
 
             return view;
         }
@@ -135,6 +151,12 @@ namespace Brivilor.Droid.Core.Adapters
             if (disposing)
             {
                 Items.CollectionChanged -= OnCollectionChanged;
+                foreach (var element in initializedViews.Values)
+                {
+                    if (element is INotifyPropertyChanged notifier)
+                        notifier.PropertyChanged -= OnItemChanged;
+                }
+                initializedViews.Clear();
             }
             base.Dispose(disposing);
         }

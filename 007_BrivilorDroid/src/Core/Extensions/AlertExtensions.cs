@@ -221,7 +221,7 @@ namespace Brivilor.Droid.Core.Extensions
             //
             // If we not supply a button Title then it is a floating alert
             //
-            if (string.IsNullOrEmpty(button2Text))
+            if (string.IsNullOrEmpty(buttonText) && string.IsNullOrEmpty(button2Text))
             {
                 var toast = Toast.MakeText(context, message, ToastLength.Long);
                 // Shows the toast near the top, centered, 5 pixels down.

@@ -27,11 +27,6 @@ namespace Brivilor.Droid.Core.Extensions
 	{
 		static int _idx = 1;
 		/// <summary>
-		/// A single shared event serves all callers, so concurrent blocking calls can wake each
-		/// other's waits.
-		/// </summary>
-		static AutoResetEvent _lock = new AutoResetEvent(false);
-		/// <summary>
 		/// Runs the action on the UI thread. When the caller has no synchronization context it
 		/// blocks until the action has finished.
 		/// </summary>
@@ -42,6 +37,7 @@ namespace Brivilor.Droid.Core.Extensions
 			var time = DateTime.Now;
 
 			var shouldLock = SynchronizationContext.Current == null;
+			var done = shouldLock ? new AutoResetEvent(false) : null;
             activity.RunOnUiThread(() =>
             {
                 try
@@ -64,7 +60,7 @@ namespace Brivilor.Droid.Core.Extensions
                     // throws.
                     if (shouldLock)
                     {
-                        _lock.Set();
+                        done.Set();
                     }
                 }
             });
@@ -72,7 +68,8 @@ namespace Brivilor.Droid.Core.Extensions
 			// Wait for main thread to complete action
 			if (shouldLock)
 			{
-				_lock.WaitOne();
+				done.WaitOne();
+				done.Dispose();
 			}
 		}
 

@@ -49,8 +49,7 @@ namespace Brivilor.Droid.Core.Extensions
                 {
                     v.Alpha = 1;
                     v.Visibility = ViewStates.Visible;
-                    // In the instant path beforeAnimation runs after the change, and in the
-                    // animated fade-in path it is never called.
+                    // In the instant path beforeAnimation runs after the change.
                     beforeAnimation?.Invoke(v);
                 }
                 completionHandler?.Invoke();
@@ -70,6 +69,8 @@ namespace Brivilor.Droid.Core.Extensions
                 animations.Add(ObjectAnimator.OfFloat(v, "Alpha", new float[] { 1.0F }));
 
                 configureAnimation?.Invoke(animations, v);
+
+                beforeAnimation?.Invoke(v);
             }
 
             var animSet = new AnimatorSet();

@@ -45,13 +45,13 @@ namespace Brivilor.Droid.Helpers
             {
                 scaledHeight = height;
                 // Wider source: height matches and width overflows.
-                scaledWidth = (int)(height * bitmapAspectRatio);
+                scaledWidth = System.Math.Max(width, (int)(height * bitmapAspectRatio));
             }
             else
             {
                 scaledWidth = width;
                 // Taller or equal source: width matches and height overflows.
-                scaledHeight = (int)(width / bitmapAspectRatio);
+                scaledHeight = System.Math.Max(height, (int)(width / bitmapAspectRatio));
             }
 
             // Agrandir l'image à l'intérieur du cadre cible
@@ -59,8 +59,8 @@ namespace Brivilor.Droid.Helpers
 
             // Calculer les décalages x et y pour centrer l'image agrandie
             int offsetX = (scaledWidth - width) / 2;
-            // Truncation from the int casts can leave the scaled side one pixel short of the
-            // target, making the crop fall outside the scaled bitmap.
+            // The scaled sides are kept at least as large as the target, so the crop stays
+            // inside the scaled bitmap.
             int offsetY = (scaledHeight - height) / 2;
 
             // Rogner l'image agrandie pour ajuster les dimensions finales

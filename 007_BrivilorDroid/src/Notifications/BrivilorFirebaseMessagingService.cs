@@ -47,9 +47,9 @@ namespace Brivilor.Droid.Notifications
             // a new one.
             intent.SetFlags(ActivityFlags.ClearTop | ActivityFlags.SingleTop);
             intent.PutExtra("notifId", notifId);
-            // Request code 0 is shared by every notification, so PendingIntent matching rules
-            // decide which extras a tap delivers.
-            PendingIntent pendingIntent = PendingIntent.GetActivity(ApplicationContext, 0, intent, 0);
+            // The request code is derived from the per-message id, so each notification keeps
+            // its own PendingIntent and extras.
+            PendingIntent pendingIntent = PendingIntent.GetActivity(ApplicationContext, notifId.GetHashCode(), intent, PendingIntentFlags.UpdateCurrent | PendingIntentFlags.Immutable);
 
             var notificationBuilder = new NotificationCompat.Builder(this, NotificationHelper.CHANNEL_ID)
                                                             .SetSmallIcon(Resource.Drawable.ic_notify_icon)

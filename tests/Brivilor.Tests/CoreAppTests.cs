@@ -1,3 +1,4 @@
+using Brivilor.Core.Comparers;
 using Brivilor.Core.Models.Authentication;
 using Xunit;
 
@@ -25,6 +26,14 @@ public class CoreAppTests
         for (var i = 0; i < 50 && !(Directory.Exists(logs) && Directory.GetFiles(logs).Any(f => ReadShared(f).Contains(marker))); i++)
             await Task.Delay(100);
         Assert.Contains(Directory.GetFiles(logs), f => ReadShared(f).Contains(marker));
+    }
+
+    [Fact]
+    public void AlphanumComparerSortsNullsFirstAndLongNumbersByValue()
+    {
+        string[] values = ["Groupe 10", null, "Groupe 2", "Licence 20260000000001", "Licence 9", null];
+        Assert.Equal([null, null, "Groupe 2", "Groupe 10", "Licence 9", "Licence 20260000000001"],
+            values.OrderBy(v => v, new AlphanumComparatorFast()));
     }
 
     static string ReadShared(string path)

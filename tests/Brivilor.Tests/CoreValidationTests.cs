@@ -41,6 +41,7 @@ public class CoreValidationTests
     [InlineData("Required", "Name.Required")]
     [InlineData("Length", "Name.Length")]
     [InlineData("Email", "Email.Format")]
+    [InlineData("EmailInText", "Email.Format")]
     [InlineData("Password", "Password.Invalid")]
     [InlineData("Compare", "Confirm.Compare")]
     [InlineData("Regex", "Zip.Format")]
@@ -54,6 +55,7 @@ public class CoreValidationTests
             case "Required": form.Name = "  "; break;
             case "Length": form.Name = "Maximilienne"; break;
             case "Email": form.Email = "lea.example.org"; break;
+            case "EmailInText": form.Email = "Léa <lea@example.org>"; break;
             case "Password": form.Password = form.Confirm = "secret1"; break;
             case "Compare": form.Confirm = "Secret2!"; break;
             case "Regex": form.ZipCode = "99000"; break;
@@ -63,5 +65,14 @@ public class CoreValidationTests
 
         Assert.False(form.Validate());
         Assert.Equal(message, Assert.Single(form.GetValidationErrors()).Error);
+    }
+
+    [Fact]
+    public void AFieldValidatedAloneAfterTheFormMakesItInvalid()
+    {
+        var form = new Form();
+        Assert.True(form.Validate());
+        form.ValidateProperty(m => m.Email, "lea.example.org");
+        Assert.True(form.HasErrors);
     }
 }

@@ -65,6 +65,14 @@ public class SearchJobsTests
         Assert.Contains("lbl_nb_results FontTextView \"1 résultat\"", results);
         Assert.Contains("\"AS Annecy Football\"", results);
         Assert.Contains("Features=%5B%27fe000000-0000-0000-0000-000000000011%27%5D&ScheduleDay=3&ScheduleStartTime=46800&ScheduleEndTime=57600&distance=5&allCountry=False", app.ServerLog);
+
+        // Only the end hour changes: the 14:00-15:30 training no longer fits.
+        app.Do("tap btn_filters");
+        app.Do("end recyclerview_features");
+        app.Do("tap endHour");
+        app.Do("dialog 15:00");
+        Assert.DoesNotContain("\"AS Annecy Football\"", app.Do("tap btn_apply"));
+        Assert.Contains("ScheduleStartTime=46800&ScheduleEndTime=54000", app.ServerLog);
     }
 
     [Fact]

@@ -3,7 +3,7 @@ namespace Brivilor.Tests;
 
 /// <summary>
 /// The account jobs of the settings tab, memberships and notifications, walked on the device as the
-/// seeded user (issue 11).
+/// seeded user.
 /// </summary>
 [Collection("Jobs")]
 public class ProfileJobsTests

@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 using Xunit;
 namespace Brivilor.Tests;
 
-/// <summary>Issue 10's jobs, from the start: where to search, filters, results list and map, place detail, favourites.</summary>
+/// <summary>The search jobs, from the start: where to search, filters, results list and map, place detail, favourites.</summary>
 [Collection("Jobs")]
 public class SearchJobsTests
 {

@@ -66,7 +66,7 @@ namespace Brivilor.Droid.Activities
         public Categorie Categorie { get; set; }
         public IMediaService MediaService { get; set; }
 
-        public override int ResourceIdFragmentContainer => 2131230971;
+        public override int ResourceIdFragmentContainer => Resource.Id.fragment_container;
         protected override int ResourceLayoutId => Resource.Layout.activity_place_detail_schedule_detail;
         protected override int ResourceIdLoaderView => Resource.Id.layout_loader_full_container;
 

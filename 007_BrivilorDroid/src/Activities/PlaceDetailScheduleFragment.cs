@@ -27,7 +27,7 @@ namespace Brivilor.Droid.Activities
 
         public bool HasData => EntitieViewModel?.Partenaire?.Activities?.Any() ?? false;
 
-        protected override int ResourceLayoutId => 2131427491;
+        protected override int ResourceLayoutId => Resource.Layout.placedetail_schedule_fragment;
         #endregion
 
         #region Fields

@@ -58,9 +58,9 @@ namespace Brivilor.Droid.Adapters
             
             // actualAddress is dereferenced here without a null check, so a null item still fails
             // even though the lines above tolerate it.
-            view.FindViewById<FontTextView>(2131231116).Text = actualAddress.Name;
+            view.FindViewById<FontTextView>(Resource.Id.name).Text = actualAddress.Name;
             view.FindViewById<FontTextView>(Resource.Id.address_value).Text = fullText;
-            var btDelete = view.FindViewById<FontButton>(2131230856);
+            var btDelete = view.FindViewById<FontButton>(Resource.Id.buttonDelete);
             btDelete.Visibility = ViewStates.Visible;
             // The position is stored on the button so the shared click handler can find the row;
             // it is rewritten on every bind because recycled views change position.

@@ -32,7 +32,7 @@ namespace Brivilor.Droid.Adapters
 
         protected override void PrepareView(Adhesion item, View view, int position, bool isNew)
         {
-            view.FindViewById<FontTextView>(2131231116).Text = item.Partenaire?.Name;
+            view.FindViewById<FontTextView>(Resource.Id.name).Text = item.Partenaire?.Name;
 
             var txtNameOfMember = view.FindViewById<FontTextView>(Resource.Id.adhesion_nameofmember);
             if (item?.Profil != null)
@@ -68,7 +68,7 @@ namespace Brivilor.Droid.Adapters
                 view.FindViewById<FontTextView>(Resource.Id.adhesion_activity).Text = "L'adhérent n'est lié à aucune activité";
             }
 
-            var btnDelete = view.FindViewById<FontButton>(2131230856);
+            var btnDelete = view.FindViewById<FontButton>(Resource.Id.buttonDelete);
             // The Guid is stored as a string tag and parsed back on click, so the handler can look
             // the item up by id rather than by position.
             btnDelete.Tag = item.Id.ToString();
@@ -111,7 +111,7 @@ namespace Brivilor.Droid.Adapters
                    .Into(icon, () =>
                    {
                        icon.SetScaleType(ImageView.ScaleType.FitCenter);
-                       icon.SetBackgroundResource(2131034290);
+                       icon.SetBackgroundResource(Resource.Color.transparent);
                    });
             }
             else if (imgInfo == null)

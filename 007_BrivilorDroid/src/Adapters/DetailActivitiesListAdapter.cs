@@ -138,7 +138,7 @@ namespace Brivilor.Droid.Adapters
             // Level 1 marks a parent category, shown in bold.
             var isParent = item.Item?.NodeLevel == 1;
 
-            var txt = view.FindViewById<FontTextView>(2131231116);
+            var txt = view.FindViewById<FontTextView>(Resource.Id.name);
             txt.Text = item.Item?.Name ?? string.Empty;
             txt.SetTypeface(Brivilor.Droid.Core.UI.Extensions.UIExtensions.GetDefaultFont(isParent), isParent ? TypefaceStyle.Bold : TypefaceStyle.Normal);
 

@@ -114,11 +114,6 @@ namespace Brivilor.Droid.Adapters
                        icon.SetBackgroundResource(Resource.Color.transparent);
                    });
             }
-            else if (imgInfo == null)
-            {
-                // With no URL and no generated icon the image is cleared.
-                icon.SetImageBitmap(null);
-            }
         }
 
         public void Rebuild()

@@ -89,10 +89,6 @@ namespace Brivilor.Droid.Adapters
                     imageView.SetBackgroundResource(Resource.Drawable.icon_sample);
                 }, null);
             }
-            else if (mainIcon == null)
-            {
-                imageView.SetImageBitmap(null);
-            }
         }
 
         public void Rebuild()

@@ -519,7 +519,7 @@ namespace Android.App
         public long When { get; internal set; }
         public Android.Net.Uri? Sound { get; internal set; }
         public PendingIntent? ContentIntent { get; internal set; }
-        public override string ToString() => $"[{ChannelId}] {Title}: {Text}";
+        public override string ToString() => $"[{ChannelId}] {Title}: {Text}" + (Number > 0 ? $" ({Number})" : "");
     }
 
     /// <summary>Keeps the posted notifications; tapping one (Host.TapNotification) sends its PendingIntent.</summary>

@@ -20,7 +20,7 @@ public class ProfileJobsTests
         app.Do("tap btnAddAdhesion");
         Assert.Contains("error \"Valeur incorrecte\"", app.Do("type txbCode ABCD!-EFGHI"));
         Assert.DoesNotContain("/adherent/invite", app.ServerLog);
-        Assert.Contains("\"Tennis Club du Lac\"", app.Do("type txbCode TENIS-2026C"));
+        Assert.Contains("\"Tennis Club du Lac\"", app.Do("type txbCode TENIS2026C"));
         app.Do("tap btnForCurrentUser");
         Assert.Contains("Adhérent: Claire Martin", app.Do("tap btnOk"));
 
@@ -49,6 +49,7 @@ public class ProfileJobsTests
         Assert.Contains("lblNotifCount FontTextView \"2\"", app.Screen);
         Assert.Contains("listview ListView (3 rows)", app.Do("tap showNotifications"));
         Assert.Contains("lblNotifCount FontTextView \"1\"", app.Do("tap notifitem_toggle_read_button"));
+        Assert.Contains("[brivilor_notification_count_channel] :  (1)", app.Do("notifications"));
         Assert.Contains("lblNotifCount FontTextView \"2\"", app.Do("tap notifitem_toggle_read_button"));
         var screen = app.Do("tap btnReadAll");
         Assert.DoesNotContain("lblNotifCount", screen);

@@ -131,12 +131,10 @@ namespace Brivilor.Droid.Activities
             codeBinder.StringToModelConverter = str =>
             {
                 // Once 6 or more characters are typed without a dash, a dash goes in after the
-                // fifth and the last character is dropped. For example "abcdef" becomes "abcde-f"
-                // and then "abcde-".
+                // fifth. For example "abcdef" becomes "abcde-f".
                 if (!string.IsNullOrEmpty(str) && str.Length >= 6 && !str.Contains("-"))
                 {
                     str = new string(str.Take(5).Concat(new char[] { '-' }).Concat(str.Skip(5)).ToArray());
-                    str = str.Substring(0, str.Length - 1);
                     // The reformatted text is written back on the main thread, and the cursor
                     // moves to the end so typing continues after the dash.
                     this.InvokeOnMainThread(() => { txbCode.Text = str; txbCode.SetSelection(str.Length); });

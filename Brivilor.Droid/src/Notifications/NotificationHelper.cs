@@ -107,6 +107,8 @@ namespace Brivilor.Droid.Notifications
 
             var notificationManager = (NotificationManager)context.GetSystemService(Context.NotificationService);
             notificationManager.CreateNotificationChannel(channel);
+            // The app badge's channel: its one notification carries the unread count.
+            notificationManager.CreateNotificationChannel(new NotificationChannel(COUNT_CHANNEL_ID, "Notifications non lues", NotificationImportance.Low));
         }
 
         public static void SendTokenToServer(string token, Action<System.Exception> onComplete = null)
@@ -169,9 +171,18 @@ namespace Brivilor.Droid.Notifications
         {
             try
             {
-                new NotificationCompat.Builder(context, COUNT_CHANNEL_ID)
+                var notificationManager = (NotificationManager)context.GetSystemService(Context.NotificationService);
+                // A zero count clears the badge by removing its notification.
+                if (newNotifsCount == 0)
+                {
+                    notificationManager.Cancel(COUNT_CHANNEL_ID, 1);
+                    return;
+                }
+
+                notificationManager.Notify(COUNT_CHANNEL_ID, 1, new NotificationCompat.Builder(context, COUNT_CHANNEL_ID)
+                    .SetSmallIcon(Resource.Drawable.ic_notify_icon)
                     .SetNumber(newNotifsCount)
-                    .Build();
+                    .Build());
             }
             catch (System.Exception e)
             {

@@ -171,14 +171,14 @@ namespace Brivilor.Droid.Notifications
         {
             try
             {
-                var notificationManager = (NotificationManager)context.GetSystemService(Context.NotificationService);
                 // A zero count clears the badge by removing its notification.
                 if (newNotifsCount == 0)
                 {
-                    notificationManager.Cancel(COUNT_CHANNEL_ID, 1);
+                    ClearNotification(context, COUNT_CHANNEL_ID);
                     return;
                 }
 
+                var notificationManager = (NotificationManager)context.GetSystemService(Context.NotificationService);
                 notificationManager.Notify(COUNT_CHANNEL_ID, 1, new NotificationCompat.Builder(context, COUNT_CHANNEL_ID)
                     .SetSmallIcon(Resource.Drawable.ic_notify_icon)
                     .SetNumber(newNotifsCount)
